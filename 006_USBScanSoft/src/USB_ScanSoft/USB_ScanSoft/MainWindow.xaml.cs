@@ -1,0 +1,296 @@
+using System;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Globalization;
+using System.Data.SQLite;
+using ManagedEASYBus;
+
+namespace USBMehrfachAusleseSoftware
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+
+        public void WerksUndUserDatenSichern()
+        {
+            clEASYBusDatenPaket TXPaket = new clEASYBusDatenPaket();
+            clEASYBusDatenPaket RXPaket = new clEASYBusDatenPaket();
+            int iDebug = 0;
+            double dbDebug = 0;
+
+            clEASYBusKommunikation clKommunikation = new ManagedEASYBus.clEASYBusKommunikation();
+            clKommunikation.BaudRate(4800);
+            clKommunikation.InitialisiereSerielleSchnittstelle((short)1);
+            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eFehler = clKommunikation.PortOeffnen();
+
+            if ((eFehler == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FehlerKeinFehler) && (clKommunikation.ComPortIstGeoeffnet()))
+            {
+                //Hardware-Version, MPNr auslesen
+                iDebug = 0;
+                dbDebug = 0;
+                iDebug = 0;
+                TXPaket.EASYBusDatenPaket(1,
+                                    EASYBusBefehle.eEASYBusBefehl.BefReadSavedProperties,
+                                    dbDebug,
+                                    iDebug,
+                                    EASYBusPegelWandler.ePegelWandler.RS232);
+                clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
+
+                RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                eFehler = RXPaket.FehlerCode();
+
+                int iMPNr;
+                iMPNr = RXPaket.IntegerWert();
+
+                eFehler = clKommunikation.InterneProgrammierungFreigeben(iMPNr, 0xFFFFFFFD);
+                if (eFehler == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FehlerKeinFehler)
+                {
+
+                    dbDebug = 0;
+                    iDebug = 0;
+                    TXPaket.EASYBusDatenPaket(0xFD,
+                                        EASYBusBefehle.eEASYBusBefehl.BefReadSavedProperties,
+                                        dbDebug,
+                                        iDebug,
+                                        EASYBusPegelWandler.ePegelWandler.RS232);
+                    clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
+
+                    RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                    eFehler = RXPaket.FehlerCode();
+                    using (System.IO.StreamWriter sw = new System.IO.StreamWriter(string.Format(@"C:\GMUD MP Daten\{0}.dat", ManagedEASYBus.EASYBusSerienNummern.clEASYBusSerienNummern.ToEASYBusSerialNumber(iMPNr))))
+                    {
+                        //Heizung an SAE1a=Nein auslesen
+                        dbDebug = 0;
+                        iDebug = 0;
+                        TXPaket.EASYBusDatenPaket(0xFD,
+                                            EASYBusBefehle.eEASYBusBefehl.BefReadTemperaturSteuerungAEIN,
+                                            dbDebug,
+                                            iDebug,
+                                            EASYBusPegelWandler.ePegelWandler.RS232);
+                        clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
+
+                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        eFehler = RXPaket.FehlerCode();
+                        sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
+                        //Heizung an SAE1a=Ja auslesen
+                        dbDebug = 0;
+                        iDebug = 0;
+                        TXPaket.EASYBusDatenPaket(0xFD,
+                                            EASYBusBefehle.eEASYBusBefehl.BefReadTemperaturSteuerungAAUS,
+                                            dbDebug,
+                                            iDebug,
+                                            EASYBusPegelWandler.ePegelWandler.RS232);
+                        clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
+
+                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        eFehler = RXPaket.FehlerCode();
+                        sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
+
+                        //Heizung  auslesen
+                        for (int Index = 8; Index < 30; Index++)
+                        {
+                            dbDebug = Index;
+                            TXPaket.EASYBusDatenPaket(0xFD,
+                                            EASYBusBefehle.eEASYBusBefehl.BefUserOffset,
+                                            dbDebug,
+                                            iDebug,
+                                            EASYBusPegelWandler.ePegelWandler.RS232);
+                            clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
+
+                            RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                            eFehler = RXPaket.FehlerCode();
+                            sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), Index, (short)RXPaket.IntegerWert()));
+                        }
+
+                        //Heizung  auslesen
+                        for (int Index = 0; Index <= 8; Index++)
+                        {
+                            dbDebug = Index;
+                            TXPaket.EASYBusDatenPaket(0xFD,
+                                                EASYBusBefehle.eEASYBusBefehl.BefReadStromSensor,
+                                                dbDebug,
+                                                iDebug,
+                                                EASYBusPegelWandler.ePegelWandler.RS232);
+                            clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
+
+                            RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                            eFehler = RXPaket.FehlerCode();
+                            sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), Index, (short)RXPaket.IntegerWert()));
+                        }
+
+                        //Heizung an SAE1a=Nein auslesen
+                        dbDebug = 0;
+                        iDebug = 0;
+                        TXPaket.EASYBusDatenPaket(0xFD,
+                                            EASYBusBefehle.eEASYBusBefehl.BefReadTemperaturSteuerungAEIN,
+                                            dbDebug,
+                                            iDebug,
+                                            EASYBusPegelWandler.ePegelWandler.RS232);
+                        clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
+
+                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        eFehler = RXPaket.FehlerCode();
+                        sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
+                        //Heizung an SAE1a=Ja auslesen
+                        dbDebug = 0;
+                        iDebug = 0;
+                        TXPaket.EASYBusDatenPaket(0xFD,
+                                            EASYBusBefehle.eEASYBusBefehl.BefReadTemperaturSteuerungAAUS,
+                                            dbDebug,
+                                            iDebug,
+                                            EASYBusPegelWandler.ePegelWandler.RS232);
+                        clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
+
+                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        eFehler = RXPaket.FehlerCode();
+                        sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
+
+                        //Offset P0 auslesen
+                        dbDebug = 0;
+                        iDebug = 0;
+                        TXPaket.EASYBusDatenPaket(0xFD,
+                                            EASYBusBefehle.eEASYBusBefehl.BefReadStromOffsetTemp,
+                                            dbDebug,
+                                            iDebug,
+                                            EASYBusPegelWandler.ePegelWandler.RS232);
+                        clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
+
+                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        eFehler = RXPaket.FehlerCode();
+                        sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
+
+                        //Offset P100 auslesen
+                        dbDebug = 0;
+                        iDebug = 0;
+                        TXPaket.EASYBusDatenPaket(0xFD,
+                                            EASYBusBefehle.eEASYBusBefehl.BefReadStromSpanTemp,
+                                            dbDebug,
+                                            iDebug,
+                                            EASYBusPegelWandler.ePegelWandler.RS232);
+                        clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
+
+                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        eFehler = RXPaket.FehlerCode();
+                        sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
+                    }
+                }
+
+                eFehler = clKommunikation.PortSchliessen();
+            }
+        }
+
+        public double HPMessung(System.IO.Ports.SerialPort HPSerialPort,
+                            bool inbInit)
+        {
+            System.Diagnostics.Stopwatch clStopper = new System.Diagnostics.Stopwatch(); ;
+
+            HPSerialPort.Write("*CLS\n");
+            System.Threading.Thread.Sleep(10);
+
+            bool init = false;
+            while (!init)
+            {
+                init = HPSerialPort.DsrHolding;
+                System.Threading.Thread.Sleep(10);
+            }
+
+            clStopper.Start();
+            if (inbInit)
+            {
+                HPSerialPort.Write("MEAS:VOLT:DC?\n");
+            }
+            else
+            {
+                HPSerialPort.Write("READ?\n");
+            }
+            init = HPSerialPort.DsrHolding;
+            while (init)
+            {
+                init = HPSerialPort.DsrHolding;
+                System.Threading.Thread.Sleep(2);
+                if (clStopper.ElapsedMilliseconds > 50)
+                {
+                    break;
+                }
+            }
+
+            init = false;
+            clStopper.Restart();
+            while (!init)
+            {
+                init = HPSerialPort.DsrHolding;
+                System.Threading.Thread.Sleep(2);
+                if (clStopper.ElapsedMilliseconds > 750)
+                {
+                    break;
+                }
+            }
+
+            string str = HPSerialPort.ReadExisting();
+            clStopper.Restart();
+            HPSerialPort.Write("*ESR?\n");
+
+            init = HPSerialPort.DsrHolding;
+            while (init)
+            {
+                init = HPSerialPort.DsrHolding;
+                System.Threading.Thread.Sleep(2);
+                if (clStopper.ElapsedMilliseconds > 50)
+                {
+                    break;
+                }
+            }
+
+            init = false;
+            clStopper.Restart();
+            while (!init)
+            {
+                init = HPSerialPort.DsrHolding;
+                System.Threading.Thread.Sleep(2);
+                if (clStopper.ElapsedMilliseconds > 750)
+                {
+                    break;
+                }
+            }
+
+            HPSerialPort.ReadExisting();
+            str = str.Replace("\r\n", "");
+            double I = 0;
+            double.TryParse(str, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite |
+                                      NumberStyles.AllowLeadingSign | NumberStyles.AllowTrailingSign |
+                                      NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands |
+                                      NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo,
+                                      out I);
+            I *= 1000;
+
+            clStopper.Restart();
+            HPSerialPort.Write(string.Format(NumberFormatInfo.InvariantInfo, "DISP:TEXT \"I: {0:0.000} mA\"\n", I));
+            while (init)
+            {
+                init = HPSerialPort.DsrHolding;
+                System.Threading.Thread.Sleep(2);
+                if (clStopper.ElapsedMilliseconds > 50)
+                {
+                    break;
+                }
+            }
+
+            init = false;
+            clStopper.Restart();
+            while (!init)
+            {
+                init = HPSerialPort.DsrHolding;
+                System.Threading.Thread.Sleep(2);
+                if (clStopper.ElapsedMilliseconds > 750)
+                {
+                    break;
+                }
+            }
+
+            return I;
+        }
+    }
+}

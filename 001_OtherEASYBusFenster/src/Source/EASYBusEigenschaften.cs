@@ -190,8 +190,8 @@ namespace EASYBusEigenschaften
             Bezeichner01.WertLesen(out eStatusLieferung, out ini32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichner01 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0x0F)), 
-															 (char)((ini32IntegerWert >> 8) & 0x0F));
+				outstrBezeichner01 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
+															 (char)((ini32IntegerWert >> 8) & 0xFF));
 			}
 
             return (eStatusLieferung);
@@ -212,8 +212,8 @@ namespace EASYBusEigenschaften
             Bezeichner23.WertLesen(out eStatusLieferung, out ini32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichner23 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0x0F)), 
-																 (char)((ini32IntegerWert >> 8) & 0x0F));
+				outstrBezeichner23 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
+																 (char)((ini32IntegerWert >> 8) & 0xFF));
 			}
 
             return (eStatusLieferung);
@@ -235,8 +235,8 @@ namespace EASYBusEigenschaften
             Bezeichner45.WertLesen(out eStatusLieferung, out ini32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichner45 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0x0F)), 
-																 (char)((ini32IntegerWert >> 8) & 0x0F));
+				outstrBezeichner45 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
+																 (char)((ini32IntegerWert >> 8) & 0xFF));
 			}
             return (eStatusLieferung);
         }
@@ -257,8 +257,8 @@ namespace EASYBusEigenschaften
             Bezeichner67.WertLesen(out eStatusLieferung, out ini32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichner67 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0x0F)), 
-																 (char)((ini32IntegerWert >> 8) & 0x0F));
+				outstrBezeichner67 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
+																 (char)((ini32IntegerWert >> 8) & 0xFF));
 			}
             return (eStatusLieferung);
         }
@@ -279,8 +279,8 @@ namespace EASYBusEigenschaften
             Bezeichner89.WertLesen(out eStatusLieferung, out ini32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichner89 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0x0F)), 
-																 (char)((ini32IntegerWert >> 8) & 0x0F));
+				outstrBezeichner89 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
+																 (char)((ini32IntegerWert >> 8) & 0xFF));
 			}
             return (eStatusLieferung);
         }
@@ -301,8 +301,8 @@ namespace EASYBusEigenschaften
             BezeichnerAB.WertLesen(out eStatusLieferung, out ini32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichnerAB = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0x0F)), 
-																 (char)((ini32IntegerWert >> 8) & 0x0F));
+				outstrBezeichnerAB = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
+																 (char)((ini32IntegerWert >> 8) & 0xFF));
 			}
 
             return (eStatusLieferung);
@@ -324,8 +324,8 @@ namespace EASYBusEigenschaften
             BezeichnerCD.WertLesen(out eStatusLieferung, out ini32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichnerCD = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0x0F)), 
-																 (char)((ini32IntegerWert >> 8) & 0x0F));
+				outstrBezeichnerCD = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
+																 (char)((ini32IntegerWert >> 8) & 0xFF));
 			}
 
             return (eStatusLieferung);
@@ -347,8 +347,8 @@ namespace EASYBusEigenschaften
             BezeichnerEF.WertLesen(out eStatusLieferung, out ini32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichnerEF = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0x0F)), 
-																 (char)((ini32IntegerWert >> 8) & 0x0F));
+				outstrBezeichnerEF = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
+																 (char)((ini32IntegerWert >> 8) & 0xFF));
 			}
 
             return (eStatusLieferung);
@@ -357,7 +357,7 @@ namespace EASYBusEigenschaften
         public eEASYBusFehlerMeldungen BezeichnerLesen(out string outstrBezeichner)
         {
             outstrBezeichner = "";
-            eEASYBusFehlerMeldungen eFehler    = eEASYBusFehlerMeldungen.nichtInitialisiert;
+            eEASYBusFehlerMeldungen eFehler    = eEASYBusFehlerMeldungen.keineMeldung;
 			string strBezeichner = "";
 
 			if (Bezeichner01Lesen(out strBezeichner) == eEASYBusFehlerMeldungen.keineMeldung)	outstrBezeichner += strBezeichner;

@@ -1,0 +1,40 @@
+using System;
+using ManagedEASYBus.Properties;
+
+namespace ManagedEASYBus.EASYBusMessArten
+{
+    public static class SprachAusgabe
+    {
+        public static string DisplayMemberPath = "MessArtText";
+        public static string SelectedValuePath = "MessArt";
+
+        public class clComboBoxEintrag
+        {
+            private eEASYBusMessArten privMessArt;
+            public clComboBoxEintrag(eEASYBusMessArten inEASYBusMessArt)
+            {
+                privMessArt = inEASYBusMessArt;
+            }
+
+            public eEASYBusMessArten MessArt
+            {
+                get { return privMessArt; }
+            }
+            public String MessArtText
+            {
+                get { return SprachAusgabe.Texte(privMessArt); }
+            }
+        }
+
+        /// <summary>
+        /// Text zur Messart; unbekannte Werte liefern den Text für Unbekannt.
+        /// </summary>
+        public static string Texte(eEASYBusMessArten inEASYBusMessArt)
+        {
+            string strText = Enum.IsDefined(typeof(eEASYBusMessArten), inEASYBusMessArt)
+                ? Resources.ResourceManager.GetString("MessArt" + inEASYBusMessArt.ToString(), Resources.Culture)
+                : null;
+            return strText ?? Resources.MessArtUnbekannt;
+        }
+    }
+}

@@ -525,7 +525,8 @@ namespace GDUSB1000UC
         public void EinstellungenVonExternVornehmen(clEinstellungen inEinstellungen)
         {
             this.tbZyklusZeitInMilliSekunden.Text = inEinstellungen.ZyklusZeit.ToString();
-            this.cbStoppSignal.SelectedValue = inEinstellungen.StartSignal;
+            this.cbStartSignal.SelectedValue = inEinstellungen.StartSignal;
+            this.cbStoppSignal.SelectedValue = inEinstellungen.StoppSignal;
             this.cbStartBedingung.SelectedValue = inEinstellungen.StartBedingung;
             this.cbStoppBedingung.SelectedValue = inEinstellungen.StoppBedingung;
         }

@@ -332,7 +332,7 @@ namespace GDUSB1000UC
                     {
                         EASYBusDatenPaket = new clEASYBusDatenPaket();
 
-                        i32Hilfsvariable = (int)(dblTmp * 100);
+                        i32Hilfsvariable = (int)Math.Round(dblTmp * 100);
 
                         dblTmp = 346.0;
 

@@ -476,9 +476,9 @@ namespace USBMehrfachAusleseSoftware
                         int nLizenzSchlüsselTeil3 = -1;
                         int nLizenzSchlüsselTeil2 = -1;
                         int nLizenzSchlüsselTeil1 = -1;
-                        int.TryParse(strSpielAdditivverwürfelt, out nLizenzSchlüsselTeil1);
-                        int.TryParse(strLizenzSchlüssel[2], out nLizenzSchlüsselTeil2);
-                        int.TryParse(strMfgCodeverwürfelt, out nLizenzSchlüsselTeil3);
+                        if (!int.TryParse(strSpielAdditivverwürfelt, out nLizenzSchlüsselTeil1)) nLizenzSchlüsselTeil1 = -1;
+                        if (!int.TryParse(strLizenzSchlüssel[2], out nLizenzSchlüsselTeil2)) nLizenzSchlüsselTeil2 = -1;
+                        if (!int.TryParse(strMfgCodeverwürfelt, out nLizenzSchlüsselTeil3)) nLizenzSchlüsselTeil3 = -1;
 
                         if (nLizenzSchlüsselTeil2 >= 0)
                         {
@@ -537,7 +537,7 @@ namespace USBMehrfachAusleseSoftware
 
                         // Wir müssen schon alles in int wandeln können: siehe Gültigkeitsprüfungen
                         int nLizenzSchlüsselTeil1 = -1;
-                        int.TryParse(strSpielAdditivverwürfelt, out nLizenzSchlüsselTeil1);
+                        if (!int.TryParse(strSpielAdditivverwürfelt, out nLizenzSchlüsselTeil1)) nLizenzSchlüsselTeil1 = -1;
 
                         if (nLizenzSchlüsselTeil1 == 0)
                             bLizenzSchlüsselIstGültig = true;

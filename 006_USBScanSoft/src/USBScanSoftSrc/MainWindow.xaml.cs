@@ -12,6 +12,9 @@ using System.Windows;
 using System.Windows.Controls;
 
 using ManagedEASYBus;
+using EASYBusBefehle = ManagedEASYBus.EASYBusBefehle;
+using EASYBusPegelWandler = ManagedEASYBus.EASYBusPegelWandler;
+using EASYBusMessArten = ManagedEASYBus.EASYBusMessArten;
 
 namespace USBMehrfachAusleseSoftware
 {

@@ -101,7 +101,7 @@ namespace USBMehrfachAusleseSoftware
         /// </summary>
 
 
-        private static void ExceptionInfo(StackTrace instStackTrace, System.Exception inexcException, bool inbZeigeMeldungsFenster)
+        internal static void ExceptionInfo(StackTrace instStackTrace, System.Exception inexcException, bool inbZeigeMeldungsFenster)
         {
             try
             {

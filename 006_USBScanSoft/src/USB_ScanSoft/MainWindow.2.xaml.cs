@@ -12,7 +12,7 @@ using USBMehrfachAusleseSoftware.Properties;
 using System.Windows.Input;
 using System.Globalization;
 using System.Threading;
-using ManagedEASYBus.EASYBusEigenschaften;
+using EASYBusEigenschaften;
 using ZedGraph;
 using System.Diagnostics;
 

@@ -99,7 +99,7 @@ namespace USBMehrfachAusleseSoftware
 											long iStepMin = iIndexCounter0 / 4000;
 											if (iStepMin < 1)
 												iStepMin = 1;
-											for (long iIDCounter0 = iIDMin - 1; iIDCounter0 < iIDMax; iIDCounter0 = iIDCounter0 + iStepMin)
+											for (long iIDCounter0 = iIDMin - 1; iIDCounter0 <= iIDMax; iIDCounter0 = iIDCounter0 + iStepMin)
 											{
 												strSqLite = "SELECT\r\n\tMIN(\"zeit\"),\r\n\tCOUNT (\"id\"),\r\n\tMIN(\"messwert\"),\r\n\tAVG(\"messwert\"),\r\n\tMAX(\"messwert\")\r\n\tFROM messwerte\r\n\tWHERE \"id\" BETWEEN @idVon AND @idBis\r\n\tAND \"messwertfehlercode\" = 0;";
 												sqCommand.CommandText = strSqLite;
@@ -294,7 +294,7 @@ namespace USBMehrfachAusleseSoftware
 									long iStepMin = iIndexCounter0 / 4000;
 									if (iStepMin < 1)
 										iStepMin = 1;
-									for (long iIDCounter0 = iIDMin - 1; iIDCounter0 < iIDMax; iIDCounter0 = iIDCounter0 + iStepMin)
+									for (long iIDCounter0 = iIDMin - 1; iIDCounter0 <= iIDMax; iIDCounter0 = iIDCounter0 + iStepMin)
 									{
 										strSqLite = "SELECT\r\n\tMIN(\"zeit\"),\r\n\tCOUNT (\"id\"),\r\n\tMIN(\"messwert\"),\r\n\tAVG(\"messwert\"),\r\n\tMAX(\"messwert\")\r\n\tFROM messwerte\r\n\tWHERE \"id\" BETWEEN @idVon AND @idBis\r\n\tAND \"messwertfehlercode\" = 0;";
 										sqCommand.CommandText = strSqLite;

@@ -78,7 +78,7 @@ namespace USBMehrfachAusleseSoftware
                     ManagedEASYBus.EASYBusEinheiten.SprachAusgabe.Texte(privKurvenWerte.EASYBusEinheit),
                     Properties.Resources.KurvenMaxWert
                     );
-                lsMessDauer.Content = String.Format("{1}: {0:mm\\:ss\\.fff}", privKurvenWerte.StoppZeit - privKurvenWerte.StartZeit, Properties.Resources.KurvenZeit);
+                lsMessDauer.Content = String.Format("{1}: {0:hh\\:mm\\:ss\\.fff}", privKurvenWerte.StoppZeit - privKurvenWerte.StartZeit, Properties.Resources.KurvenZeit);
             }
             else
             {

@@ -35,7 +35,7 @@ using SiLabs; // GUI Steuerung
 // neu hinzugefügt
 using GDUSB1000.GDUSBBackgroundWorker;
 using ManagedEASYBus.EASYBusBefehle;
-using ManagedEASYBus.EASYBusEigenschaften;
+using EASYBusEigenschaften;
 using ManagedEASYBus.EASYBusFuelstandsGeberBefehle;
 using ManagedEASYBus.EASYBusInklinometerBefehle;
 using ManagedEASYBus.EASYBusManometerBefehle;
@@ -46,6 +46,7 @@ using ManagedEASYBus.GDUSB.Intern;
 using ManagedEASYBus.GDUSBPc2Serie;
 using ManagedEASYBus.GDUPCTest;
 using ManagedEASYBus.GDUSB.GeraeetespezifischeFunktion;
+using EASYBusFehlerMeldungen = ManagedEASYBus.EASYBusFehlerMeldungen;
 // neu hinzugefügt
 using GDUSB1000UC;
 
@@ -70,8 +71,8 @@ namespace USBMehrfachAusleseSoftware
 			string[] sArrDORTAREN_USB_COMPort;
 			CP210x.e_FehlerMeldungen enu_SiLabsFehler;
 			// Keine "Erfolgreich" Meldung bei Aufruf.
-			enu_SiLabsFehler = CP210x.VorhandeneWandlerAuflisten(CP210x.e_DORTAREN_USB_Geräte.USB1000, out sArrDORTAREN_USB_COMPort);
-			if(CP210x.e_FehlerMeldungen.Erfolgreich == enu_SiLabsFehler)
+			enu_SiLabsFehler = CP210x.VorhandeneWandlerAuflisten(CP210x.e_DORTAREN_USB_Geräte.GDUSB_1000, out sArrDORTAREN_USB_COMPort);
+			if(CP210x.e_FehlerMeldungen.OK == enu_SiLabsFehler)
 			{
 				foreach(string aComPort in sArrDORTAREN_USB_COMPort)
 				{

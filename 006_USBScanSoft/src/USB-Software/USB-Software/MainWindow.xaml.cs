@@ -1,6 +1,10 @@
 #region USING
 using GDUSB1000;
 using ManagedEASYBus;
+using EASYBusFehlerMeldungen = ManagedEASYBus.EASYBusFehlerMeldungen;
+using EASYBusEinheiten = ManagedEASYBus.EASYBusEinheiten;
+using EASYBusMessArten = ManagedEASYBus.EASYBusMessArten;
+using GDUSBBackgroundWorker = GDUSB1000.GDUSBBackgroundWorker;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -26,8 +26,9 @@ using GDUSB1000;
 using ManagedEASYBus;
 using ManagedEASYBus.USBAbstrahierung;
 using ManagedEASYBus.EASYBusBefehle;
-using ManagedEASYBus.EASYBusEigenschaften;
+using EASYBusEigenschaften;
 using ManagedEASYBus.EASYBusPegelWandler;
+using GDUSBBackgroundWorker = GDUSB1000.GDUSBBackgroundWorker;
 
 using System.Windows.Forms;
 using System.Diagnostics.Eventing.Reader;
@@ -276,13 +277,13 @@ namespace USBMehrfachAusleseSoftware
 
                 string str_DateiName = $"{USBMehrfachAusleseSoftware.Properties.Settings.Default.settingLetztesSpeicherVerzeichnis}\\{ManagedEASYBus.EASYBusSerienNummern.clEASYBusSerienNummern.SerienNummerAlsString(inui32EASYBusSerienNummer)}.db3";
 
-                System.Drawing.Color Farbe = MainWindow.NachsteFarbe(zcChart.GraphPane.CurveList.Count - 1);
+                System.Drawing.Color Farbe = MainWindow.NachsteFarbe(zcChart.GraphPane.CurveList.Count);
                 
                 PointPairList list1 = new PointPairList();
 
 
 
-                LineItem Kurve = zcChart.GraphPane.AddCurve(str_DateiName, list1, System.Drawing.Color.Blue, ZedGraph.SymbolType.None);
+                LineItem Kurve = zcChart.GraphPane.AddCurve(str_DateiName, list1, Farbe, ZedGraph.SymbolType.None);
                 Kurve.Name = str_DateiName;
                 Kurve.Label.Text = ManagedEASYBus.EASYBusSerienNummern.clEASYBusSerienNummern.SerienNummerAlsString(inui32EASYBusSerienNummer);
 

@@ -1,8 +1,11 @@
 using System;
 
 using GDUSB1000;
-using GDUSB1000UC.GDUSB1000UserControl;
+using static GDUSB1000UC.GDUSB1000UserControl;
 using ManagedEASYBus.EASYBusMessArten;
+using Signale = GDUSB1000.Signale;
+using StartBedingungen = GDUSB1000.StartBedingungen;
+using StoppBedingungen = GDUSB1000.StoppBedingungen;
 
 using System.Windows;
 using System.Windows.Controls;

@@ -5,6 +5,9 @@ using System.Windows.Controls;
 using System.Globalization;
 using System.Data.SQLite;
 using ManagedEASYBus;
+using EASYBusBefehle = ManagedEASYBus.EASYBusBefehle;
+using EASYBusPegelWandler = ManagedEASYBus.EASYBusPegelWandler;
+using EASYBusFehlerMeldungen = ManagedEASYBus.EASYBusFehlerMeldungen;
 
 namespace USBMehrfachAusleseSoftware
 {

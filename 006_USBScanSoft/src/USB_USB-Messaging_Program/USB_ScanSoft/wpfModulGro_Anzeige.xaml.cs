@@ -1,8 +1,11 @@
 using ManagedEASYBus.EASYBusMessArten;
-using ManagedEASYBus.EASYBusEigenschaften;
+using EASYBusEigenschaften;
 using ManagedEASYBus.EASYBusSerienNummern;
 using ManagedEASYBus;
 using ManagedEASYBus.EASYBusEinheiten;
+using EASYBusFehlerMeldungen = ManagedEASYBus.EASYBusFehlerMeldungen;
+using EASYBusEinheiten = ManagedEASYBus.EASYBusEinheiten;
+using EASYBusMessArten = ManagedEASYBus.EASYBusMessArten;
 using System;
 using System.Windows;
 using System.Windows.Input;

@@ -7,6 +7,9 @@ using System.Windows;
 using GDUSB1000;
 using GDUSB1000UC;
 using ManagedEASYBus;
+using EASYBusFehlerMeldungen = ManagedEASYBus.EASYBusFehlerMeldungen;
+using EASYBusEinheiten = ManagedEASYBus.EASYBusEinheiten;
+using GDUSBBackgroundWorker = GDUSB1000.GDUSBBackgroundWorker;
 using USBMehrfachAusleseSoftware.Properties;
 using ZedGraph;
 using Color = System.Drawing.Color;
@@ -304,7 +307,7 @@ namespace USBMehrfachAusleseSoftware
 																	   xmlKurvenwert.EASYBusEinheit), Properties.Resources.KurvenMaxWert);
 										//MessZeitDauer
 										lzZeitDauer =
-											string.Format(	"{1}: {0:mm\\:ss\\.fff}",
+											string.Format(	"{1}: {0:hh\\:mm\\:ss\\.fff}",
 															  xmlKurvenwert.StoppZeit - xmlKurvenwert.StartZeit, Properties.Resources.KurvenZeit);
 
 										#endregion

@@ -89,6 +89,7 @@ namespace USBScanSoft.Tests
                 kommunikation.PortSchliessen();
 
                 Assert.Equal(eEASYBusFehlerMeldungen.Sensor_nicht_vorhanden, antwort.FehlerCode());
+                Assert.Equal("Kein Sensor", antwort.Text());
             }
         }
     }

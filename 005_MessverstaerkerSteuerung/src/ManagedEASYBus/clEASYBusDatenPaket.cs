@@ -145,7 +145,8 @@ namespace ManagedEASYBus
             {
                 return EASYBusHilfsFunktionen.FloatAlsTextGenerieren(FloatWert(), IntegerWert());
             }
-            return SprachAusgabe.Text(privFehlerCode, FloatWert());
+            // SprachAusgabe hat für Sensor_nicht_vorhanden keinen Text; der erweiterte Code 100000001 liefert "Kein Sensor"
+            return SprachAusgabe.Text(privFehlerCode == eEASYBusFehlerMeldungen.Sensor_nicht_vorhanden ? eEASYBusFehlerMeldungen.RueckgabewertIstFehlercode : privFehlerCode, FloatWert());
         }
 
         public byte[] DatenBytes()

@@ -31,10 +31,7 @@ namespace ManagedEASYBus.EASYBusMessArten
         /// </summary>
         public static string Texte(eEASYBusMessArten inEASYBusMessArt)
         {
-            string strText = Enum.IsDefined(typeof(eEASYBusMessArten), inEASYBusMessArt)
-                ? Resources.ResourceManager.GetString("MessArt" + inEASYBusMessArt.ToString(), Resources.Culture)
-                : null;
-            return strText ?? Resources.MessArtUnbekannt;
+            return Resources.ResourceManager.GetString("MessArt" + inEASYBusMessArt.ToString(), Resources.Culture) ?? Resources.MessArtUnbekannt;
         }
     }
 }

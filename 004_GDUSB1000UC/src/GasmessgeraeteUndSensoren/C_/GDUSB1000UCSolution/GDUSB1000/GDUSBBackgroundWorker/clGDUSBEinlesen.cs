@@ -457,6 +457,7 @@ namespace GDUSB1000.GDUSBBackgroundWorker
             switch (this.privStoppBedingung)
             {
                 case eStoppBedingung.NichtStoppen_manuellerStopp:
+                case eStoppBedingung.LaengeNach5Sekunden:
                     return 0 < this.privui32StoppZeit && intsDauer.TotalSeconds >= this.privui32StoppZeit;
                 case eStoppBedingung.GößerAls:
                     return indblWert > this.privdblSchwellWert3;

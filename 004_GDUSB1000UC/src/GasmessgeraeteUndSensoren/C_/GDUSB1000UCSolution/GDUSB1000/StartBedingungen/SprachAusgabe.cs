@@ -49,6 +49,8 @@ namespace GDUSB1000.StartBedingungen
                     return Resources.Zwischen;
                 case eStartBedingungen.Außerhalb:
                     return Resources.Außerhalb;
+                case eStartBedingungen.kein:
+                    return Resources.KeineBedingung;
                 case eStartBedingungen.NichtStarten:
                 default:
                     return Resources.NichtStarten;

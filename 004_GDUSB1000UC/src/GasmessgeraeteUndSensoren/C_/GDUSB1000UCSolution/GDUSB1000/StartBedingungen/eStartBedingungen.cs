@@ -11,8 +11,6 @@ namespace GDUSB1000.StartBedingungen
         KleinerAls,         // Signal < Schwellwert 2
         Zwischen,           // Schwellwert 1 < Signal < Schwellwert 2
         Außerhalb,          // Signal < Schwellwert 1 oder Signal > Schwellwert 2
-
-        // Andere Schreibweisen
-        kein = NichtStarten,
+        kein,               // keine Bedingung (Tracheostoma-Modus): sofort starten
     }
 }

@@ -43,6 +43,10 @@ namespace GDUSB1000.StoppBedingungen
             {
                 case eStoppBedingung.NichtStoppen_manuellerStopp:
                     return Resources.NichtStoppenManuellerStopp;
+                case eStoppBedingung.LaengeNach5Sekunden:
+                    return Resources.LaengeNachStoppZeit;
+                case eStoppBedingung.kein:
+                    return Resources.KeineBedingung;
                 case eStoppBedingung.GößerAls:
                     return Resources.GrößerAls;
                 case eStoppBedingung.KleinerAls:

@@ -12,9 +12,7 @@ namespace GDUSB1000.StoppBedingungen
         KleinerAls,                     // Signal < Schwellwert 4
         Zwischen,                       // Schwellwert 3 < Signal < Schwellwert 4
         Außerhalb,                      // Signal < Schwellwert 3 oder Signal > Schwellwert 4
-
-        // Andere Schreibweisen
-        kein = NichtStoppen,
-        LaengeNach5Sekunden = NichtStoppen_manuellerStopp,
+        kein,                           // keine Bedingung (Tracheostoma-Modus): nur manueller Stopp
+        LaengeNach5Sekunden,            // Stopp nach der Stoppzeit (Schwellwert 5)
     }
 }

@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
-using System.Windows.Threading;
 using ZedGraph;
 using ManagedEASYBus.EASYBusSerienNummern;
 using EASYBusEinheiten = ManagedEASYBus.EASYBusEinheiten;
@@ -187,7 +186,7 @@ namespace USBMehrfachAusleseSoftware
                     }
                 }));
 
-                string[] arrDatenBanken = Directory.Exists(strPfad) ? Directory.GetFiles(strPfad, "*.db3") : new string[0];
+                string[] arrDatenBanken = Directory.GetFiles(strPfad, "*.db3");
                 Array.Sort(arrDatenBanken);
                 foreach (string strDatenBank in arrDatenBanken)
                 {

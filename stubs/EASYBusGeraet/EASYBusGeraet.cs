@@ -25,9 +25,9 @@ namespace EASYBusGeraet
         private static uint privSerienNummer;
         private static bool privFreigegeben;
 
-        // Einstellungen des Sensormoduls (Vorgaben aus frames.md)
+        // Einstellungen des Sensormoduls (Einheit 21 = mbar)
         private static double dblAnzeigeMin = -1000.0, dblAnzeigeMax = 2000.0, dblOffset = 0.0, dblSkalierung = 1.0;
-        private static int i32DezimalPunkt = 1, i32Einheit = 40, i32MessArt = 2, i32Hoehe = 0, i32HoeheAktiv = 0;
+        private static int i32DezimalPunkt = 1, i32Einheit = 21, i32MessArt = 2, i32Hoehe = 0, i32HoeheAktiv = 0;
         private const string privBezeichner = "GDUSB1000 Sensor";
         private static readonly Dictionary<int, int> privFunktionen = new Dictionary<int, int>
         {
@@ -152,11 +152,20 @@ namespace EASYBusGeraet
             return block;
         }
 
+        // Datenwort eines Blocks: x (auf der Leitung 255 - x) << 8 | y
+        private static int Wort(byte[] inBlock)
+        {
+            return (255 - inBlock[0]) << 8 | inBlock[1];
+        }
+
+        // Kopfblock [Adresse, Code << 4 | Länge << 1 | Richtung]; Länge 3 (mehr): bei einer Anfrage (Funktionsblock +) 4 Wertblöcke
         private static void BearbeiteRahmen(byte[] inKopf)
         {
             bool boolPruefungOk = PruefByte(inKopf[0], inKopf[1]) == inKopf[2];
-            List<byte> nutzDaten = new List<byte>();
-            for (int k = 0; boolPruefungOk && k < (inKopf[1] - 1) / 2; k++)
+            int i32Code = inKopf[1] >> 4;
+            int i32Laenge = (inKopf[1] >> 1) & 3;
+            List<int> worte = new List<int>();
+            for (int k = 0; boolPruefungOk && k < (i32Laenge < 3 ? i32Laenge : (i32Code == 15 ? 5 : 4)); k++)
             {
                 byte[] block = LeseBlock();
                 if (block == null)
@@ -164,17 +173,15 @@ namespace EASYBusGeraet
                     return;
                 }
                 boolPruefungOk = PruefByte(block[0], block[1]) == block[2];
-                nutzDaten.Add(block[0]);
-                nutzDaten.Add(block[1]);
+                worte.Add(Wort(block));
             }
             if (!boolPruefungOk)
             {
-                // Gepuffertes verwerfen, Antwort mit Status 1 (falsches Prüfbyte)
+                // Gestörter Rahmen: Gepuffertes verwerfen und nicht antworten (das Modul weiß nicht, ob es gemeint ist)
                 byte b;
                 while (privEingang.TryTake(out b, 50))
                 {
                 }
-                Antworte(privModulAdresse, 0x1000, 0.0, 0);
                 return;
             }
 
@@ -193,119 +200,130 @@ namespace EASYBusGeraet
                 return; // anderes Modul: keine Antwort
             }
 
-            byte[] daten = nutzDaten.ToArray();
-            int i32Befehl = daten.Length >= 2 ? BitConverter.ToUInt16(daten, 0) & 0x0FFF : 0;
-            double dblWert = daten.Length >= 10 ? BitConverter.ToDouble(daten, 2) : 0.0;
-            int i32Rest = daten.Length >= 10 ? 10 : 2;
-            int i32Wert = daten.Length - i32Rest == 4 ? BitConverter.ToInt32(daten, i32Rest)
-                : daten.Length - i32Rest == 2 ? BitConverter.ToInt16(daten, i32Rest) : 0;
+            // Lange Nachricht: Befehl 0xF00 + Funktionsnummer aus dem Block nach dem Kopf
+            int i32Befehl = i32Code < 15 ? i32Code : 0xF00 | (worte.Count > 0 ? worte[0] >> 8 : 0);
+            int i32Werte = i32Code < 15 ? 0 : 1;
+            double dblWert = worte.Count - i32Werte == 4 ? KommaWertLesen(worte[i32Werte] << 16 | worte[i32Werte + 1]) : 0.0;
+            int i32Wert = worte.Count - i32Werte == 4 ? worte[i32Werte + 2] << 16 | worte[i32Werte + 3] : 0;
 
-            double dblAntwort;
-            int i32Antwort;
-            int i32Status = Befehl(i32Befehl, dblWert, i32Wert, bytAntwortAdresse == privWerksAdresse, out dblAntwort, out i32Antwort);
-            Antworte(bytAntwortAdresse, (ushort)(i32Befehl | (i32Status << 12)), dblAntwort, i32Antwort);
+            int[] antwortWerte = Befehl(i32Befehl, dblWert, i32Wert, bytAntwortAdresse == privWerksAdresse);
+            if (antwortWerte != null)
+            {
+                Antworte(bytAntwortAdresse, i32Befehl, antwortWerte);
+            }
         }
 
-        // Führt einen Befehl aus; liefert das Status-Nibble (0 OK, 2 unbekannt, 3 Wert nicht erlaubt)
-        private static int Befehl(int inBefehl, double inWert, int inI32Wert, bool inWerksAdresse, out double outWert, out int outI32Wert)
+        // 32-Bit-Wert: Dezimalstellen = oberste 5 Bits - 15, Wert = untere 27 Bits mit Vorzeichen (Bit 26) + 0x02000000
+        private static double KommaWertLesen(int inWert)
         {
-            outWert = 0.0;
-            outI32Wert = 0;
+            int i32Roh = inWert & 0x07FFFFFF;
+            int i32Wert = (i32Roh >= 0x04000000 ? i32Roh - 0x08000000 : i32Roh) + 0x02000000;
+            return i32Wert / Math.Pow(10, ((inWert >> 27) & 0x1F) - 15);
+        }
+
+        private static int KommaWert(double inWert, int inDezimalstellen)
+        {
+            int i32Wert = (int)Math.Round(inWert * Math.Pow(10, inDezimalstellen)) - 0x02000000;
+            return (inDezimalstellen + 15) << 27 | (i32Wert & 0x07FFFFFF);
+        }
+
+        // Führt einen Befehl aus; liefert die 32-Bit-Werte der Antwort oder null (unbekannt oder Wert nicht erlaubt: keine Antwort)
+        private static int[] Befehl(int inBefehl, double inWert, int inI32Wert, bool inWerksAdresse)
+        {
             switch (inBefehl)
             {
                 case 0:
                     if (File.Exists(privAbgestecktDatei))
                     {
-                        outWert = 100000001; // Sensor nicht vorhanden
+                        return new[] { 15 << 27 | (0x07F5E100 + 16352 + 1) }; // Fehler 1: Sensor nicht vorhanden
                     }
-                    else
-                    {
-                        double dblMesswert = (500.0 + 400.0 * Math.Sin(2 * Math.PI * (DateTime.UtcNow - privStartZeit).TotalSeconds / 10.0) + dblOffset) * dblSkalierung;
-                        outWert = Math.Round(Math.Min(dblAnzeigeMax, Math.Max(dblAnzeigeMin, dblMesswert)), i32DezimalPunkt);
-                    }
-                    outI32Wert = i32DezimalPunkt;
-                    return 0;
-                case 1: outI32Wert = (int)privSerienNummer; return 0;
-                case 2: outI32Wert = 0x0100; return 0;
-                case 3: return 0;
-                case 36: dblAnzeigeMin = inWert; i32DezimalPunkt = inI32Wert; goto case 4;
-                case 4: case 8: outWert = dblAnzeigeMin; outI32Wert = i32DezimalPunkt; return 0;
-                case 37: dblAnzeigeMax = inWert; i32DezimalPunkt = inI32Wert; goto case 5;
-                case 5: case 9: outWert = dblAnzeigeMax; outI32Wert = i32DezimalPunkt; return 0;
-                case 38: i32Einheit = inI32Wert; goto case 6;
-                case 6: case 10: outI32Wert = i32Einheit; return 0;
-                case 39: i32MessArt = inI32Wert; goto case 7;
-                case 7: case 11: outI32Wert = i32MessArt; return 0;
-                case 44: dblOffset = inWert; goto case 12;
-                case 12: outWert = dblOffset; outI32Wert = i32DezimalPunkt; return 0;
-                case 45: dblSkalierung = inWert; goto case 13;
-                case 13: outWert = dblSkalierung; outI32Wert = 3; return 0;
-                case 46: i32Hoehe = inI32Wert; goto case 14;
-                case 14: outI32Wert = i32Hoehe; return 0;
-                case 47: i32HoeheAktiv = inI32Wert; goto case 15;
-                case 15: outWert = 32; outI32Wert = i32HoeheAktiv; return 0;
-                case 24: outI32Wert = privModulAdresse; return 0;
-                case 4088:
-                    // Gerätespezifische Funktion: Float = Funktionsnummer (+256 = schreiben), Int = Wert
+                    double dblMesswert = (500.0 + 400.0 * Math.Sin(2 * Math.PI * (DateTime.UtcNow - privStartZeit).TotalSeconds / 10.0) + dblOffset) * dblSkalierung;
+                    return new[] { KommaWert(Math.Min(dblAnzeigeMax, Math.Max(dblAnzeigeMin, dblMesswert)), i32DezimalPunkt) };
+                case 12: return new[] { (int)privSerienNummer };
+                case 0xFFE: return new[] { 0x0100 };
+                case 3: return new[] { 0 };
+                case 0xF20: dblAnzeigeMin = inWert; i32DezimalPunkt = inI32Wert; goto case 0xFC8;
+                case 0xFC8: case 0xFB0: return new[] { KommaWert(dblAnzeigeMin, i32DezimalPunkt) };
+                case 0xF21: dblAnzeigeMax = inWert; i32DezimalPunkt = inI32Wert; goto case 0xFC9;
+                case 0xFC9: case 0xFB1: return new[] { KommaWert(dblAnzeigeMax, i32DezimalPunkt) };
+                case 0xF22: i32Einheit = inI32Wert; goto case 0xFCA;
+                case 0xFCA: case 0xF11: return new[] { i32Einheit };
+                case 0xF23: i32MessArt = inI32Wert; goto case 0xF10;
+                case 0xF10: case 0xF12: return new[] { i32MessArt };
+                case 0xF24: dblOffset = inWert; goto case 0xFD8;
+                case 0xFD8: return new[] { KommaWert(dblOffset, i32DezimalPunkt) };
+                case 0xF25: dblSkalierung = inWert; goto case 0xFD6;
+                case 0xFD6: return new[] { KommaWert(dblSkalierung, 3) };
+                case 0xF26: i32Hoehe = inI32Wert; goto case 0xF13;
+                case 0xF13: return new[] { i32Hoehe };
+                case 0xF27: i32HoeheAktiv = inI32Wert; goto case 0xF14;
+                case 0xF14: return new[] { i32HoeheAktiv };
+                case 0xF15: return new[] { (int)privModulAdresse };
+                case 0xFF8:
+                    // Gerätespezifische Funktion: erster Wert = Funktionsnummer (+256 = schreiben), zweiter = Wert
                     int i32Funktion = (int)inWert % 256;
                     if (!privFunktionen.ContainsKey(i32Funktion))
                     {
-                        return 2;
+                        return null;
                     }
                     if (inWert >= 256)
                     {
                         privFunktionen[i32Funktion] = inI32Wert;
                     }
-                    outWert = inWert;
-                    outI32Wert = privFunktionen[i32Funktion];
-                    return 0;
-                case 4094:
-                    // InterneProgrammierungFreigeben: Code 0xFFFFFFFD
+                    return new[] { KommaWert(inWert, 0), privFunktionen[i32Funktion] };
+                case 0xF2F:
+                    // Interne Programmierung freigeben: Code 0xFFFFFFFD
                     if (inI32Wert != unchecked((int)0xFFFFFFFD))
                     {
-                        return 3;
+                        return null;
                     }
                     privFreigegeben = true;
-                    return 0;
-                case 4032: case 4033: case 4095: case 3970: case 3971:
-                    // Werksprogrammierung: nur an Adresse 0xFD nach der Freigabe; Float >= 256 = schreiben
+                    return new[] { 0 };
+                case 0xFC0: case 0xFC1: case 0xFFF: case 0xF82: case 0xF83:
+                    // Werksprogrammierung: nur an Adresse 0xFD nach der Freigabe; Wert >= 256 = schreiben
                     if (!inWerksAdresse)
                     {
-                        return 2;
+                        return null;
                     }
                     string strSchluessel = inBefehl + "/" + (inWert >= 256 ? inWert - 256 : inWert);
                     if (inWert >= 256)
                     {
                         privWerksRegister[strSchluessel] = inI32Wert;
                     }
-                    outWert = inWert;
-                    privWerksRegister.TryGetValue(strSchluessel, out outI32Wert);
-                    return 0;
+                    int i32Register;
+                    privWerksRegister.TryGetValue(strSchluessel, out i32Register);
+                    return new[] { i32Register };
                 default:
-                    if (inBefehl >= 16 && inBefehl <= 23)
+                    if (inBefehl >= 0xF18 && inBefehl <= 0xF1F)
                     {
                         // Bezeichner: zwei Zeichen je Register, unteres Byte = erstes Zeichen
-                        int i = 2 * (inBefehl - 16);
-                        outI32Wert = privBezeichner[i] | (privBezeichner[i + 1] << 8);
-                        return 0;
+                        int i = 2 * (inBefehl - 0xF18);
+                        return new[] { privBezeichner[i] | (privBezeichner[i + 1] << 8) };
                     }
-                    return 2;
+                    return null;
             }
         }
 
-        // Antwort: Kopfblock + 7 Blöcke (Befehlswort, double, int32), alles little-endian
-        private static void Antworte(byte inAdresse, ushort inBefehlsWort, double inWert, int inI32Wert)
+        // Antwort: Kopfblock (Richtung 1), bei einer langen Nachricht der Funktionsblock, dann je Wert zwei Worte
+        private static void Antworte(byte inAdresse, int inBefehl, int[] inWerte)
         {
-            List<byte> nutzDaten = new List<byte>();
-            nutzDaten.AddRange(BitConverter.GetBytes(inBefehlsWort));
-            nutzDaten.AddRange(BitConverter.GetBytes(inWert));
-            nutzDaten.AddRange(BitConverter.GetBytes(inI32Wert));
-            List<byte> rahmen = new List<byte>();
-            byte[] kopf = { (byte)(255 - inAdresse), (byte)(nutzDaten.Count + 1) };
-            rahmen.AddRange(new[] { kopf[0], kopf[1], PruefByte(kopf[0], kopf[1]) });
-            for (int i = 0; i < nutzDaten.Count; i += 2)
+            List<int> worte = new List<int>();
+            if (inBefehl >= 0xF00)
             {
-                rahmen.AddRange(new[] { nutzDaten[i], nutzDaten[i + 1], PruefByte(nutzDaten[i], nutzDaten[i + 1]) });
+                worte.Add((inBefehl & 0xFF) << 8);
+            }
+            foreach (int i32Wert in inWerte)
+            {
+                worte.Add((i32Wert >> 16) & 0xFFFF);
+                worte.Add(i32Wert & 0xFFFF);
+            }
+            int i32Code = inBefehl >= 0xF00 ? 15 : inBefehl;
+            worte.Insert(0, inAdresse << 8 | i32Code << 4 | Math.Min(worte.Count, 3) << 1 | 1);
+            List<byte> rahmen = new List<byte>();
+            foreach (int i32Wort in worte)
+            {
+                byte x = (byte)(255 - (i32Wort >> 8)), y = (byte)i32Wort;
+                rahmen.AddRange(new[] { x, y, PruefByte(x, y) });
             }
             privAusgang.Write(rahmen.ToArray(), 0, rahmen.Count);
             privAusgang.Flush();

@@ -13,6 +13,7 @@ using GDUSB1000.StartBedingungen;
 using GDUSB1000.StoppBedingungen;
 using ManagedEASYBus;
 using ManagedEASYBus.EASYBusBefehle;
+using ManagedEASYBus.EASYBusEinheiten;
 using ManagedEASYBus.EASYBusFehlerMeldungen;
 using ManagedEASYBus.EASYBusPegelWandler;
 using ManagedEASYBus.EASYBusSerienNummern;
@@ -84,7 +85,7 @@ namespace USBScanSoft.Tests
                 Uebertragung min = lst.Single(u => u.Befehl == eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_Min);
                 Assert.Equal(Tuple.Create(-1000.0, 1), Tuple.Create(min.Float, min.Integer));
                 Assert.Equal(2000.0, lst.Single(u => u.Befehl == eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_Max).Float);
-                Assert.Equal(40, lst.Single(u => u.Befehl == eEASYBusBefehl.ACHTUNG_NUR_TEST_MesseEinheiten).Integer);
+                Assert.Equal((int)eEASYBusEinheiten.mbar, lst.Single(u => u.Befehl == eEASYBusBefehl.ACHTUNG_NUR_TEST_MesseEinheiten).Integer);
                 Uebertragung zyklus = lst.Single(u => u.Befehl == eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_GeraeetespezifischeFunktion
                                                    && u.AnfrageFloat == (double)eGeraeetespezifischeFunktion.ObserverModus);
                 Assert.Equal(eEASYBusFehlerMeldungen.OK, zyklus.Fehler);

@@ -21,9 +21,10 @@ namespace USBScanSoft.Tests
 
             Assert.Equal(eEASYBusFehlerMeldungen.OK, Paket.AntwortErmitteln());
             Assert.Equal(1, Paket.Adresse());
-            Assert.Equal((eEASYBusBefehl)0x71, Paket.EASYBusBefehl());
-            Assert.Equal(28406, Paket.IntegerWert());
-            Assert.Equal(0.0, Paket.FloatWert());
+            Assert.Equal(eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_A, Paket.EASYBusBefehl());
+            Assert.Equal(24.14, Paket.FloatWert());
+            Assert.Equal(2, Paket.IntegerWert());
+            Assert.Equal("24.14", Paket.Text().Replace(',', '.'));
 
             arrRahmen[5] ^= 0x01;
             Paket.EASYBusDatenPaket(arrRahmen, 9);
@@ -31,16 +32,39 @@ namespace USBScanSoft.Tests
         }
 
         [Fact]
-        public void AnfrageRahmenHatKopfblockBefehlWerteUndPruefbytes()
+        public void AnfragenWerdenImRahmenDesBussesGebildetUndIhreWerteZurueckgelesen()
         {
             clEASYBusDatenPaket Paket = new clEASYBusDatenPaket();
 
-            Paket.EASYBusDatenPaket(1, eEASYBusBefehl.EASYBusBefehlSerienNummerBefehl, ePegelWandler.EASYBusPegelWandlerEASYBus);
-            Assert.Equal(new byte[] { 0xFE, 0x03, 0x34, 0x01, 0x00, 0xEA }, Paket.DatenBytes());
+            Paket.EASYBusDatenPaket(1, eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_A, ePegelWandler.EASYBusPegelWandlerEASYBus);
+            Assert.Equal(new byte[] { 0xFE, 0x00, 0x3D }, Paket.DatenBytes());
 
-            Paket.EASYBusDatenPaket(1, eEASYBusBefehl.EASYBusBefehlNullLinieOffsetSetzen, 1.5, -3, ePegelWandler.EASYBusPegelWandlerEASYBus);
-            Assert.Equal(new byte[] { 0xFE, 0x0F, 0x10, 0x2C, 0x00, 0xAD, 0x00, 0x00, 0xFF, 0x00, 0x00, 0xFF,
-                                      0x00, 0x00, 0xFF, 0xF8, 0x3F, 0xFE, 0xFD, 0xFF, 0xF1, 0xFF, 0xFF, 0xDB }, Paket.DatenBytes());
+            Paket.EASYBusDatenPaket(1, eEASYBusBefehl.EASYBusBefehlAnzeigeBereichEinheitAbfragen, ePegelWandler.EASYBusPegelWandlerEASYBus);
+            Assert.Equal(new byte[] { 0xFE, 0xF2, 0xED, 0x35, 0x00, 0x47 }, Paket.DatenBytes());
+
+            // Wie GDUSB1000WertSetzen eine Anfrage des UserControls liest: Befehl, FloatWert und IntegerWert
+            Paket.EASYBusDatenPaket(1, eEASYBusBefehl.TiefPassfilterWert, 346.0, -3, ePegelWandler.Nicht_Vorhanden);
+            Assert.Equal(18, Paket.AnzahlDerVorhandeneDatenBytes());
+            Assert.Equal(eEASYBusBefehl.TiefPassfilterWert, Paket.EASYBusBefehl());
+            Assert.Equal(346.0, Paket.FloatWert());
+            Assert.Equal(-3, Paket.IntegerWert());
+            Paket.EASYBusDatenPaket(1, eEASYBusBefehl.AnzeigeWertOffset, -1.25, 0, ePegelWandler.Nicht_Vorhanden);
+            Assert.Equal(-1.25, Paket.FloatWert());
+        }
+
+        [Fact]
+        public void FehlerStattWertGibtErweitertenCode()
+        {
+            // 16 Bit: 32755 = Dezimalstellen 1, untere 14 Bits 16371 = Fehler 19 (Aufzeichnung beendet)
+            clEASYBusDatenPaket Paket = new clEASYBusDatenPaket();
+            Paket.EASYBusDatenPaket(new byte[] { 0xFE, 0x03, 0x34, 0x80, 0xF3, 0x9E }, 6);
+            Assert.Equal(eEASYBusFehlerMeldungen.RueckgabewertIstFehlercode, Paket.FehlerCode());
+            Assert.Equal(100000019.0, Paket.FloatWert());
+            Assert.Equal("Aufzeichnung beendet", Paket.Text());
+
+            // Ein Rahmen, dem Blöcke fehlen, hat die falsche Länge
+            Paket.EASYBusDatenPaket(new byte[] { 0xFE, 0x05, 0x26, 0x71, 0x00, 0x48 }, 6);
+            Assert.Equal(eEASYBusFehlerMeldungen.FalscheNachrichtenLaenge, Paket.FehlerCode());
         }
 
         [Fact]

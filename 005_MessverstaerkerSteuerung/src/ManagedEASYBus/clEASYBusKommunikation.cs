@@ -131,7 +131,7 @@ namespace ManagedEASYBus
         }
 
         /// <summary>
-        /// Liest die Antwort auf das gesendete Paket: Kopfblock, daraus die Länge, dann den Rest.
+        /// Liest die Antwort auf das gesendete Paket Block für Block, bis der Rahmen nach seinem Kopf vollständig ist.
         /// Keine vollständige Antwort in 1000 ms: SensormodulAntwortetNicht; andere Adresse als die
         /// angefragte (außer an alle, 255): RueckgeleseneAdresseFalsch.
         /// </summary>
@@ -144,27 +144,23 @@ namespace ManagedEASYBus
                 return Antwort;
             }
             Stopwatch swZeit = Stopwatch.StartNew();
-            byte[] arrKopf = new byte[3];
-            if (!BytesLesen(arrKopf, swZeit))
+            byte[] arrBlock = new byte[3];
+            while (Antwort.FehlendeBloecke() > 0)
             {
-                Antwort.FehlerCode(eEASYBusFehlerMeldungen.SensormodulAntwortetNicht);
-                return Antwort;
-            }
-            Antwort.BytesAnhaengen(arrKopf, 3);
-            if (Antwort.AntwortErmitteln() != eEASYBusFehlerMeldungen.CRCCodeFalsch)
-            {
-                byte[] arrRest = new byte[3 * ((arrKopf[1] - 1) / 2)];
-                if (!BytesLesen(arrRest, swZeit))
+                if (!BytesLesen(arrBlock, swZeit))
                 {
                     Antwort.FehlerCode(eEASYBusFehlerMeldungen.SensormodulAntwortetNicht);
                     return Antwort;
                 }
-                Antwort.BytesAnhaengen(arrRest, arrRest.Length);
-                if (Antwort.AntwortErmitteln() != eEASYBusFehlerMeldungen.CRCCodeFalsch
-                    && inGesendetesDatenPaket.Adresse() != 255 && Antwort.Adresse() != inGesendetesDatenPaket.Adresse())
+                Antwort.BytesAnhaengen(arrBlock, 3);
+                if (Antwort.AntwortErmitteln() == eEASYBusFehlerMeldungen.CRCCodeFalsch)
                 {
-                    Antwort.FehlerCode(eEASYBusFehlerMeldungen.RueckgeleseneAdresseFalsch);
+                    return Antwort;
                 }
+            }
+            if (inGesendetesDatenPaket.Adresse() != 255 && Antwort.Adresse() != inGesendetesDatenPaket.Adresse())
+            {
+                Antwort.FehlerCode(eEASYBusFehlerMeldungen.RueckgeleseneAdresseFalsch);
             }
             return Antwort;
         }

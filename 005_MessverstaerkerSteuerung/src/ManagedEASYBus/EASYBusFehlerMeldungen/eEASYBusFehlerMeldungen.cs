@@ -77,7 +77,7 @@ namespace ManagedEASYBus.EASYBusFehlerMeldungen
         UnbekannterFehlerCode,
 
         // Weitere Meldungen (ohne eigenen Text in SprachAusgabe)
-        EASYBusFehlerBefehlUnbekannt = 100,             // Statusnibble 2 der Antwort
+        EASYBusFehlerBefehlUnbekannt = 100,
         EASYBusFehlerZB3ByteIntUnerwartetesFehlerbyte,  // Startwert vor dem Einlesen
         gerätLieferUnzureichend,                        // Startwert der Bereiche (mit 100000022)
         Kommunikationsfehler,
@@ -90,7 +90,7 @@ namespace ManagedEASYBus.EASYBusFehlerMeldungen
         nichtInitialisiert = NichtInitialisiert,
         Wert_nicht_eingelesen = NichtInitialisiert,
         ERR_AD_FUELLSTAND_OHNE_SENSOR = Sensor_nicht_vorhanden,
-        FEHLER_ROSEN_SCHLÜSSEL_UNGÜLTIG = WertAusserhalbDesGueltigenBereichs, // falscher Freigabecode: Statusnibble 3
+        FEHLER_ROSEN_SCHLÜSSEL_UNGÜLTIG = WertAusserhalbDesGueltigenBereichs,
         wartet_auf_Pcode = RueckgabewertIstFehlercode,                         // mit 100000022: noch keine Daten
     }
 

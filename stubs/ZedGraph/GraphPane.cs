@@ -1,5 +1,5 @@
 // Stand-in: steht für GraphPane, Achsen und Skalen der Diagrammbibliothek ZedGraph.
-// Die Umrechnung Skalenwert <-> Pixel geht linear über die ganze Fläche des Steuerelements.
+// Die Umrechnung Skalenwert <-> Pixel geht linear über die Diagrammfläche: das Steuerelement ohne den Streifen links für die Y-Achse.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -16,6 +16,8 @@ namespace ZedGraph
     {
         // Fangradius in Pixeln für FindNearestPoint/FindNearestObject
         private const double privdblFangRadius = 7;
+        // Breite des Streifens links der Diagrammfläche, in dem die Y-Achse liegt
+        private const int privi32YAchsenBreite = 60;
         private readonly Control privctlDiagramm;
 
         internal GraphPane(Control inDiagramm)
@@ -41,9 +43,19 @@ namespace ZedGraph
             return liKurve;
         }
 
+        // Diagrammfläche (Chart.Rect)
+        internal Rectangle Diagrammfläche
+        {
+            get
+            {
+                Rectangle recFläche = privctlDiagramm.ClientRectangle;
+                return Rectangle.FromLTRB(recFläche.Left + privi32YAchsenBreite, recFläche.Top, recFläche.Right, recFläche.Bottom);
+            }
+        }
+
         public PointF GeneralTransform(double x, double y, CoordType coord)
         {
-            Rectangle recFläche = privctlDiagramm.ClientRectangle;
+            Rectangle recFläche = Diagrammfläche;
             Scale sklX = XAxis.Scale;
             Scale sklY = CoordType.AxisXY2Scale == coord ? Y2Axis.Scale : YAxis.Scale;
             return new PointF((float)(recFläche.Left + (x - sklX.Min) / (sklX.Max - sklX.Min) * recFläche.Width),
@@ -52,7 +64,7 @@ namespace ZedGraph
 
         public void ReverseTransform(PointF ptF, out double x, out double y)
         {
-            Rectangle recFläche = privctlDiagramm.ClientRectangle;
+            Rectangle recFläche = Diagrammfläche;
             x = XAxis.Scale.Min + (ptF.X - recFläche.Left) / recFläche.Width * (XAxis.Scale.Max - XAxis.Scale.Min);
             y = YAxis.Scale.Min + (recFläche.Bottom - ptF.Y) / recFläche.Height * (YAxis.Scale.Max - YAxis.Scale.Min);
         }
@@ -84,7 +96,7 @@ namespace ZedGraph
 
         /// <summary>
         /// Sucht zuerst ein sichtbares TextObj am Mauszeiger (index = Platz in GraphObjList),
-        /// sonst den nächsten Kurvenpunkt (Objekt = Kurve, index = Punkt). Achsen haben ohne Zeichnung keine Fläche.
+        /// sonst links der Diagrammfläche die YAxis, sonst den nächsten Kurvenpunkt (Objekt = Kurve, index = Punkt).
         /// </summary>
         public bool FindNearestObject(PointF mousePt, Graphics g, out object nearestObj, out int index)
         {
@@ -92,6 +104,11 @@ namespace ZedGraph
             if (0 <= index)
             {
                 nearestObj = GraphObjList[index];
+                return true;
+            }
+            if (mousePt.X < Diagrammfläche.Left && privctlDiagramm.ClientRectangle.Contains(Point.Round(mousePt)))
+            {
+                nearestObj = YAxis;
                 return true;
             }
             bool bGefunden = FindNearestPoint(mousePt, out CurveItem ciKurve, out index);
@@ -202,23 +219,33 @@ namespace ZedGraph
     }
 
     /// <summary>
-    /// Ein Zustand des Zoomstapels: die Grenzen der X-Achse.
+    /// Ein Zustand des Zoomstapels: die Grenzen der X- und der Y-Achse.
     /// </summary>
     public class ZoomState
     {
+        private readonly Scale privsklYAchse;
+
         internal ZoomState(GraphPane inPane)
         {
-            xAxis = new Scale { Min = inPane.XAxis.Scale.Min, Max = inPane.XAxis.Scale.Max, MinAuto = inPane.XAxis.Scale.MinAuto, MaxAuto = inPane.XAxis.Scale.MaxAuto };
+            xAxis = privSkalaKopieren(inPane.XAxis.Scale, new Scale());
+            privsklYAchse = privSkalaKopieren(inPane.YAxis.Scale, new Scale());
         }
 
         public Scale xAxis { get; }
 
         internal void Anwenden(GraphPane inPane)
         {
-            inPane.XAxis.Scale.Min = xAxis.Min;
-            inPane.XAxis.Scale.Max = xAxis.Max;
-            inPane.XAxis.Scale.MinAuto = xAxis.MinAuto;
-            inPane.XAxis.Scale.MaxAuto = xAxis.MaxAuto;
+            privSkalaKopieren(xAxis, inPane.XAxis.Scale);
+            privSkalaKopieren(privsklYAchse, inPane.YAxis.Scale);
+        }
+
+        private static Scale privSkalaKopieren(Scale inQuelle, Scale inZiel)
+        {
+            inZiel.Min = inQuelle.Min;
+            inZiel.Max = inQuelle.Max;
+            inZiel.MinAuto = inQuelle.MinAuto;
+            inZiel.MaxAuto = inQuelle.MaxAuto;
+            return inZiel;
         }
     }
 

@@ -1,5 +1,7 @@
 // Stand-in: steht für das WinForms-Diagrammsteuerelement ZedGraphControl der Bibliothek ZedGraph.
 // Hält nur die Daten, die das Programm liest und schreibt; gezeichnet wird nichts.
+using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace ZedGraph
@@ -16,6 +18,9 @@ namespace ZedGraph
         public event ZoomEventHandler ZoomEvent;
         // Lösen die Bildlaufleisten aus, die der Stand-in nicht hat.
         public event ScrollDoneHandler ScrollDoneEvent;
+
+        // Beginn eines Zoomrahmens (linke Maustaste), sonst null
+        private Point? privptZoomBeginn;
 
         public ZedGraphControl()
         {
@@ -87,10 +92,36 @@ namespace ZedGraph
             ZoomEvent?.Invoke(this, zsAlterZustand, inNeuerZustand);
         }
 
+        /// <summary>
+        /// Zieht die X-Achse auf den mit der Maus aufgezogenen Bereich, legt den alten Zustand auf den Zoomstapel und meldet ZoomEvent.
+        /// </summary>
+        private void privZoomen(Point inEnde)
+        {
+            Rectangle recFläche = GraphPane.Diagrammfläche;
+            int i32EndeX = Math.Max(recFläche.Left, Math.Min(recFläche.Right, inEnde.X));
+            // ein Klick ist kein Zoomrahmen
+            if (Math.Abs(i32EndeX - privptZoomBeginn.Value.X) > 4)
+            {
+                GraphPane.ReverseTransform(privptZoomBeginn.Value, out double dblX1, out _);
+                GraphPane.ReverseTransform(new PointF(i32EndeX, inEnde.Y), out double dblX2, out _);
+                ZoomState zsAlterZustand = new ZoomState(GraphPane);
+                GraphPane.ZoomStack.Push(zsAlterZustand);
+                GraphPane.XAxis.Scale.Min = Math.Min(dblX1, dblX2);
+                GraphPane.XAxis.Scale.MinAuto = false;
+                GraphPane.XAxis.Scale.Max = Math.Max(dblX1, dblX2);
+                GraphPane.XAxis.Scale.MaxAuto = false;
+                ZoomEvent?.Invoke(this, zsAlterZustand, new ZoomState(GraphPane));
+            }
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            MouseDownEvent?.Invoke(this, e);
+            bool bBehandelt = null != MouseDownEvent && MouseDownEvent(this, e);
+            if (!bBehandelt && MouseButtons.Left == e.Button && IsEnableHZoom && GraphPane.Diagrammfläche.Contains(e.Location))
+            {
+                privptZoomBeginn = e.Location;
+            }
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -103,6 +134,11 @@ namespace ZedGraph
         {
             base.OnMouseUp(e);
             MouseUpEvent?.Invoke(this, e);
+            if (null != privptZoomBeginn && MouseButtons.Left == e.Button)
+            {
+                privZoomen(e.Location);
+                privptZoomBeginn = null;
+            }
         }
     }
 }

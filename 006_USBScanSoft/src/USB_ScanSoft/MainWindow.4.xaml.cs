@@ -501,6 +501,12 @@ namespace USBMehrfachAusleseSoftware
                             for (int i32Punkt = 0; i32Punkt < crvItem.Points.Count; i32Punkt++)
                             {
                                 PointPair ppPunkt = crvItem.Points[i32Punkt];
+                                // drei Punkte (MIN, Mittelwert, MAX) eines Bereichs: eine Zeile mit dem Mittelwert
+                                if (i32Punkt + 2 < crvItem.Points.Count && crvItem.Points[i32Punkt + 2].X == ppPunkt.X)
+                                {
+                                    ppPunkt = crvItem.Points[i32Punkt + 1];
+                                    i32Punkt += 2;
+                                }
                                 if (ppPunkt.X < dblVon || ppPunkt.X > dblBis)
                                 {
                                     continue;

@@ -328,7 +328,7 @@ namespace USBMehrfachAusleseSoftware
                                                                  "AND std.\"messwert\" = (\r\n" +
                                                                  "SELECT MIN(min.\"messwert\")\r\n" +
                                                                  "FROM messwerte min\r\n" +
-                                                                 "WHERE min.\"id\" BETWEEN @low AND @high)\r\n" +
+                                                                 "WHERE min.\"id\" BETWEEN @low AND @high AND min.\"messwertfehlercode\" = 0)\r\n" +
                                                                  "ORDER BY std.\"id\"\r\n" +
                                                                  "ASC LIMIT 1;";
                                                 command.CommandText = strSqlKommando;
@@ -355,7 +355,7 @@ namespace USBMehrfachAusleseSoftware
                                                                  "AND std.\"messwert\" = (\r\n" +
                                                                  "SELECT MAX(max.\"messwert\")\r\n" +
                                                                  "FROM messwerte max\r\n" +
-                                                                 "WHERE max.\"id\" BETWEEN @low AND @high)\r\n" +
+                                                                 "WHERE max.\"id\" BETWEEN @low AND @high AND max.\"messwertfehlercode\" = 0)\r\n" +
                                                                  "ORDER BY std.\"id\"\r\n" +
                                                                  "ASC LIMIT 1;";
                                                 command.CommandText = strSqlKommando;

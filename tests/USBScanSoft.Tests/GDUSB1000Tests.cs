@@ -54,7 +54,7 @@ namespace USBScanSoft.Tests
             return lst;
         }
 
-        private static void Warten(Func<bool> inBedingung)
+        internal static void Warten(Func<bool> inBedingung)
         {
             for (int i = 0; i < 600 && !inBedingung(); i++)
             {
@@ -120,7 +120,7 @@ namespace USBScanSoft.Tests
         }
 
         /// <summary>Eine Aufzeichnung mit 100 ms Zyklus im Ordner eines Stand-ins; liefert die Messwert-Events.</summary>
-        private sealed class Aufzeichnung : IDisposable
+        internal sealed class Aufzeichnung : IDisposable
         {
             public readonly GeraetStandIn StandIn;
             public readonly clGDUSBEinlesen GDUSB;

@@ -260,7 +260,7 @@ namespace USBMehrfachAusleseSoftware
                         }
                     }
                     // Letzte Messung beendet?
-                    bool bAllesBeendet = false;
+                    bool bAllesBeendet = 0 < privi32LaufendeGDUSBAufzeichnungen;
                     foreach (clGDUSBEinlesen cl in privArrGDUSB1000)
                     {
                         if (cl.AufzeichnungLäuft)

@@ -61,6 +61,7 @@ namespace GDUSB1000.GDUSBBackgroundWorker
         private volatile bool privbThreadsBeenden;
         private Thread privthAufzeichnung;
         private Thread privthSchreiben;
+        private Thread privthGespeicherteAufzeichnung;                                     // Aufzeichnung, deren Schreib-Thread gestartet ist
         private ulong privui64DatenIndex;
 
         private string privstrDateiPfad = "";
@@ -154,6 +155,12 @@ namespace GDUSB1000.GDUSBBackgroundWorker
         {
             get
             {
+                // je Aufzeichnung ein Schreib-Thread: ein weiteres Lesen während oder nach dem Schreiben startet keinen
+                if (this.privthGespeicherteAufzeichnung == this.privthAufzeichnung)
+                {
+                    return true;
+                }
+                this.privthGespeicherteAufzeichnung = this.privthAufzeichnung;
                 this.privbSchreibeThreadLäuft = true;
                 this.privthSchreiben = new Thread(MessWerteSchreiben);
                 this.privthSchreiben.IsBackground = true;

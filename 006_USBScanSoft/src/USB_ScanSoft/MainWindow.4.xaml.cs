@@ -392,7 +392,10 @@ namespace USBMehrfachAusleseSoftware
                             foreach (object objGerät in tvVerfuegbareGDUSBs.Items)
                             {
                                 GDUSB1000UC.GDUSB1000UserControl ucGerät = objGerät as GDUSB1000UC.GDUSB1000UserControl;
-                                if (null != ucGerät && null != ucGerät.GDUSB1000Eigenschaften && strSerienNummer == clEASYBusSerienNummern.SerienNummerAlsString(ucGerät.SerienNummer))
+                                // ein Gerät, dessen Seriennummer nie gelesen wurde (Sensormodul antwortet nicht), hat keine: überspringen
+                                if (null != ucGerät && null != ucGerät.GDUSB1000Eigenschaften
+                                    && ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == ucGerät.GDUSB1000Eigenschaften.SerienNummerLesen(out _)
+                                    && strSerienNummer == clEASYBusSerienNummern.SerienNummerAlsString(ucGerät.SerienNummer))
                                 {
                                     int i32DezimalPunktPosition;
                                     EASYBusEinheiten.eEASYBusEinheiten eEinheit;

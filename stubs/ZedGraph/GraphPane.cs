@@ -122,11 +122,11 @@ namespace ZedGraph
             {
                 if (inSkala.MinAuto)
                 {
-                    inSkala.Min = lstWerte.Min();
+                    inSkala.dblMin = lstWerte.Min();
                 }
                 if (inSkala.MaxAuto)
                 {
-                    inSkala.Max = lstWerte.Max();
+                    inSkala.dblMax = lstWerte.Max();
                 }
             }
         }
@@ -190,8 +190,22 @@ namespace ZedGraph
 
     public class Scale
     {
-        public double Min { get; set; }
-        public double Max { get; set; } = 1;
+        // Setzen von Min/Max schaltet die Automatik ab (wie in ZedGraph); AxisChange setzt die Felder
+        internal double dblMin;
+        internal double dblMax = 1;
+
+        public double Min
+        {
+            get { return dblMin; }
+            set { dblMin = value; MinAuto = false; }
+        }
+
+        public double Max
+        {
+            get { return dblMax; }
+            set { dblMax = value; MaxAuto = false; }
+        }
+
         public bool MinAuto { get; set; } = true;
         public bool MaxAuto { get; set; } = true;
         public bool MinorStepAuto { get; set; } = true;

@@ -48,6 +48,7 @@ namespace USBScanSoft.Tests
         {
             Assert.Equal("CRC-Code falsch", FehlerText.Text(eEASYBusFehlerMeldungen.CRCCodeFalsch));
             Assert.Equal("Aufzeichnung beendet", FehlerText.Text(eEASYBusFehlerMeldungen.RueckgabewertIstFehlercode, 100000019));
+            Assert.Equal("Kein Sensor", FehlerText.Text(eEASYBusFehlerMeldungen.Sensor_nicht_vorhanden, 100000001));
         }
 
         [Fact]
@@ -56,6 +57,7 @@ namespace USBScanSoft.Tests
             Assert.Equal("V", EinheitenText.Texte(eEASYBusEinheiten.Volt));
             Assert.Equal("V", EinheitenText.Texte(eEASYBusEinheiten.V));
             Assert.Equal(eEASYBusMessArten.Spannung, EinheitenText.ZugehörigeMessart(eEASYBusEinheiten.V));
+            Assert.Equal(eEASYBusMessArten.PPM, EinheitenText.ZugehörigeMessart(eEASYBusEinheiten.PartsPerMillion));
         }
 
         [Fact]

@@ -167,6 +167,9 @@ namespace ManagedEASYBus.EASYBusFehlerMeldungen
             }
           }
           break;
+        case eEASYBusFehlerMeldungen.Sensor_nicht_vorhanden:
+          rueckmeldung = Properties.Resources.KeinSensor;
+          break;
         case eEASYBusFehlerMeldungen.KonnteNachrichtNichtSendenCTSTimeout:
           rueckmeldung = Properties.Resources.KonnteNachrichtNichtSendenCTSTimeout;
           break;

@@ -462,7 +462,7 @@ namespace ManagedEASYBus.EASYBusEinheiten
                     case eEASYBusEinheiten.Prozent:
                     case eEASYBusEinheiten.PartsPerMillion:
                     case eEASYBusEinheiten.PartsPerBillion:
-                        tmpMessArt = eEASYBusMessArten.Unbekannt;
+                        tmpMessArt = eEASYBusMessArten.PPM;
                         break;
                     case eEASYBusEinheiten.KiloJouleProKiloGramm:
                     case eEASYBusEinheiten.KiloKalorieProKiloGramm:

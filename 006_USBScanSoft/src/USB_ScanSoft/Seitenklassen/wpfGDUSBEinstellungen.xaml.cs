@@ -202,7 +202,7 @@ namespace USBMehrfachAusleseSoftware
         {
             StoppBedingungen.eStoppBedingung eStoppBedingung = (StoppBedingungen.eStoppBedingung)cbStoppBedingung.SelectedValue;
             
-            if (StoppBedingungen.eStoppBedingung.LaengeNach5Sekunden == eStoppBedingung)
+            if (StoppBedingungen.eStoppBedingung.LaengeNach5Sekunden == eStoppBedingung || StoppBedingungen.eStoppBedingung.NichtStoppen_manuellerStopp == eStoppBedingung)
             {
                 tbStoppZeit.IsEnabled = true;
             }

@@ -378,6 +378,7 @@ namespace GDUSB1000UC
                     this.tbSchwellWert5.IsEnabled = false;
                     break;
 
+                case GDUSB1000.StoppBedingungen.eStoppBedingung.LaengeNach5Sekunden:
                 case GDUSB1000.StoppBedingungen.eStoppBedingung.NichtStoppen_manuellerStopp:
                     this.tbSchwellWert3.IsEnabled = false;
                     this.tbSchwellWert4.IsEnabled = false;

@@ -258,9 +258,9 @@ namespace GDUSB1000UC
         public void SetzeAnzeigeMessArt(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen inEASYBusFehlerMeldungen, Int32 ini32AnzeigeMessArt)
         {
             privGDUSB1000Eigenschaften.AnzeigeMessArtSetzen(inEASYBusFehlerMeldungen, ini32AnzeigeMessArt);
-            if (System.Windows.Visibility.Visible != cbEinheit.Visibility)
+            if (System.Windows.Visibility.Visible != cbMessArt.Visibility)
             {
-                cbEinheit.Visibility = System.Windows.Visibility.Visible;
+                cbMessArt.Visibility = System.Windows.Visibility.Visible;
             }
             this.cbMessArt.SelectedValue = (EASYBusMessArten.eEASYBusMessArten)ini32AnzeigeMessArt;
 

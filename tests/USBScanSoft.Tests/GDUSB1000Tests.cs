@@ -25,7 +25,7 @@ namespace USBScanSoft.Tests
     public class GDUSB1000Tests
     {
         /// <summary>Anfrage und Antwort eines onEASYBusDatenÜbertragungBeendet, beim Event ausgelesen.</summary>
-        private class Uebertragung
+        internal class Uebertragung
         {
             public eEASYBusBefehl Befehl;
             public double AnfrageFloat;
@@ -34,7 +34,7 @@ namespace USBScanSoft.Tests
             public int Integer;
         }
 
-        private static List<Uebertragung> Mitschreiben(clGDUSBEinlesen inGDUSB)
+        internal static List<Uebertragung> Mitschreiben(clGDUSBEinlesen inGDUSB)
         {
             List<Uebertragung> lst = new List<Uebertragung>();
             inGDUSB.onEASYBusDatenÜbertragungBeendet += (s, e) =>
@@ -54,7 +54,7 @@ namespace USBScanSoft.Tests
             return lst;
         }
 
-        private static void Warten(Func<bool> inBedingung)
+        internal static void Warten(Func<bool> inBedingung)
         {
             for (int i = 0; i < 600 && !inBedingung(); i++)
             {
@@ -63,7 +63,7 @@ namespace USBScanSoft.Tests
             Assert.True(inBedingung());
         }
 
-        private static void EinstellungenEinlesen(clGDUSBEinlesen inGDUSB)
+        internal static void EinstellungenEinlesen(clGDUSBEinlesen inGDUSB)
         {
             inGDUSB.EinstellungenEinlesen(1);
             Assert.True(inGDUSB.ThreadLäuft);

@@ -86,6 +86,20 @@ namespace GDUSB1000
             }
         }
 
+        /// <summary>
+        /// Fragt nur den Messwert ab (zeigt auch, ob der Sensor abgesteckt ist); danach wird onEASYBusDatenÜbertragungBeendet ausgelöst.
+        /// </summary>
+        /// <param name="inui8Adresse">Adresse des angeschlossen EASYBus-Gerätes</param>
+        public void LeseMessWertÜberEASYBus(byte inui8Adresse)
+        {
+            if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == this.privKommunikation.PortOeffnen(4800))
+            {
+                privAusgehendesDatenPaket.EASYBusDatenPaket(inui8Adresse, EASYBusBefehle.eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_A, EASYBusPegelWandler.ePegelWandler.EASYBusPegelWandlerEASYBus);
+                AnfrageSendenUndMelden(inui8Adresse);
+                this.privKommunikation.PortSchliessen();
+            }
+        }
+
         private void AnfrageSendenUndMelden(byte inui8Adresse)
         {
             privKommunikation.SendeDatenPaketUeberSchnittstelle(ref privAusgehendesDatenPaket);

@@ -61,6 +61,7 @@ namespace GDUSB1000.GDUSBBackgroundWorker
         private volatile bool privbThreadsBeenden;
         private Thread privthAufzeichnung;
         private Thread privthSchreiben;
+        private Thread privthMessWertAbfrage;
         private ulong privui64DatenIndex;
 
         private string privstrDateiPfad = "";
@@ -186,6 +187,44 @@ namespace GDUSB1000.GDUSBBackgroundWorker
             thEinlesen.IsBackground = true;
             thEinlesen.Name = String.Format("GDUSB1000 COM{0} Einstellungen", this.privi16ComPort);
             thEinlesen.Start();
+
+            // Ab dem ersten Einlesen den Messwert etwa jede Sekunde abfragen (zeigt den aktuellen Wert und Ab-/Anstecken des Sensors)
+            if (null == this.privthMessWertAbfrage)
+            {
+                this.privthMessWertAbfrage = new Thread(() => MessWertAbfragen(inui8Adresse));
+                this.privthMessWertAbfrage.IsBackground = true;
+                this.privthMessWertAbfrage.Name = String.Format("GDUSB1000 COM{0} Messwert", this.privi16ComPort);
+                this.privthMessWertAbfrage.Start();
+            }
+        }
+
+        /// <summary>
+        /// Fragt eine Sekunde nach der letzten Abfrage den Messwert ab, solange an der Schnittstelle weder Einlesen noch
+        /// Aufzeichnung läuft; die Antwort kommt über onEASYBusDatenÜbertragungBeendet. Endet mit ThreadsBeenden.
+        /// </summary>
+        private void MessWertAbfragen(byte inui8Adresse)
+        {
+            DateTime dtAbfrage = DateTime.UtcNow.AddSeconds(1);
+
+            while (!this.privbThreadsBeenden)
+            {
+                Thread.Sleep(10);
+                if (this.ThreadLäuft || this.privbAufzeichnungLäuft)
+                {
+                    dtAbfrage = DateTime.UtcNow.AddSeconds(1);
+                }
+                else if (dtAbfrage <= DateTime.UtcNow)
+                {
+                    lock (this.privSchnittstelle)
+                    {
+                        if (!this.privbThreadsBeenden && !this.ThreadLäuft && !this.privbAufzeichnungLäuft)
+                        {
+                            this.privGDUSB1000Abstrahierung.LeseMessWertÜberEASYBus(inui8Adresse);
+                        }
+                    }
+                    dtAbfrage = DateTime.UtcNow.AddSeconds(1);
+                }
+            }
         }
 
         /// <summary>
@@ -274,7 +313,7 @@ namespace GDUSB1000.GDUSBBackgroundWorker
             this.privbAufzeichnungLäuft = false;
             if (inbWarten)
             {
-                foreach (Thread th in new Thread[] { this.privthAufzeichnung, this.privthSchreiben })
+                foreach (Thread th in new Thread[] { this.privthAufzeichnung, this.privthSchreiben, this.privthMessWertAbfrage })
                 {
                     if (null != th)
                     {

@@ -26,7 +26,7 @@ namespace USBScanSoft.Tests
     public class GDUSB1000Tests
     {
         /// <summary>Anfrage und Antwort eines onEASYBusDatenÜbertragungBeendet, beim Event ausgelesen.</summary>
-        private class Uebertragung
+        internal class Uebertragung
         {
             public eEASYBusBefehl Befehl;
             public double AnfrageFloat;
@@ -35,7 +35,7 @@ namespace USBScanSoft.Tests
             public int Integer;
         }
 
-        private static List<Uebertragung> Mitschreiben(clGDUSBEinlesen inGDUSB)
+        internal static List<Uebertragung> Mitschreiben(clGDUSBEinlesen inGDUSB)
         {
             List<Uebertragung> lst = new List<Uebertragung>();
             inGDUSB.onEASYBusDatenÜbertragungBeendet += (s, e) =>
@@ -64,7 +64,7 @@ namespace USBScanSoft.Tests
             Assert.True(inBedingung());
         }
 
-        private static void EinstellungenEinlesen(clGDUSBEinlesen inGDUSB)
+        internal static void EinstellungenEinlesen(clGDUSBEinlesen inGDUSB)
         {
             inGDUSB.EinstellungenEinlesen(1);
             Assert.True(inGDUSB.ThreadLäuft);

@@ -142,8 +142,7 @@ namespace ManagedEASYBus
             {
                 return EASYBusHilfsFunktionen.FloatAlsTextGenerieren(FloatWert(), IntegerWert());
             }
-            // SprachAusgabe hat für Sensor_nicht_vorhanden keinen Text; der erweiterte Code 100000001 liefert "Kein Sensor"
-            return SprachAusgabe.Text(privFehlerCode == eEASYBusFehlerMeldungen.Sensor_nicht_vorhanden ? eEASYBusFehlerMeldungen.RueckgabewertIstFehlercode : privFehlerCode, FloatWert());
+            return SprachAusgabe.Text(privFehlerCode, FloatWert());
         }
 
         public byte[] DatenBytes()

@@ -115,7 +115,7 @@ namespace ManagedEASYBus
 
         public eEASYBusBefehl EASYBusBefehl()
         {
-            int i32Code = Bloecke() > 0 ? (Wort(0) >> 4) & 0xF : 0;
+            int i32Code = Code();
             return (eEASYBusBefehl)(i32Code < 15 ? i32Code : 0xF00 | (Bloecke() > 1 ? Wort(1) >> 8 : 0));
         }
 
@@ -195,7 +195,7 @@ namespace ManagedEASYBus
         private int BloeckeNachKopf()
         {
             int i32Laenge = (Wort(0) >> 1) & 3;
-            bool boolLang = ((Wort(0) >> 4) & 0xF) == 15;
+            bool boolLang = Code() == 15;
             if (i32Laenge < 3)
             {
                 return i32Laenge;
@@ -213,7 +213,7 @@ namespace ManagedEASYBus
         /// </summary>
         private bool WertDekodieren(out double outdblWert, out int outi32Integer)
         {
-            int i32Start = (Bloecke() > 0 && ((Wort(0) >> 4) & 0xF) == 15) ? 2 : 1;
+            int i32Start = Code() == 15 ? 2 : 1;
             int i32Anzahl = Bloecke() - i32Start;
             outdblWert = 0.0;
             outi32Integer = 0;
@@ -291,6 +291,12 @@ namespace ManagedEASYBus
         private int Bloecke()
         {
             return privDatenBytes.Length / 3;
+        }
+
+        /// <summary>Der Code aus dem Kopfblock (15 = lange Nachricht).</summary>
+        private int Code()
+        {
+            return Bloecke() > 0 ? (Wort(0) >> 4) & 0xF : 0;
         }
 
         /// <summary>Das Datenwort des Blocks: x (zurückgerechnet) &lt;&lt; 8 | y.</summary>

@@ -272,7 +272,6 @@ namespace USBMehrfachAusleseSoftware
                                                                                    DateTime.UtcNow,
                                                                                    r64MessBereichMin, r64MessBereichMax);
 
-                                                    privi32LaufendeGDUSBAufzeichnungen++;
                                                     bGestartet = true;
                                                     break;
                                                 }
@@ -381,6 +380,7 @@ namespace USBMehrfachAusleseSoftware
                                                     wGD1000.StarteSchnelleDatenAufzeichnung(dtStartZeit, (ulong)wGDUSB1000.ZyklusZeit, wGDUSB1000.StartSignal, wGDUSB1000.StartBedingung, dTest1, dTest2,
                                                                                                                                 wGDUSB1000.StoppSignal, wGDUSB1000.StoppBedingung, dTest3, dTest4, wGDUSB1000.StoppZeit, strKommentar,
                                                                                                                                 privbVerwendeSoftwareStartZeit);
+                                                    privi32LaufendeGDUSBAufzeichnungen++;
 
                                                     break;
                                                 }

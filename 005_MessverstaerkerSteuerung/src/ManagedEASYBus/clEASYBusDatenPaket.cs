@@ -61,14 +61,16 @@ namespace ManagedEASYBus
         public void EASYBusDatenPaket(byte[] inarrBytes, sbyte ini8Anzahl)
         {
             privDatenBytes = new byte[0];
-            BytesAnhaengen(inarrBytes, ini8Anzahl);
+            BytesHinzufuegen(inarrBytes, ini8Anzahl);
             AntwortErmitteln();
         }
 
         /// <summary>Hängt Bytes an; die Werte werden aus den Bytes gelesen, der FehlerCode erst mit AntwortErmitteln.</summary>
         public void BytesHinzufuegen(byte[] inarrBytes, sbyte ini8Anzahl)
         {
-            BytesAnhaengen(inarrBytes, ini8Anzahl);
+            int i32Alt = privDatenBytes.Length;
+            Array.Resize(ref privDatenBytes, i32Alt + ini8Anzahl);
+            Array.Copy(inarrBytes, 0, privDatenBytes, i32Alt, ini8Anzahl);
         }
 
         /// <summary>Prüft die Bytes als Antwort und setzt den FehlerCode.</summary>
@@ -173,13 +175,6 @@ namespace ManagedEASYBus
                 }
             }
             return (byte)~i32Crc;
-        }
-
-        internal void BytesAnhaengen(byte[] inarrBytes, int ini32Anzahl)
-        {
-            int i32Alt = privDatenBytes.Length;
-            Array.Resize(ref privDatenBytes, i32Alt + ini32Anzahl);
-            Array.Copy(inarrBytes, 0, privDatenBytes, i32Alt, ini32Anzahl);
         }
 
         /// <summary>Wie viele Blöcke zum vollständigen Rahmen noch fehlen (nach dem, was die vorhandenen Blöcke sagen).</summary>

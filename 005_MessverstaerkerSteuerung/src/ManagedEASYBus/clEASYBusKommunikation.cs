@@ -152,7 +152,7 @@ namespace ManagedEASYBus
                     Antwort.FehlerCode(eEASYBusFehlerMeldungen.SensormodulAntwortetNicht);
                     return Antwort;
                 }
-                Antwort.BytesAnhaengen(arrBlock, 3);
+                Antwort.BytesHinzufuegen(arrBlock, 3);
                 if (Antwort.AntwortErmitteln() == eEASYBusFehlerMeldungen.CRCCodeFalsch)
                 {
                     return Antwort;

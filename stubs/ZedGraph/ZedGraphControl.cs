@@ -107,9 +107,7 @@ namespace ZedGraph
                 ZoomState zsAlterZustand = new ZoomState(GraphPane);
                 GraphPane.ZoomStack.Push(zsAlterZustand);
                 GraphPane.XAxis.Scale.Min = Math.Min(dblX1, dblX2);
-                GraphPane.XAxis.Scale.MinAuto = false;
                 GraphPane.XAxis.Scale.Max = Math.Max(dblX1, dblX2);
-                GraphPane.XAxis.Scale.MaxAuto = false;
                 ZoomEvent?.Invoke(this, zsAlterZustand, new ZoomState(GraphPane));
             }
         }

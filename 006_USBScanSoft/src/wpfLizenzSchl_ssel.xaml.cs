@@ -66,7 +66,7 @@ namespace USBMehrfachAusleseSoftware
 
         [DllImport("DIFxAPI.dll", SetLastError = true, CharSet = CharSet.Auto)]
         public static extern Int32 DriverPackageGetPath([MarshalAs(UnmanagedType.LPTStr)] string DriverPackageInfPath, 
-            [MarshalAs(UnmanagedType.LPTStr)] string pDestInfPath, out Int32 pNumOfChars);
+            [MarshalAs(UnmanagedType.LPTStr)] System.Text.StringBuilder pDestInfPath, ref Int32 pNumOfChars);
 
         #endregion
 
@@ -127,15 +127,15 @@ namespace USBMehrfachAusleseSoftware
                     }
 
                     Int32 nPathLength = 256;
-                    string strInfPath = string.Empty;
-                    strInfPath = strInfPath.PadLeft(nPathLength - 1);
+                    // der Puffer, in den DIFxAPI den Pfad schreibt (ein string wäre nur eine Kopie)
+                    System.Text.StringBuilder strInfPath = new System.Text.StringBuilder(nPathLength);
              
-                    Int32 iRetVal = DriverPackageGetPath(privstrTreiberPfadUndDateiName, strInfPath, out nPathLength);
+                    Int32 iRetVal = DriverPackageGetPath(privstrTreiberPfadUndDateiName, strInfPath, ref nPathLength);
 
                     if (iRetVal == 122) // insufficient buffer size
                     {
-                        strInfPath = strInfPath.PadLeft(nPathLength - 1);
-                        iRetVal = DriverPackageGetPath(privstrTreiberPfadUndDateiName, strInfPath, out nPathLength);
+                        strInfPath.Capacity = nPathLength;
+                        iRetVal = DriverPackageGetPath(privstrTreiberPfadUndDateiName, strInfPath, ref nPathLength);
                     }
 
 
@@ -153,7 +153,7 @@ namespace USBMehrfachAusleseSoftware
                     if (rkLizenzUndTestlaufzeitKey != null)
                     {
 
-                        rkLizenzUndTestlaufzeitKey.SetValue("Silabs USB Driver Version", strInfPath.Remove(nPathLength).Replace("\0","").Replace("\n","").Replace("\r",""), RegistryValueKind.String);
+                        rkLizenzUndTestlaufzeitKey.SetValue("Silabs USB Driver Version", strInfPath.ToString().Replace("\0","").Replace("\n","").Replace("\r",""), RegistryValueKind.String);
 
                         rkLizenzUndTestlaufzeitKey.Close();
                     }

@@ -41,9 +41,12 @@ namespace USBMehrfachAusleseSoftware
             ManagedEASYBus.clEASYBusDatenPaket clSendPaket = new ManagedEASYBus.clEASYBusDatenPaket();
             ManagedEASYBus.clEASYBusDatenPaket clRecPaket = new ManagedEASYBus.clEASYBusDatenPaket();
             ManagedEASYBus.clEASYBusKommunikation clTempPort = new ManagedEASYBus.clEASYBusKommunikation();
-            clUniPort.BaudRate(4800);
-            clUniPort.InitialisiereSerielleSchnittstelle(48);
+            clTempPort.BaudRate(4800);
+            clTempPort.InitialisiereSerielleSchnittstelle(48);
             clTempPort.PortOeffnen();
+            SerialPort MainCom = null;
+            try
+            {
             clSendPaket.EASYBusDatenPaket(1, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSensorabfrageServicemodus, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
             clTempPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
             clRecPaket = clTempPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
@@ -57,7 +60,7 @@ namespace USBMehrfachAusleseSoftware
                 if (eFehlerCode == 0)
                 {
                     tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "\r\n{0:yyyy-MM-dd HH:mm:ss}\tGMUD-Abgleich\r\nTemperatur: {1} °C", DateTime.UtcNow, sTemperature));
-                    SerialPort MainCom = new SerialPort("COM24", 9600, Parity.Even, 7, StopBits.Two);
+                    MainCom = new SerialPort("COM24", 9600, Parity.Even, 7, StopBits.Two);
 
                     MainCom.Handshake = Handshake.None;
                     MainCom.Open();
@@ -705,6 +708,18 @@ namespace USBMehrfachAusleseSoftware
             }
             tw.Close();
             tw.Dispose();
+            }
+            finally
+            {
+                // auch nach einer Ausnahme mitten im Abgleich: Protokoll und alle Schnittstellen freigeben
+                if (null != MainCom)
+                {
+                    MainCom.Close();
+                }
+                clUniPort.PortSchliessen();
+                clTempPort.PortSchliessen();
+                tw.Close();
+            }
         }
 
 

@@ -120,9 +120,9 @@ namespace USBMehrfachAusleseSoftware
             // Neuen Ordner für die Daten generieren
             DirectorySecurity sec = Directory.GetAccessControl(
                 Environment.GetFolderPath(Environment.SpecialFolder.Personal));
-            // Using this instead of the "Everyone" string means we work on non-English systems.
-            SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
-            sec.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData | FileSystemRights.ReadExtendedAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.WriteAttributes | FileSystemRights.Delete | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize,
+            // Die Rechte auf die Messdaten bekommt nur der angemeldete Benutzer, nicht jedes Konto
+            SecurityIdentifier benutzer = WindowsIdentity.GetCurrent().User;
+            sec.AddAccessRule(new FileSystemAccessRule(benutzer, FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData | FileSystemRights.ReadExtendedAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.WriteAttributes | FileSystemRights.Delete | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize,
                           InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit,PropagationFlags.None, AccessControlType.Allow));
             Int16 i16Datum = 0;
             string strDatum = String.Format("{0}_{1:000#}", DateTime.Now.ToString("yyyy-MM-dd_HHmm"), i16Datum);

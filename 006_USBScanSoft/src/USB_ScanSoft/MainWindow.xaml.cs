@@ -100,7 +100,7 @@ namespace USBMehrfachAusleseSoftware
 
             System.CodeDom.Compiler.CompilerResults results = provider.CompileAssemblyFromSource(parameters, source.ToString());
 
-            if (results.Errors.Count > 0)
+            if (results.Errors.HasErrors)   // Warnungen (z. B. die unbenutzte Variable exc) zählen nicht
 
                 return null;
 

@@ -43,7 +43,13 @@ namespace USBMehrfachAusleseSoftware {
             if (this.cbVerwendeWindowsZeitFormat.IsChecked.Value == false) {
                 #region entweder bei (false == cbVerwendeWindowsZeitFormat.IsChecked.Value) oder nicht
                 DateTime dtUTCNow = DateTime.UtcNow;
-                string strDateTimeAusgabeFormat = dtUTCNow.ToString(this.tbZeitStringFormatierung.Text);
+                string strDateTimeAusgabeFormat = "";
+                try {
+                    strDateTimeAusgabeFormat = dtUTCNow.ToString(this.tbZeitStringFormatierung.Text);
+                }
+                catch (FormatException) {
+                    // ungültiges Zeitformat: der leere Text besteht die Prüfung unten nicht und die Meldung kommt
+                }
                 DateTime dtNewDateTimeTest;
                 if (DateTime.TryParse(strDateTimeAusgabeFormat, out dtNewDateTimeTest )) {
                     #region gültige Zeichen im Zeitstringformat

@@ -446,7 +446,7 @@ namespace USBMehrfachAusleseSoftware
                                 else if (tsAufzeichnungsDauerMinimum.TotalMilliseconds > 5)
                                 {
                                     privi32ZeitFensterInSekunden = (int)(tsAufzeichnungsDauerMinimum.TotalMilliseconds * 3600);
-                                    privi32ZeitFensterInSekunden /= 60;
+                                    privi32ZeitFensterInSekunden /= 60000;   // ms in s: 60 Zyklen wie bei Tagen, Stunden und Minuten
 
                                 }
                                 else
@@ -472,8 +472,33 @@ namespace USBMehrfachAusleseSoftware
                             }
                            
                         }
-                        catch
+                        catch (System.Exception ex)
                         {
+                            StackTrace stackTrace = new StackTrace(true);
+                            ExceptionInfo(stackTrace, ex, true);
+
+                            // nicht gestartete Wandler: die eben angehängten Handler wieder lösen
+                            foreach (GDUSB1000.GDUSBBackgroundWorker.clGDUSBEinlesen wGD1000 in privArrGDUSB1000)
+                            {
+                                if (!wGD1000.AufzeichnungLäuft)
+                                {
+                                    wGD1000.onEASYBusDatenEingegangen -= GDUSB1000_onEASYBusDatenEingegangen;
+                                    wGD1000.onMessungBeendet -= GDUSB1000_onMessungBeendet;
+                                }
+                            }
+
+                            // keine Aufzeichnung gestartet: Schaltflächen wie nach dem Ende einer Aufzeichnung
+                            if (0 == privi32LaufendeGDUSBAufzeichnungen)
+                            {
+                                privbtnStarteGDUSBAufzeichnung.IsEnabled = true;
+                                privbtnSucheVorhandeneGDUSB.IsEnabled = true;
+                                privbtnAufzeichnungBeenden.IsEnabled = false;
+                                tIGDUSB1000Einstellungen.IsEnabled = true;
+                                privbtnLadeVergangeneGDUSBAufzeichnung.IsEnabled = true;
+                                privcbSprachAuswahlBox.IsEnabled = true;
+                                privbtnInfo.IsEnabled = true;
+                                privbLiveAnzeige = false;
+                            }
                         }
                     }
                     else

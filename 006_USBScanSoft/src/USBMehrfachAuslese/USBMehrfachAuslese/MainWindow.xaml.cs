@@ -769,6 +769,17 @@ namespace USBMehrfachAusleseSoftware
             ComPort.BaudRate(4800);
             ComPort.InitialisiereSerielleSchnittstelle(1);
             ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen errorRes = ComPort.PortOeffnen();
+
+            // Antwort des Geräts prüfen: ein Fehler bricht ab und wird gemeldet, statt von der nächsten Antwort überschrieben zu werden
+            ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen AntwortPrüfen(ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen ineFehler)
+            {
+                if (ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_KEIN_FEHLER != ineFehler)
+                {
+                    throw new Exception(string.Format("Werksdaten nicht vollständig wiederhergestellt, das Gerät meldet: {0}", ineFehler));
+                }
+                return ineFehler;
+            }
+
             try
             {
                 //send initialising commands
@@ -814,7 +825,7 @@ namespace USBMehrfachAusleseSoftware
                             ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                             packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 
-                            errorRes = packReceived.FehlerCode();
+                            errorRes = AntwortPrüfen(packReceived.FehlerCode());
 
 
 
@@ -827,7 +838,7 @@ namespace USBMehrfachAusleseSoftware
                             ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                             packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 
-                            errorRes = packReceived.FehlerCode();
+                            errorRes = AntwortPrüfen(packReceived.FehlerCode());
 
 
                             for (int i = 8; i < 30; i++)
@@ -843,7 +854,7 @@ namespace USBMehrfachAusleseSoftware
                                         ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                                         packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 
-                                   errorRes = packReceived.FehlerCode();
+                                   errorRes = AntwortPrüfen(packReceived.FehlerCode());
                                         str = str + string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}\r\n", (int)packReceived.FehlerCode(), i, (short)packReceived.IntegerWert());
 
                                     }
@@ -858,7 +869,7 @@ namespace USBMehrfachAusleseSoftware
                             ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                             packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 
-                            errorRes = packReceived.FehlerCode();
+                            errorRes = AntwortPrüfen(packReceived.FehlerCode());
 
 
 
@@ -868,7 +879,7 @@ namespace USBMehrfachAusleseSoftware
                             ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                             packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 
-                            errorRes = packReceived.FehlerCode();
+                            errorRes = AntwortPrüfen(packReceived.FehlerCode());
 
 
                             for (int i = 0; i <= 8; i++)
@@ -884,7 +895,7 @@ namespace USBMehrfachAusleseSoftware
                                         ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                                         packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 
-                                   errorRes = packReceived.FehlerCode();
+                                   errorRes = AntwortPrüfen(packReceived.FehlerCode());
                                         str = str + string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)packReceived.FehlerCode(), i, (short)packReceived.IntegerWert());
 
                                     }
@@ -903,7 +914,7 @@ namespace USBMehrfachAusleseSoftware
                             ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                             packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 
-                            errorRes = packReceived.FehlerCode();
+                            errorRes = AntwortPrüfen(packReceived.FehlerCode());
 
 
          
@@ -918,7 +929,7 @@ namespace USBMehrfachAusleseSoftware
                             ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                             packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 
-                            errorRes = packReceived.FehlerCode();
+                            errorRes = AntwortPrüfen(packReceived.FehlerCode());
 
                            
 
@@ -932,7 +943,7 @@ namespace USBMehrfachAusleseSoftware
                             ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                             packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 
-                            errorRes = packReceived.FehlerCode();
+                            errorRes = AntwortPrüfen(packReceived.FehlerCode());
 
                             
 
@@ -948,7 +959,7 @@ namespace USBMehrfachAusleseSoftware
                             ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                             packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 
-                            errorRes = packReceived.FehlerCode();
+                            errorRes = AntwortPrüfen(packReceived.FehlerCode());
                         }
 
                     }
@@ -961,9 +972,15 @@ namespace USBMehrfachAusleseSoftware
 
 
             }
-            catch (Exception)
+            catch (Exception exc)
             {
-
+                var st = new StackTrace(true);
+                ExceptionInfo(st, exc, true);
+            }
+            finally
+            {
+                // auch wenn die Datei fehlt oder zu kurz ist, eine Zeile nicht lesbar ist oder das Gerät einen Fehler meldet
+                ComPort.PortSchliessen();
             }
 
         }

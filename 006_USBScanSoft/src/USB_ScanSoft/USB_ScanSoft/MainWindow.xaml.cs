@@ -31,6 +31,8 @@ namespace USBMehrfachAusleseSoftware
 
             if ((eFehler == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FehlerKeinFehler) && (clKommunikation.ComPortIstGeoeffnet()))
             {
+                try
+                {
                 //Hardware-Version, MPNr auslesen
                 iDebug = 0;
                 dbDebug = 0;
@@ -181,7 +183,12 @@ namespace USBMehrfachAusleseSoftware
                     }
                 }
 
+                }
+                finally
+                {
+                // auch wenn der Datenordner fehlt oder ein Lesen scheitert
                 eFehler = clKommunikation.PortSchliessen();
+                }
             }
         }
 
@@ -194,13 +201,18 @@ namespace USBMehrfachAusleseSoftware
             System.Threading.Thread.Sleep(10);
 
             bool init = false;
+            clStopper.Start();
             while (!init)
             {
                 init = HPSerialPort.DsrHolding;
                 System.Threading.Thread.Sleep(10);
+                if (clStopper.ElapsedMilliseconds > 750)
+                {
+                    break;
+                }
             }
 
-            clStopper.Start();
+            clStopper.Restart();
             if (inbInit)
             {
                 HPSerialPort.Write("MEAS:VOLT:DC?\n");
@@ -262,11 +274,15 @@ namespace USBMehrfachAusleseSoftware
             HPSerialPort.ReadExisting();
             str = str.Replace("\r\n", "");
             double I = 0;
-            double.TryParse(str, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite |
+            if (!double.TryParse(str, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite |
                                       NumberStyles.AllowLeadingSign | NumberStyles.AllowTrailingSign |
                                       NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands |
                                       NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo,
-                                      out I);
+                                      out I))
+            {
+                // Messgerät aus, abgesteckt oder Antwort unlesbar: kein Messwert
+                throw new Exception(string.Format("Keine gültige Antwort des Messgeräts: \"{0}\"", str));
+            }
             I *= 1000;
 
             clStopper.Restart();

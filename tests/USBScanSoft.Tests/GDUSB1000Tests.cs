@@ -99,6 +99,15 @@ namespace USBScanSoft.Tests
                 Assert.Contains("\"ZyklusZeit\": { \"Value\": 1000, \"ErrorCode\": 0 }", strJSON);
                 Assert.Contains(string.Format("\"SchwellWert1\": {{ \"Value\": null, \"ErrorCode\": {0} }}", (int)eEASYBusFehlerMeldungen.WertAusserhalbDesGueltigenBereichs), strJSON);
                 Assert.Contains(string.Format("\"StoppBedingung\": {{ \"Value\": null, \"ErrorCode\": {0} }}", (int)eEASYBusFehlerMeldungen.NichtInitialisiert), strJSON);
+                // die Gruppen MessBereich und AnzeigeBereich enden ohne Komma vor der schliessenden Klammer
+                Assert.DoesNotMatch(@",\s*\}", strJSON);
+
+                // Programmkennung: Gerätetyp im oberen Wort, Version in Zehnteln im unteren Byte
+                eigenschaften.ProgrammKennungSetzen(eEASYBusFehlerMeldungen.OK, (0x1234 << 16) | 12);
+                short i16Typ;
+                double dblVersion;
+                Assert.Equal(eEASYBusFehlerMeldungen.OK, eigenschaften.ProgrammKennungLesen(out i16Typ, out dblVersion));
+                Assert.Equal(Tuple.Create((short)0x1234, 1.2), Tuple.Create(i16Typ, dblVersion));
             }
         }
 

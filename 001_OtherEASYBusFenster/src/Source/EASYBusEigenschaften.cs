@@ -137,7 +137,7 @@ namespace EASYBusEigenschaften
         }
 
         public eEASYBusFehlerMeldungen ProgrammKennungLesen(out Int16 outi16GeräteTypenKennung, 
-											 double outdblVersion)
+											 out double outdblVersion)
         {
 			outdblVersion = 0;
 			outi16GeräteTypenKennung = 0;
@@ -150,7 +150,7 @@ namespace EASYBusEigenschaften
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
 				outi16GeräteTypenKennung = (Int16)(ProgrammKennung & 0xFF);
-				outdblVersion = (double)(outi16GeräteTypenKennung/10);
+				outdblVersion = (double)outi16GeräteTypenKennung/10;
 				outi16GeräteTypenKennung = (Int16)(ProgrammKennung >> 16);
 			}
 
@@ -741,7 +741,7 @@ namespace EASYBusEigenschaften
                     strJSON += String.Format(System.Globalization.CultureInfo.InvariantCulture, "\"{0}\", \"ErrorCode\": 0", dblFloatWert);
                 else
                     strJSON += String.Format("null, \"ErrorCode\": {0}", (Int32)eStatusLieferung);
-				strJSON += "},\r\n";
+				strJSON += "}\r\n";
 				strJSON += "},\r\n";
 
                 eStatusLieferung = this.OffsetLesen(out dblFloatWert);
@@ -791,7 +791,7 @@ namespace EASYBusEigenschaften
                     strJSON += String.Format(System.Globalization.CultureInfo.InvariantCulture, "\"{0}\", \"ErrorCode\": 0", dblFloatWert);
                 else
                     strJSON += String.Format("null, \"ErrorCode\": {0}", (Int32)eStatusLieferung);
-				strJSON += "},\r\n";
+				strJSON += "}\r\n";
 				strJSON += "},\r\n";
 
                 return strJSON;

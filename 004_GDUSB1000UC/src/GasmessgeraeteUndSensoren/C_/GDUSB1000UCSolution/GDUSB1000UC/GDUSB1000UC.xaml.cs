@@ -56,7 +56,7 @@ namespace GDUSB1000UC
             cbStoppSignal.SelectedIndex = (int)this.privInitialisation.StoppSignal;
             cbStartSignal.SelectedIndex = (int)this.privInitialisation.StartSignal;
             cbStartBedingung.SelectedIndex = (int)this.privInitialisation.StartBedingung;
-            cbStoppBedingung.SelectedIndex = (int)this.privInitialisation.StartBedingung;
+            cbStoppBedingung.SelectedIndex = (int)this.privInitialisation.StoppBedingung;
 
             cbVerwendeKanalInAufzeichnung.IsChecked = this.privInitialisation.VerwendeKanalInAufzeichnung;
                                                  

@@ -91,7 +91,7 @@ namespace USBScanSoft.Tests
                 Assert.Equal(eEASYBusFehlerMeldungen.OK, zyklus.Fehler);
                 Assert.Equal(1000, zyklus.Integer);
 
-                // Wie 3_RDSEditor die Antworten ablegt; die Stoppbedingung bleibt ungelesen
+                // Wie MainWindow.GeräteKommunikation die Antworten ablegt; die Stoppbedingung bleibt ungelesen
                 GDUSB1000Eigenschaften eigenschaften = new GDUSB1000Eigenschaften("COM51");
                 eigenschaften.ZyklusZeitSetzen(zyklus.Fehler, zyklus.Integer);
                 eigenschaften.SchwellWert1Setzen(eEASYBusFehlerMeldungen.WertAusserhalbDesGueltigenBereichs, 12.5);

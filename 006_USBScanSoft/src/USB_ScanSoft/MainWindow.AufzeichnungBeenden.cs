@@ -124,19 +124,19 @@ namespace USBMehrfachAusleseSoftware
             SecurityIdentifier benutzer = WindowsIdentity.GetCurrent().User;
             sec.AddAccessRule(new FileSystemAccessRule(benutzer, FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData | FileSystemRights.ReadExtendedAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.WriteAttributes | FileSystemRights.Delete | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize,
                           InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit,PropagationFlags.None, AccessControlType.Allow));
-            Int16 i16Datum = 0;
-            string strDatum = String.Format("{0}_{1:000#}", DateTime.Now.ToString("yyyy-MM-dd_HHmm"), i16Datum);
+            Int16 i16LaufendeNummer = 0;
+            string strDatum = String.Format("{0}_{1:000#}", DateTime.Now.ToString("yyyy-MM-dd_HHmm"), i16LaufendeNummer);
             privstrLetztesVerzeichnisFürAufzeichnung = String.Format(@"{0}\{1}\{2}\",
-                Environment.GetFolderPath(Environment.SpecialFolder.Personal).ToString(),
+                Environment.GetFolderPath(Environment.SpecialFolder.Personal),
                 privstrProduktName,
                 strDatum);
 
             while (Directory.Exists(privstrLetztesVerzeichnisFürAufzeichnung))
             {
-                i16Datum++;
-                strDatum = String.Format("{0}_{1:000#}", DateTime.Now.ToString("yyyy-MM-dd_HHmm"), i16Datum);
+                i16LaufendeNummer++;
+                strDatum = String.Format("{0}_{1:000#}", DateTime.Now.ToString("yyyy-MM-dd_HHmm"), i16LaufendeNummer);
                 privstrLetztesVerzeichnisFürAufzeichnung = String.Format(@"{0}\{1}\{2}\",
-                    Environment.GetFolderPath(Environment.SpecialFolder.Personal).ToString(),
+                    Environment.GetFolderPath(Environment.SpecialFolder.Personal),
                     privstrProduktName,
                     strDatum);
             }
@@ -157,17 +157,17 @@ namespace USBMehrfachAusleseSoftware
             clGDUSBEinlesen clGDUSBEinlesen = source as clGDUSBEinlesen;
             clGDUSBEinlesen.onDatenSpeichernBeendet -= GDUSB1000_onDatenSpeichernBeendet;
 
-            bool bAllesBeendet = false;
+            bool bNochNichtAllesBeendet = false;
             foreach (clGDUSBEinlesen cl in privArrGDUSB1000)
             {
                 if (cl.SchreibeThreadLäuft || cl.AufzeichnungLäuft)
                 {
-                    bAllesBeendet = true;
+                    bNochNichtAllesBeendet = true;
                     break;
                 }
             }
 
-            if (!bAllesBeendet)
+            if (!bNochNichtAllesBeendet)
             {
                 LadeVergangeneGDUSBAufzeichung(privstrLetztesVerzeichnisFürAufzeichnung);
             }
@@ -260,18 +260,18 @@ namespace USBMehrfachAusleseSoftware
                         }
                     }
                     // Letzte Messung beendet?
-                    bool bAllesBeendet = 0 < privi32LaufendeGDUSBAufzeichnungen;
+                    bool bNochNichtAllesBeendet = 0 < privi32LaufendeGDUSBAufzeichnungen;
                     foreach (clGDUSBEinlesen cl in privArrGDUSB1000)
                     {
                         if (cl.AufzeichnungLäuft)
                         {
-                            bAllesBeendet = true;
+                            bNochNichtAllesBeendet = true;
                             break;
                         }
                     }
 
 
-                    if (!bAllesBeendet)
+                    if (!bNochNichtAllesBeendet)
                     {
                         tmrZähler.Tick -= new EventHandler(tmrZähler_Tick);
                         tmrZähler.Stop();

@@ -29,9 +29,9 @@ namespace USBMehrfachAusleseSoftware
                     this.privbArbeiteAktionAb = true;
                     this.zcChart.MouseDownEvent -= new ZedGraphControl.ZedMouseEventHandler(zcChart_MouseDownEvent);
 
-                    object obj = new object();
+                    object objGefunden;
                     int index;
-                    bool liegtAufGraphObjekt = this.zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), this.zcChart.CreateGraphics(), out obj, out index);
+                    bool liegtAufGraphObjekt = this.zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), this.zcChart.CreateGraphics(), out objGefunden, out index);
 
                     // open de kurvenkonfiguration des aktuell betroffenen wertepaars
                     if (e.Button == System.Windows.Forms.MouseButtons.Right)
@@ -39,17 +39,17 @@ namespace USBMehrfachAusleseSoftware
                         if (liegtAufGraphObjekt)
                         {
 
-                            if (typeof(LineItem) == obj.GetType())
+                            if (typeof(LineItem) == objGefunden.GetType())
                             {
-                                LineItem x = (LineItem)obj;
+                                LineItem li = (LineItem)objGefunden;
 
                                 // der Tag muss vom Typ MainWindow.clKurvenWerte sein
-                                clKurvenWerte Tag = null;
-                                if (null != x.Tag && typeof(MainWindow.clKurvenWerte) == x.Tag.GetType()) Tag = x.Tag as MainWindow.clKurvenWerte;
+                                clKurvenWerte clWerte = null;
+                                if (null != li.Tag && typeof(MainWindow.clKurvenWerte) == li.Tag.GetType()) clWerte = li.Tag as MainWindow.clKurvenWerte;
 
-                                wpfKurvenEinstellungÄndern dlgKurveneinstellungÄndern = new wpfKurvenEinstellungÄndern(Tag as MainWindow.clKurvenWerte);
-                                dlgKurveneinstellungÄndern.KurvenBezeichnung = x.Label.Text;
-                                dlgKurveneinstellungÄndern.KurvenFarbe = x.Color;
+                                wpfKurvenEinstellungÄndern dlgKurveneinstellungÄndern = new wpfKurvenEinstellungÄndern(clWerte);
+                                dlgKurveneinstellungÄndern.KurvenBezeichnung = li.Label.Text;
+                                dlgKurveneinstellungÄndern.KurvenFarbe = li.Color;
                                 dlgKurveneinstellungÄndern.Owner = this;
                                 dlgKurveneinstellungÄndern.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 
@@ -58,10 +58,10 @@ namespace USBMehrfachAusleseSoftware
                                 {
                                     bool res = true;
 
-                                    if (File.Exists(x.Name.Replace(".db3", ".se3")))
+                                    if (File.Exists(li.Name.Replace(".db3", ".se3")))
                                     {
                                         // curve_configuration
-                                        System.Data.SQLite.SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection(String.Format("Data Source={0}.se3", x.Name.Replace(".db3", "")));
+                                        System.Data.SQLite.SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection(String.Format("Data Source={0}.se3", li.Name.Replace(".db3", "")));
                                         System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand();
                                         cmd.Connection = conn;
 
@@ -87,15 +87,15 @@ namespace USBMehrfachAusleseSoftware
                                     if (res)
                                     {
                                         bool bRefresh = false;
-                                        if (x.Color != dlgKurveneinstellungÄndern.KurvenFarbe)
+                                        if (li.Color != dlgKurveneinstellungÄndern.KurvenFarbe)
                                         {
-                                            x.Color = dlgKurveneinstellungÄndern.KurvenFarbe;
+                                            li.Color = dlgKurveneinstellungÄndern.KurvenFarbe;
                                             bRefresh = true;
                                         }
 
-                                        if (x.Label.Text != dlgKurveneinstellungÄndern.KurvenBezeichnung)
+                                        if (li.Label.Text != dlgKurveneinstellungÄndern.KurvenBezeichnung)
                                         {
-                                            x.Label.Text = dlgKurveneinstellungÄndern.KurvenBezeichnung;
+                                            li.Label.Text = dlgKurveneinstellungÄndern.KurvenBezeichnung;
                                             bRefresh = true;
                                         }
 
@@ -109,9 +109,9 @@ namespace USBMehrfachAusleseSoftware
                                     retVal = true;
                                 }
                             }
-                            else if (typeof(YAxis) == obj.GetType())
+                            else if (typeof(YAxis) == objGefunden.GetType())
                             {
-                                YAxis y = (YAxis)obj;
+                                YAxis y = (YAxis)objGefunden;
 
                                 double min = y.Scale.Min;
                                 double max = y.Scale.Max;
@@ -138,15 +138,15 @@ namespace USBMehrfachAusleseSoftware
                                     retVal = true;
                                 }
                             }
-                            else if (false == this.privbLiveAnzeige && typeof(TextObj) == obj.GetType())
+                            else if (false == this.privbLiveAnzeige && typeof(TextObj) == objGefunden.GetType())
                             {
-                                TextObj x = (TextObj)obj;
-                                LineItem li = (LineItem)x.Link.Tag;
-                                ArrowObj ao = (ArrowObj)x.Tag;
+                                TextObj toKommentar = (TextObj)objGefunden;
+                                LineItem li = (LineItem)toKommentar.Link.Tag;
+                                ArrowObj ao = (ArrowObj)toKommentar.Tag;
                                 PointPair pp = (PointPair)ao.Tag;
                                 DateTime dt = DateTime.FromOADate(pp.X).ToLocalTime();
                                 wpfwTextLabelVerändern wtlv = new wpfwTextLabelVerändern();
-                                wtlv.LabelText = x.Text;
+                                wtlv.LabelText = toKommentar.Text;
                                 wtlv.Owner = this;
                                 wtlv.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 
@@ -157,19 +157,19 @@ namespace USBMehrfachAusleseSoftware
 
                                     if (false == wtlv.TextLöschen && "" != wtlv.LabelText)
                                     {
-                                        if (x.Text != wtlv.LabelText)
+                                        if (toKommentar.Text != wtlv.LabelText)
                                         {
                                             // Label in zg übernehmen
-                                            x.Text = wtlv.LabelText;
+                                            toKommentar.Text = wtlv.LabelText;
                                             bNeedUpdate = true;
                                         }
                                     }
                                     else
                                     {
                                         wtlv.LabelText = String.Empty;
-                                        LineObj lo = (LineObj)x.Tag;
+                                        LineObj lo = (LineObj)toKommentar.Tag;
                                         this.zcChart.GraphPane.GraphObjList.Remove(lo);
-                                        this.zcChart.GraphPane.GraphObjList.Remove(x);
+                                        this.zcChart.GraphPane.GraphObjList.Remove(toKommentar);
                                         bNeedUpdate = true;
                                     }
 
@@ -207,9 +207,9 @@ namespace USBMehrfachAusleseSoftware
                     {
                         if (liegtAufGraphObjekt)
                         {
-                            if (typeof(LineItem) == obj.GetType())
+                            if (typeof(LineItem) == objGefunden.GetType())
                             {
-                                LineItem li = (LineItem)obj;
+                                LineItem li = (LineItem)objGefunden;
 
                                 if (li.Points.Count > index && li.Points.Count > (index + 1) && 0 < index)
                                 {
@@ -476,10 +476,10 @@ namespace USBMehrfachAusleseSoftware
                                     retVal = true;
                                 }
                             }
-                            else if (typeof(TextObj) == obj.GetType())
+                            else if (typeof(TextObj) == objGefunden.GetType())
                             {
                                 this.privbTextObjDragAndDrop = true;
-                                this.privtoTextObjDragAndDrop = (TextObj)obj;
+                                this.privtoTextObjDragAndDrop = (TextObj)objGefunden;
 
                                 retVal = true;
                             }

@@ -26,7 +26,7 @@ namespace USBMehrfachAusleseSoftware
 
             clEASYBusKommunikation clKommunikation = new ManagedEASYBus.clEASYBusKommunikation();
             clKommunikation.BaudRate(4800);
-            clKommunikation.InitialisiereSerielleSchnittstelle((short)1);
+            clKommunikation.InitialisiereSerielleSchnittstelle(1);
             EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eFehler = clKommunikation.PortOeffnen();
 
             if ((eFehler == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FehlerKeinFehler) && (clKommunikation.ComPortIstGeoeffnet()))
@@ -44,7 +44,7 @@ namespace USBMehrfachAusleseSoftware
                                     EASYBusPegelWandler.ePegelWandler.RS232);
                 clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
-                RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                RXPaket = clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
                 eFehler = RXPaket.FehlerCode();
 
                 int iMPNr;
@@ -63,7 +63,7 @@ namespace USBMehrfachAusleseSoftware
                                         EASYBusPegelWandler.ePegelWandler.RS232);
                     clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
-                    RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                    RXPaket = clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
                     eFehler = RXPaket.FehlerCode();
                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(string.Format(@"C:\GMUD MP Daten\{0}.dat", ManagedEASYBus.EASYBusSerienNummern.clEASYBusSerienNummern.ToEASYBusSerialNumber(iMPNr))))
                     {
@@ -77,7 +77,7 @@ namespace USBMehrfachAusleseSoftware
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
-                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        RXPaket = clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
                         eFehler = RXPaket.FehlerCode();
                         sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
                         //Heizung an SAE1a=Ja auslesen
@@ -90,7 +90,7 @@ namespace USBMehrfachAusleseSoftware
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
-                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        RXPaket = clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
                         eFehler = RXPaket.FehlerCode();
                         sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
 
@@ -105,7 +105,7 @@ namespace USBMehrfachAusleseSoftware
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                             clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
-                            RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                            RXPaket = clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
                             eFehler = RXPaket.FehlerCode();
                             sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), Index, (short)RXPaket.IntegerWert()));
                         }
@@ -121,7 +121,7 @@ namespace USBMehrfachAusleseSoftware
                                                 EASYBusPegelWandler.ePegelWandler.RS232);
                             clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
-                            RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                            RXPaket = clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
                             eFehler = RXPaket.FehlerCode();
                             sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), Index, (short)RXPaket.IntegerWert()));
                         }
@@ -136,7 +136,7 @@ namespace USBMehrfachAusleseSoftware
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
-                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        RXPaket = clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
                         eFehler = RXPaket.FehlerCode();
                         sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
                         //Heizung an SAE1a=Ja auslesen
@@ -149,7 +149,7 @@ namespace USBMehrfachAusleseSoftware
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
-                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        RXPaket = clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
                         eFehler = RXPaket.FehlerCode();
                         sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
 
@@ -163,7 +163,7 @@ namespace USBMehrfachAusleseSoftware
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
-                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        RXPaket = clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
                         eFehler = RXPaket.FehlerCode();
                         sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
 
@@ -177,7 +177,7 @@ namespace USBMehrfachAusleseSoftware
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
-                        RXPaket = (clEASYBusDatenPaket)clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
+                        RXPaket = clKommunikation.HoleDatenPaketVonSchnittstelle(ref TXPaket);
                         eFehler = RXPaket.FehlerCode();
                         sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
                     }
@@ -195,7 +195,7 @@ namespace USBMehrfachAusleseSoftware
         public double HPMessung(System.IO.Ports.SerialPort HPSerialPort,
                             bool inbInit)
         {
-            System.Diagnostics.Stopwatch clStopper = new System.Diagnostics.Stopwatch(); ;
+            System.Diagnostics.Stopwatch clStopper = new System.Diagnostics.Stopwatch();
 
             HPSerialPort.Write("*CLS\n");
             System.Threading.Thread.Sleep(10);

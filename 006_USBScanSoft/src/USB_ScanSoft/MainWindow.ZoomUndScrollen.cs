@@ -95,8 +95,8 @@ namespace USBMehrfachAusleseSoftware
 										sqReader.Close();
 										if (bfound == true)
 										{
-											long iIndexCounter0 = iIDMax - iIDMin;
-											long iStepMin = iIndexCounter0 / 4000;
+											long iIDSpanne = iIDMax - iIDMin;
+											long iStepMin = iIDSpanne / 4000;
 											if (iStepMin < 1)
 												iStepMin = 1;
 											for (long iIDCounter0 = iIDMin - 1; iIDCounter0 <= iIDMax; iIDCounter0 = iIDCounter0 + iStepMin)
@@ -290,8 +290,8 @@ namespace USBMehrfachAusleseSoftware
 										}
 									}
 									sqReader.Close();
-									long iIndexCounter0 = iIDMax - iIDMin;
-									long iStepMin = iIndexCounter0 / 4000;
+									long iIDSpanne = iIDMax - iIDMin;
+									long iStepMin = iIDSpanne / 4000;
 									if (iStepMin < 1)
 										iStepMin = 1;
 									for (long iIDCounter0 = iIDMin - 1; iIDCounter0 <= iIDMax; iIDCounter0 = iIDCounter0 + iStepMin)
@@ -414,9 +414,9 @@ namespace USBMehrfachAusleseSoftware
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Right)
 			{
-				object nearestObj2 = new object();
-				int index2;
-				zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), zcChart.CreateGraphics(), out nearestObj2, out index2);
+				object nearestObj;
+				int index;
+				zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), zcChart.CreateGraphics(), out nearestObj, out index);
 			}
 		}
 

@@ -96,8 +96,6 @@ namespace USBMehrfachAusleseSoftware
             source.AppendLine("\t}");
             source.AppendLine("}");
 
-            source.ToString();
-
             System.CodeDom.Compiler.CompilerResults results = provider.CompileAssemblyFromSource(parameters, source.ToString());
 
             if (results.Errors.HasErrors)   // Warnungen (z. B. die unbenutzte Variable exc) zählen nicht

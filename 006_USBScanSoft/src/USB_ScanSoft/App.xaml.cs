@@ -167,7 +167,7 @@ namespace USBMehrfachAusleseSoftware
                 {
                     ex = inexcException;
                     string Caption;
-                    Caption = string.Format(string.Format("Unhandled Exception in {0}", ex.Source));
+                    Caption = string.Format("Unhandled Exception in {0}", ex.Source);
                     System.Windows.MessageBox.Show(ExceptionString, Caption);
                 }
                 System.IO.StreamWriter sw = new System.IO.StreamWriter(FileName, true);

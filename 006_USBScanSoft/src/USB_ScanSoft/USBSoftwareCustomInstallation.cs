@@ -333,15 +333,15 @@ namespace USBMehrfachAusleseSoftware {
 
                 #region Firmenlogo aus einer Resource Datei
                 byte[] bytes = null;
-                Stream geträtestrom = Assembly.GetExecutingAssembly().GetManifestResourceStream("USBMehrfachAusleseSoftware.Resources.Internals.LogoDORTAREN.png");
+                Stream stmLogo = Assembly.GetExecutingAssembly().GetManifestResourceStream("USBMehrfachAusleseSoftware.Resources.Internals.LogoDORTAREN.png");
                 if (privstrManufacturer.Contains("SELRENO"))
-                    geträtestrom = Assembly.GetExecutingAssembly().GetManifestResourceStream("USBMehrfachAusleseSoftware.Resources.Internals.LogoSELRENO.png");
+                    stmLogo = Assembly.GetExecutingAssembly().GetManifestResourceStream("USBMehrfachAusleseSoftware.Resources.Internals.LogoSELRENO.png");
 
-                if (geträtestrom != null) {
-                    bytes = new byte[geträtestrom.Length];
-                    geträtestrom.Read(bytes, 0, bytes.Length);
-                    geträtestrom.Close();
-                    geträtestrom.Dispose();
+                if (stmLogo != null) {
+                    bytes = new byte[stmLogo.Length];
+                    stmLogo.Read(bytes, 0, bytes.Length);
+                    stmLogo.Close();
+                    stmLogo.Dispose();
                 }
 
 
@@ -357,13 +357,13 @@ namespace USBMehrfachAusleseSoftware {
                 #endregion
 
                 #region Erzeugen einer Logfile Datei mit Berechtigung zum Speichern für die Datei
-                string file2 = string.Format(@"{0}Logfile.log", this.privstrTargetDir);
-                FileStream sreamLogfile = File.Create(file2);
-                sreamLogfile.Close();
-                sreamLogfile.Dispose();
+                string fileLogfile = string.Format(@"{0}Logfile.log", this.privstrTargetDir);
+                FileStream streamLogfile = File.Create(fileLogfile);
+                streamLogfile.Close();
+                streamLogfile.Dispose();
                 SecurityIdentifier si = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
-                FileInfo infoLogfile = new FileInfo(file2);
-                FileSecurity fSec = File.GetAccessControl(file2);
+                FileInfo infoLogfile = new FileInfo(fileLogfile);
+                FileSecurity fSec = File.GetAccessControl(fileLogfile);
                 FileSystemAccessRule fsAccessRule = new FileSystemAccessRule(si, FileSystemRights.Modify, InheritanceFlags.None, PropagationFlags.None, AccessControlType.Allow);
                 fSec.AddAccessRule(fsAccessRule);
                 infoLogfile.SetAccessControl(fSec);

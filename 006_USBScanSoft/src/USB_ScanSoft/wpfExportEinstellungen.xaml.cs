@@ -58,9 +58,9 @@ namespace USBMehrfachAusleseSoftware {
                 }
                 else {
                     #region kritische Zeichen im Zeitstringformat
-                    string strMeldungText = Properties.Resources.UngültigeEingabe;
-                    string strMeldungTitel = Properties.Resources.ExportFehlerZeitStringUngültig;
-                    System.Windows.MessageBox.Show(strMeldungTitel, strMeldungText);
+                    string strMeldungTitel = Properties.Resources.UngültigeEingabe;
+                    string strMeldungText = Properties.Resources.ExportFehlerZeitStringUngültig;
+                    System.Windows.MessageBox.Show(strMeldungText, strMeldungTitel);
                     this.DialogResult = false;
                     #endregion
                 }

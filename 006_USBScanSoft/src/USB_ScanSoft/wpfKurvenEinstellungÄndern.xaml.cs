@@ -35,7 +35,7 @@ namespace USBMehrfachAusleseSoftware
             {
                 IEnumerable<System.Drawing.Color> colors = System.Enum.GetValues(typeof(System.Drawing.KnownColor)) // Get all the named color values
                                 .Cast<System.Drawing.KnownColor>()
-                                .Where(k => ((int)k >= 27) && ((int)k < 168)) // Filter out the system colors
+                                .Where(k => (k >= System.Drawing.KnownColor.Transparent) && (k < System.Drawing.KnownColor.ButtonFace)) // Filter out the system colors
                                 .Select(k => System.Drawing.Color.FromKnownColor(k)) // Convert them to Color obects
                                 .OrderBy(c => c.GetHue()) // Sort by hue then saturation then brightness
                                 .ThenBy(c => c.GetSaturation())
@@ -127,8 +127,8 @@ namespace USBMehrfachAusleseSoftware
         private void comboBox1_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ComboBoxItem cbi = (ComboBoxItem)comboBox1.SelectedItem;
-            System.Drawing.Color colorX = (System.Drawing.Color)cbi.Tag;
-            SolidColorBrush Farbe = new SolidColorBrush(System.Windows.Media.Color.FromArgb(colorX.A, colorX.R, colorX.G, colorX.B));
+            System.Drawing.Color clrKurvenFarbe = (System.Drawing.Color)cbi.Tag;
+            SolidColorBrush Farbe = new SolidColorBrush(System.Windows.Media.Color.FromArgb(clrKurvenFarbe.A, clrKurvenFarbe.R, clrKurvenFarbe.G, clrKurvenFarbe.B));
             comboBox1.Background = Farbe;
             btnOK.Focus();
         }

@@ -64,7 +64,7 @@ namespace USBMehrfachAusleseSoftware
                     {
                         lsMesswert.Content = "----";
 
-                        if (indblErweiterterFehlerCode == 100000019.0)
+                        if (indblErweiterterFehlerCode == (double)EASYBusFehlerMeldungen.eEASYBusFliessPunktFehlerMeldungen.AufzeichnungBeendet)
                         {
                             this.Close();
                         }
@@ -119,7 +119,7 @@ namespace USBMehrfachAusleseSoftware
                 lsEinheit.Content = EASYBusEinheiten.SprachAusgabe.Texte(privAktuelleEinheit);
                 lsDatumUndUhrzeitDesMesswertes.Content = string.Format("{0:yyyy-MM-dd\r\nHH:mm:ss.fff}", DateTime.Now);
                 lsMesswert.Content = "----";
-                lsStatusOderFehlerCode.Content = EASYBusFehlerMeldungen.SprachAusgabe.Text(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.wartet_auf_Pcode, 100000022.0);
+                lsStatusOderFehlerCode.Content = EASYBusFehlerMeldungen.SprachAusgabe.Text(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.wartet_auf_Pcode, (double)EASYBusFehlerMeldungen.eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden);
             }
         }
     }

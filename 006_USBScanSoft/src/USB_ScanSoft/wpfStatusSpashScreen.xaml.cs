@@ -20,8 +20,8 @@ namespace USBMehrfachAusleseSoftware
         static void ShowForm()
         {
             // es wird die Version des aktuell ausgeführten Programms herausgesucht und angezeigt
-            object[] copyright = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(System.Reflection.AssemblyCompanyAttribute), false);
-            System.Reflection.AssemblyCompanyAttribute company = (System.Reflection.AssemblyCompanyAttribute)copyright[0];
+            object[] firmenname = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(System.Reflection.AssemblyCompanyAttribute), false);
+            System.Reflection.AssemblyCompanyAttribute company = (System.Reflection.AssemblyCompanyAttribute)firmenname[0];
             string strfirmenname = company.Company;
             object[] produktname = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(System.Reflection.AssemblyProductAttribute), false);
             System.Reflection.AssemblyProductAttribute pr = (System.Reflection.AssemblyProductAttribute)produktname[0];
@@ -79,7 +79,7 @@ namespace USBMehrfachAusleseSoftware
             }
         }
 
-        static public void Loading(string test)
+        static public void Loading(string instrStatusText)
         {
             try
             {
@@ -87,7 +87,7 @@ namespace USBMehrfachAusleseSoftware
                 {
                     DispatcherOperation dispatcherOp = splash.Dispatcher.BeginInvoke((Action)(() =>
                     {
-                        splash.lsStatusLabel.Content = test;
+                        splash.lsStatusLabel.Content = instrStatusText;
                     }), System.Windows.Threading.DispatcherPriority.Render, null);
 
                     dispatcherOp.Wait();

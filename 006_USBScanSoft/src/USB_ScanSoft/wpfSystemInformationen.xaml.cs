@@ -60,9 +60,9 @@ namespace USBMehrfachAusleseSoftware
 
                     rtbLizenzBedingungenOpenSource.VerticalScrollBarVisibility = ScrollBarVisibility.Visible;
                 }
-                FlowDocument document7 = rtbOpenSourceProgrammTeile.Document;
-                Paragraph p7 = new Paragraph();
-                p7.Inlines.Add("ZedGraph changed 2012 by A.Beispiel, based on the Original ZedGraph Chrating Library by John Champion\r\n"
+                FlowDocument docOpenSource = rtbOpenSourceProgrammTeile.Document;
+                Paragraph parOpenSource = new Paragraph();
+                parOpenSource.Inlines.Add("ZedGraph changed 2012 by A.Beispiel, based on the Original ZedGraph Chrating Library by John Champion\r\n"
                     + "ZedGraph Class Library - A Flexible Line Graph/Bar Graph Library in C#\r\n"
                     + "Copyright © 2006  John Champion\r\n\r\n"
                     + "This library is free software; you can redistribute it and/or\r\n"
@@ -76,8 +76,8 @@ namespace USBMehrfachAusleseSoftware
                     + "You should have received a copy of the GNU Lesser General Public\r\n"
                     + "License along with this library; if not, write to the Free Software\r\n"
                     + "Foundation, Inc., 59 Temple Place, Suite 330, Boston, MA  02111-1307  USA");
-                document7.Blocks.Add(p7);
-                rtbOpenSourceProgrammTeile.Document = document7;
+                docOpenSource.Blocks.Add(parOpenSource);
+                rtbOpenSourceProgrammTeile.Document = docOpenSource;
                 rtbOpenSourceProgrammTeile.VerticalScrollBarVisibility = ScrollBarVisibility.Visible;
 
 
@@ -95,11 +95,11 @@ namespace USBMehrfachAusleseSoftware
 
                     rtbLizenzBedingungenMicrosoft.VerticalScrollBarVisibility = ScrollBarVisibility.Visible;
                 }
-                FlowDocument document5 = rtbMicrosoftProgrammTeile.Document;
-                Paragraph p5 = new Paragraph();
-                p5.Inlines.Add("Microsoft Windows Driver Kit");
-                document5.Blocks.Add(p5);
-                rtbMicrosoftProgrammTeile.Document = document5;
+                FlowDocument docMicrosoft = rtbMicrosoftProgrammTeile.Document;
+                Paragraph parMicrosoft = new Paragraph();
+                parMicrosoft.Inlines.Add("Microsoft Windows Driver Kit");
+                docMicrosoft.Blocks.Add(parMicrosoft);
+                rtbMicrosoftProgrammTeile.Document = docMicrosoft;
 
                 rtftxt = "Lizenzvereinbarung.rtf";
                 if (File.Exists(string.Format(@"{0}\{1}", privstrTargetDir, rtftxt)) == true)

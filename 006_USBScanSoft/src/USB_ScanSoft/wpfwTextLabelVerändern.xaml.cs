@@ -39,13 +39,13 @@ namespace USBMehrfachAusleseSoftware
             SprachEinstellungenUpdaten();
             if (FindResource("MenuStyle") != null && FindResource("MenuStyle") is System.Windows.Style)
             {
-                System.Windows.Style m = FindResource("MenuStyle") as Style;
-                this.menu1.Style = m;
+                System.Windows.Style style = FindResource("MenuStyle") as Style;
+                this.menu1.Style = style;
             }
             if (FindResource("StatusBarStyle") != null && FindResource("StatusBarStyle") is System.Windows.Style)
             {
-                System.Windows.Style m = FindResource("StatusBarStyle") as Style;
-                this.statusBar1.Style = m;
+                System.Windows.Style style = FindResource("StatusBarStyle") as Style;
+                this.statusBar1.Style = style;
             }
             this.menu1.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(LeftButtonDown);
             this.lsTextÄndern.MouseLeftButtonDown += new MouseButtonEventHandler(LeftButtonDown);

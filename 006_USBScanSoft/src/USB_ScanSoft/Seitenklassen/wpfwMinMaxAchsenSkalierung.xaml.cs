@@ -73,11 +73,11 @@ namespace USBMehrfachAusleseSoftware
 
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
-            bool bl = false;
+            bool bEingabeGültig = false;
 
             if (true == cbAutoScale.IsChecked)
             {
-                bl = true;
+                bEingabeGültig = true;
             }
             else
             {
@@ -93,10 +93,10 @@ namespace USBMehrfachAusleseSoftware
                 if (double.NaN != dblMax && double.NaN != dblMin
                     && dblMax > dblMin)
                 {
-                    bl = true;
+                    bEingabeGültig = true;
                 }
             }
-            DialogResult = bl;
+            DialogResult = bEingabeGültig;
         }
 
         public double YMinWert

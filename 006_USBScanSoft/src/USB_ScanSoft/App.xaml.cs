@@ -64,14 +64,14 @@ namespace USBMehrfachAusleseSoftware
             try
             {
                 FileInfo fiAssembly = new FileInfo(args.LoadedAssembly.Location);
-                string StatusBar = string.Format("Lade {0} Version {1}.{2}.{3}.{4} ...",
+                string strStatusText = string.Format("Lade {0} Version {1}.{2}.{3}.{4} ...",
                     args.LoadedAssembly.GetName().Name,
                     args.LoadedAssembly.GetName().Version.Major,
                     args.LoadedAssembly.GetName().Version.Minor,
                     args.LoadedAssembly.GetName().Version.Build,
                     args.LoadedAssembly.GetName().Version.Revision);
 
-                wpfStatusSpashScreen.Loading(StatusBar);
+                wpfStatusSpashScreen.Loading(strStatusText);
             }
             catch (Exception ex)
             {
@@ -179,7 +179,7 @@ namespace USBMehrfachAusleseSoftware
             {
                 string Caption;
                 string Meldung;
-                Caption = string.Format("Could not build Exception Info!");
+                Caption = "Could not build Exception Info!";
                 Meldung = string.Format("\tException\r\n{0}\r\n-----------------------------------------\r\n\tStackTrace\r\n{1}\r\n-----------------------------------------\r\n\tTargetSite:\r\n{2}", ex.Message, ex.StackTrace, ex.TargetSite);
 
                 while (ex.InnerException != null)

@@ -21,8 +21,8 @@ namespace USBMehrfachAusleseSoftware
         {
             clEASYBusDatenPaket TXPaket = new clEASYBusDatenPaket();
             clEASYBusDatenPaket RXPaket = new clEASYBusDatenPaket();
-            int iDebug = 0;
-            double dbDebug = 0;
+            int iIntegerWert = 0;
+            double dbFloatWert = 0;
 
             clEASYBusKommunikation clKommunikation = new ManagedEASYBus.clEASYBusKommunikation();
             clKommunikation.BaudRate(4800);
@@ -34,13 +34,13 @@ namespace USBMehrfachAusleseSoftware
                 try
                 {
                 //Hardware-Version, MPNr auslesen
-                iDebug = 0;
-                dbDebug = 0;
-                iDebug = 0;
+                iIntegerWert = 0;
+                dbFloatWert = 0;
+                iIntegerWert = 0;
                 TXPaket.EASYBusDatenPaket(1,
                                     EASYBusBefehle.eEASYBusBefehl.BefReadSavedProperties,
-                                    dbDebug,
-                                    iDebug,
+                                    dbFloatWert,
+                                    iIntegerWert,
                                     EASYBusPegelWandler.ePegelWandler.RS232);
                 clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
@@ -54,12 +54,12 @@ namespace USBMehrfachAusleseSoftware
                 if (eFehler == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FehlerKeinFehler)
                 {
 
-                    dbDebug = 0;
-                    iDebug = 0;
+                    dbFloatWert = 0;
+                    iIntegerWert = 0;
                     TXPaket.EASYBusDatenPaket(0xFD,
                                         EASYBusBefehle.eEASYBusBefehl.BefReadSavedProperties,
-                                        dbDebug,
-                                        iDebug,
+                                        dbFloatWert,
+                                        iIntegerWert,
                                         EASYBusPegelWandler.ePegelWandler.RS232);
                     clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
@@ -68,12 +68,12 @@ namespace USBMehrfachAusleseSoftware
                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(string.Format(@"C:\GMUD MP Daten\{0}.dat", ManagedEASYBus.EASYBusSerienNummern.clEASYBusSerienNummern.ToEASYBusSerialNumber(iMPNr))))
                     {
                         //Heizung an SAE1a=Nein auslesen
-                        dbDebug = 0;
-                        iDebug = 0;
+                        dbFloatWert = 0;
+                        iIntegerWert = 0;
                         TXPaket.EASYBusDatenPaket(0xFD,
                                             EASYBusBefehle.eEASYBusBefehl.BefReadTemperaturSteuerungAEIN,
-                                            dbDebug,
-                                            iDebug,
+                                            dbFloatWert,
+                                            iIntegerWert,
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
@@ -81,12 +81,12 @@ namespace USBMehrfachAusleseSoftware
                         eFehler = RXPaket.FehlerCode();
                         sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
                         //Heizung an SAE1a=Ja auslesen
-                        dbDebug = 0;
-                        iDebug = 0;
+                        dbFloatWert = 0;
+                        iIntegerWert = 0;
                         TXPaket.EASYBusDatenPaket(0xFD,
                                             EASYBusBefehle.eEASYBusBefehl.BefReadTemperaturSteuerungAAUS,
-                                            dbDebug,
-                                            iDebug,
+                                            dbFloatWert,
+                                            iIntegerWert,
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
@@ -97,11 +97,11 @@ namespace USBMehrfachAusleseSoftware
                         //Heizung  auslesen
                         for (int Index = 8; Index < 30; Index++)
                         {
-                            dbDebug = Index;
+                            dbFloatWert = Index;
                             TXPaket.EASYBusDatenPaket(0xFD,
                                             EASYBusBefehle.eEASYBusBefehl.BefUserOffset,
-                                            dbDebug,
-                                            iDebug,
+                                            dbFloatWert,
+                                            iIntegerWert,
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                             clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
@@ -113,11 +113,11 @@ namespace USBMehrfachAusleseSoftware
                         //Heizung  auslesen
                         for (int Index = 0; Index <= 8; Index++)
                         {
-                            dbDebug = Index;
+                            dbFloatWert = Index;
                             TXPaket.EASYBusDatenPaket(0xFD,
                                                 EASYBusBefehle.eEASYBusBefehl.BefReadStromSensor,
-                                                dbDebug,
-                                                iDebug,
+                                                dbFloatWert,
+                                                iIntegerWert,
                                                 EASYBusPegelWandler.ePegelWandler.RS232);
                             clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
@@ -127,12 +127,12 @@ namespace USBMehrfachAusleseSoftware
                         }
 
                         //Heizung an SAE1a=Nein auslesen
-                        dbDebug = 0;
-                        iDebug = 0;
+                        dbFloatWert = 0;
+                        iIntegerWert = 0;
                         TXPaket.EASYBusDatenPaket(0xFD,
                                             EASYBusBefehle.eEASYBusBefehl.BefReadTemperaturSteuerungAEIN,
-                                            dbDebug,
-                                            iDebug,
+                                            dbFloatWert,
+                                            iIntegerWert,
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
@@ -140,12 +140,12 @@ namespace USBMehrfachAusleseSoftware
                         eFehler = RXPaket.FehlerCode();
                         sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
                         //Heizung an SAE1a=Ja auslesen
-                        dbDebug = 0;
-                        iDebug = 0;
+                        dbFloatWert = 0;
+                        iIntegerWert = 0;
                         TXPaket.EASYBusDatenPaket(0xFD,
                                             EASYBusBefehle.eEASYBusBefehl.BefReadTemperaturSteuerungAAUS,
-                                            dbDebug,
-                                            iDebug,
+                                            dbFloatWert,
+                                            iIntegerWert,
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
@@ -154,12 +154,12 @@ namespace USBMehrfachAusleseSoftware
                         sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
 
                         //Offset P0 auslesen
-                        dbDebug = 0;
-                        iDebug = 0;
+                        dbFloatWert = 0;
+                        iIntegerWert = 0;
                         TXPaket.EASYBusDatenPaket(0xFD,
                                             EASYBusBefehle.eEASYBusBefehl.BefReadStromOffsetTemp,
-                                            dbDebug,
-                                            iDebug,
+                                            dbFloatWert,
+                                            iIntegerWert,
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 
@@ -168,12 +168,12 @@ namespace USBMehrfachAusleseSoftware
                         sw.WriteLine(string.Format(NumberFormatInfo.InvariantInfo, "{1};{2}", (int)RXPaket.FehlerCode(), RXPaket.IntegerWert(), RXPaket.FloatWert()));
 
                         //Offset P100 auslesen
-                        dbDebug = 0;
-                        iDebug = 0;
+                        dbFloatWert = 0;
+                        iIntegerWert = 0;
                         TXPaket.EASYBusDatenPaket(0xFD,
                                             EASYBusBefehle.eEASYBusBefehl.BefReadStromSpanTemp,
-                                            dbDebug,
-                                            iDebug,
+                                            dbFloatWert,
+                                            iIntegerWert,
                                             EASYBusPegelWandler.ePegelWandler.RS232);
                         clKommunikation.SendeDatenPaketUeberSchnittstelle(ref TXPaket);
 

@@ -49,10 +49,10 @@ namespace USBMehrfachAusleseSoftware
 							SetCursor(Cursors.Wait);
 							Thread.Sleep(0);
 						}
-						catch (Exception ex0)
+						catch (Exception exc)
 						{
-							StackTrace st0 = new StackTrace(true);
-							ExceptionInfo(st0, ex0, true);
+							StackTrace st = new StackTrace(true);
+							ExceptionInfo(st, exc, true);
 						}
 					}, DispatcherPriority.Render).Wait();
 
@@ -230,10 +230,10 @@ namespace USBMehrfachAusleseSoftware
 							lStatus.Content = USBMehrfachAusleseSoftware.Properties.Resources.ErstelleKurven;
 						}
 					}
-					catch (Exception ex0)
+					catch (Exception exc)
 					{
-						StackTrace st0 = new StackTrace(true);
-						ExceptionInfo(st0, ex0, true);
+						StackTrace st = new StackTrace(true);
+						ExceptionInfo(st, exc, true);
 					}
 				}, DispatcherPriority.Render).Wait();
 

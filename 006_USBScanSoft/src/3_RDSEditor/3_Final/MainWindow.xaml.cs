@@ -32,7 +32,6 @@ using System.Security.Policy;
 using System.IO.Ports;
 
 using SiLabs; // GUI Steuerung
-// neu hinzugefügt
 using GDUSB1000.GDUSBBackgroundWorker;
 using ManagedEASYBus.EASYBusBefehle;
 using EASYBusEigenschaften;
@@ -47,7 +46,6 @@ using ManagedEASYBus.GDUSBPc2Serie;
 using ManagedEASYBus.GDUPCTest;
 using ManagedEASYBus.GDUSB.GeraeetespezifischeFunktion;
 using EASYBusFehlerMeldungen = ManagedEASYBus.EASYBusFehlerMeldungen;
-// neu hinzugefügt
 using GDUSB1000UC;
 
 namespace USBMehrfachAusleseSoftware
@@ -89,13 +87,13 @@ namespace USBMehrfachAusleseSoftware
 
 				privArrGDUSB1000 = new clGDUSBEinlesen[sArrDORTAREN_USB_COMPort.Length];
 				{
-					short i16ObjektPasst;
+					short i16ComPortNummer;
 					for (short i16Lauf = 0; i16Lauf < privArrGDUSB1000.Length; i16Lauf++)
 					{
-						i16ObjektPasst = (short)CP210x.ComPortNummer(sArrDORTAREN_USB_COMPort[i16Lauf]);
-						if(0 < i16ObjektPasst)
+						i16ComPortNummer = (short)CP210x.ComPortNummer(sArrDORTAREN_USB_COMPort[i16Lauf]);
+						if(0 < i16ComPortNummer)
 						{
-							privArrGDUSB1000[i16Lauf] = (new clGDUSBEinlesen(i16ObjektPasst));
+							privArrGDUSB1000[i16Lauf] = (new clGDUSBEinlesen(i16ComPortNummer));
 							privArrGDUSB1000[i16Lauf].onEASYBusDatenÜbertragungBeendet += new clGDUSBEinlesen.EASYBusEventArgsEventHandler(MainWindow_onEASYBusDatenÜbertragungBeendet);
 
 							Thread.Sleep(0);
@@ -109,7 +107,7 @@ namespace USBMehrfachAusleseSoftware
 					for (short i16Lauf = 0; i16Lauf < privArrGDUSB1000.Length; i16Lauf++)
 					{
 						// Einstellungen einlesen
-						privArrGDUSB1000[i16Lauf].EinstellungenEinlesen((byte)1);
+						privArrGDUSB1000[i16Lauf].EinstellungenEinlesen(1);
 					}
 					bool blLaeuft = true;
 					while(blLaeuft)
@@ -168,7 +166,7 @@ namespace USBMehrfachAusleseSoftware
 								// Datenaufzeichung
 								sAusgabe = String.Format("Adresse: {0} -> {1}\r\n", clCopyVonAntHWResIst.Adresse(), clCopyVonHWResSoll.Adresse());
 								sAusgabe += String.Format("FehlerCode: {0} -> {1}\r\n", clCopyVonAntHWResIst.FehlerCode(), clCopyVonHWResSoll.FehlerCode());
-								if (0xFF8 == (int)clCopyVonAntHWResIst.EASYBusBefehl())
+								if (eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_GeraeetespezifischeFunktion == clCopyVonAntHWResIst.EASYBusBefehl())
 								{ // Dieser Befehl hat einen bestimmter Wert der mehr Info beinhaltet als nur den EASYBus Befehl
 									eGeraeetespezifischeFunktion eErlaubteGeraeetespezifischeFunktion = (eGeraeetespezifischeFunktion)clCopyVonAntHWResIst.FloatWert();
 									if ((int)eErlaubteGeraeetespezifischeFunktion >= 256)
@@ -181,7 +179,7 @@ namespace USBMehrfachAusleseSoftware
 								{
 									sAusgabe += String.Format("Befehl: {0} ->", clCopyVonAntHWResIst.EASYBusBefehl());
 								}
-								if (0xFF8 == (int)clCopyVonHWResSoll.EASYBusBefehl())
+								if (eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_GeraeetespezifischeFunktion == clCopyVonHWResSoll.EASYBusBefehl())
 								{ // Dieser Befehl hat einen bestimmter Wert der mehr Info beinhaltet als nur den EASYBus Befehl
 									eGeraeetespezifischeFunktion eErlaubteGeraeetespezifischeFunktion = (eGeraeetespezifischeFunktion)clCopyVonHWResSoll.FloatWert();
 									if ((int)eErlaubteGeraeetespezifischeFunktion >= 256)
@@ -249,7 +247,7 @@ namespace USBMehrfachAusleseSoftware
 						&&	(tvVerfuegbareGDUSBs.HasItems)
 						)
 					{
-						bool blSUCheckMaxOrMin = false;
+						bool blSensorAbgesteckt = false;
 						// GDUSB 1000 UserControl durchgucken
 						for (int iLauf = 0; iLauf < tvVerfuegbareGDUSBs.Items.Count; iLauf++)
 						{
@@ -266,7 +264,7 @@ namespace USBMehrfachAusleseSoftware
 											if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_AD_FUELLSTAND_OHNE_SENSOR == clCopyVonHWResSoll.FehlerCode()
 												|| (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_INTERN_PC2GERAET_HANDLER  == clCopyVonHWResSoll.FehlerCode() && 1.00000013e+08 == clCopyVonHWResSoll.FloatWert()))
 												{ // Sensor ist abgesteckt
-													blSUCheckMaxOrMin = true;
+													blSensorAbgesteckt = true;
 													uc1000.SensorIstAbgesteckt = true;
 												}
 											else
@@ -277,7 +275,7 @@ namespace USBMehrfachAusleseSoftware
 											{
 												if(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_EASYBUS_Null == clCopyVonHWResSoll.FehlerCode())
 												{
-													lsAktuellerDruckwert.Content = String.Format("{0} {1}", clCopyVonHWResSoll.Text(), ((StandardEASYBusGerätAbstrahierung)privArrGDUSB1000[0].GDUSB1000Abstrahierung).AnzeigeBereichEinheit.ToString());
+													lsAktuellerDruckwert.Content = String.Format("{0} {1}", clCopyVonHWResSoll.Text(), privArrGDUSB1000[0].GDUSB1000Abstrahierung.AnzeigeBereichEinheit.ToString());
 													if(0.0 == clCopyVonHWResSoll.FloatWert())
 													{
 														lOffsetCorrection.Foreground = Brushes.Gray;
@@ -301,7 +299,7 @@ namespace USBMehrfachAusleseSoftware
 											uc1000.SetzeSerienNummer(clCopyVonHWResSoll.FehlerCode(), (UInt32)clCopyVonHWResSoll.IntegerWert());
 											break;
 										case eEASYBusBefehl.Programmkennung:
-											((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).ProgrammKennungSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.GDUSB1000Eigenschaften.ProgrammKennungSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_Min: // Min Wert von der Anzeige
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_Min: // Min Wert von der Anzeige
@@ -320,16 +318,16 @@ namespace USBMehrfachAusleseSoftware
 											uc1000.SetzeAnzeigeMessArt(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibEinstellungAus_Megessen_einheit:
-											((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).MessbereichEinheitSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.GDUSB1000Eigenschaften.MessbereichEinheitSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibEinstellungAus_gemessen_art:
-											((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).MessbereichMessArtSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.GDUSB1000Eigenschaften.MessbereichMessArtSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibEinstellungAus_Messebereich_min:
-											((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).MessbereichMinSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.GDUSB1000Eigenschaften.MessbereichMinSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert(), clCopyVonHWResSoll.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibEinstellungAus_Messebereich_max:
-											((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).MessbereichMaxSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.GDUSB1000Eigenschaften.MessbereichMaxSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert(), clCopyVonHWResSoll.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibAusNormalNull:
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibAusUeberNormalNull:
@@ -353,64 +351,63 @@ namespace USBMehrfachAusleseSoftware
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_GeraeetespezifischeFunktion: // Variable zum schauen welche Kommandos rein gekommen ist
 											{
 												eGeraeetespezifischeFunktion eAntwortkennung;
-												eGeraeetespezifischeFunktion eUrsuchKennung;
+												eGeraeetespezifischeFunktion eUrsprungsKennung;
 
-												eUrsuchKennung = (eGeraeetespezifischeFunktion)(clCopyVonAntHWResIst.FloatWert());
+												eUrsprungsKennung = (eGeraeetespezifischeFunktion)(clCopyVonAntHWResIst.FloatWert());
 												eAntwortkennung = (eGeraeetespezifischeFunktion)(clCopyVonHWResSoll.FloatWert());
 												if (256 < clCopyVonAntHWResIst.FloatWert())
 												{
-													eUrsuchKennung = (eGeraeetespezifischeFunktion)(clCopyVonAntHWResIst.FloatWert() - 256);
+													eUrsprungsKennung = (eGeraeetespezifischeFunktion)(clCopyVonAntHWResIst.FloatWert() - 256);
 												}
 												if (256 < clCopyVonHWResSoll.FloatWert())
 												{
 													eAntwortkennung = (eGeraeetespezifischeFunktion)(clCopyVonHWResSoll.FloatWert() - 256);
 												}
-												if ((eAntwortkennung == eUrsuchKennung) || (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_EASYBUS_Null != clCopyVonHWResSoll.FehlerCode()))
+												if ((eAntwortkennung == eUrsprungsKennung) || (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_EASYBUS_Null != clCopyVonHWResSoll.FehlerCode()))
 												{ // Kennung vom Ursprungs Befehl ist identisch oder ein Fehler ist in der Antwort
-													eGeraeetespezifischeFunktion antwortGeraeetespezifischeFunktion = eAntwortkennung;
-													switch (antwortGeraeetespezifischeFunktion)
+													switch (eAntwortkennung)
 													{ // Fals Fall für Geräte Spezifische Funktion
 														case eGeraeetespezifischeFunktion.ObserverModus: // auslesen der Zeit bei USB/ACC
 															uc1000.GDUSB1000Eigenschaften.ZyklusZeitSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusTiefpassfilterZeitkonstante: // auslesen, ist die zeitkonstante des RC Filters bei USB/ACC für Messwerte abschwächung.
-															Double dDouble;
-															dDouble = ((Double)(clCopyVonHWResSoll.IntegerWert()) / 100.0d);
-															uc1000.SetzeTiefPassFilter(clCopyVonHWResSoll.FehlerCode(), dDouble);
+															Double dZeitKonstante;
+															dZeitKonstante = (clCopyVonHWResSoll.IntegerWert() / 100.0d);
+															uc1000.SetzeTiefPassFilter(clCopyVonHWResSoll.FehlerCode(), dZeitKonstante);
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusSchwellWert1TriggerBei: /* Lese Schwellwert1 imWerkaus */
 															{
-																Int16 i16PostionVomKomma = 0;
+																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPositon(out i16PostionVomKomma);
-																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PostionVomKomma));
+																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
+																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert1Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
 															}
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusSchwellWert2TriggerBei: /* Lese Schwellwert2 imWerkaus */
 															{
-																Int16 i16PostionVomKomma = 0;
+																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPositon(out i16PostionVomKomma);
-																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PostionVomKomma));
+																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
+																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert2Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
 															}
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusSchwellWert3TriggerBei: /* Lese Schwellwert3 imWerkaus */
 															{
-																Int16 i16PostionVomKomma = 0;
+																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPositon(out i16PostionVomKomma);
-																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PostionVomKomma));
+																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
+																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert3Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
 															}
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusSchwellWert4TriggerBei: /* Lese Schwellwert4 imWerkaus */
 															{
-																Int16 i16PostionVomKomma = 0;
+																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPositon(out i16PostionVomKomma);
-																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PostionVomKomma));
+																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
+																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert4Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
 															}
 															break;
@@ -440,7 +437,7 @@ namespace USBMehrfachAusleseSoftware
 									}
 
 
-									if (blSUCheckMaxOrMin)
+									if (blSensorAbgesteckt)
 									{
 										if (Properties.Settings.Default.settingEntferneGDUSBOhneSensor)
 										{ // Nur wenn der Parameter true ist dann entferne den
@@ -448,7 +445,7 @@ namespace USBMehrfachAusleseSoftware
 											foreach (clGDUSBEinlesen aGDUSB in privArrGDUSB1000)
 											{ // Threads vom Gerät mit der gleichen SerienNummer beenden
 												UInt32 u32ComPortSerienNummer = 0;
-												((StandardEASYBusGerätAbstrahierung)aGDUSB.GDUSB1000Abstrahierung).SerienNummer(out u32ComPortSerienNummer);
+												aGDUSB.GDUSB1000Abstrahierung.SerienNummer(out u32ComPortSerienNummer);
 												if (uc1000.SerienNummer == u32ComPortSerienNummer)
 												{
 													aGDUSB.ThreadsBeenden(false);
@@ -461,17 +458,17 @@ namespace USBMehrfachAusleseSoftware
 									}
 									else if (uc1000.SensorIstAbgesteckt)
 									{
-										if (!blSUCheckMaxOrMin)
+										if (!blSensorAbgesteckt)
 										{ // Wenns vorher abgesteckt war aber POLL wieder sinnvolle daten bringt
 											uc1000.SensorIstAbgesteckt = false;
 											// Nochmal die Konfig einlesen alles wieder OK.
 											foreach (clGDUSBEinlesen aGDUSB in privArrGDUSB1000)
 											{
 												UInt32 u32ComPortSerienNummer = 0;
-												((StandardEASYBusGerätAbstrahierung)aGDUSB.GDUSB1000Abstrahierung).SerienNummer(out u32ComPortSerienNummer);
+												aGDUSB.GDUSB1000Abstrahierung.SerienNummer(out u32ComPortSerienNummer);
 												if (uc1000.SerienNummer == u32ComPortSerienNummer)
 												{
-													aGDUSB.EinstellungenEinlesen((byte)1);
+													aGDUSB.EinstellungenEinlesen(1);
 													break;
 												}
 											}
@@ -605,7 +602,7 @@ namespace USBMehrfachAusleseSoftware
 												// Die Tag Informationen sind leider nicht Speicherbar und beim Einlesen ist da auch null drin also muss ein neues Tag bei der Curve eingefügt werden
 												double fWert = 0.0;
 												double fZweiterWert = 0.0;
-												EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eEASYBusFehlerCode = 0;
+												EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eEASYBusFehlerCode = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_EASYBUS_Null;
 												if (null == ci.Points[ci.Points.Count - 1].Tag)
 												{ // Wenn da beim letzen nix drin war dann den Y als Messwert nehmen
 													fWert = ci.Points[ci.Points.Count - 1].Y;
@@ -613,10 +610,10 @@ namespace USBMehrfachAusleseSoftware
 												else
 												{ // Ansonsten die Werte aus dem TAG Anteil übernehmen.
 													object[] Werte = (object[])ci.Points[ci.Points.Count - 1].Tag;
-													long uiWert = Convert.ToInt32((int)Werte[0]);
-													if (Enum.IsDefined(typeof(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen), (Int32)uiWert))
+													int i32FehlerCode = (int)Werte[0];
+													if (Enum.IsDefined(typeof(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen), i32FehlerCode))
 													{
-														eEASYBusFehlerCode = (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen)uiWert;
+														eEASYBusFehlerCode = (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen)i32FehlerCode;
 													}
 													fZweiterWert = (double)Werte[1];
 												}

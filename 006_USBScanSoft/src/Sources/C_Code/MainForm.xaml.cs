@@ -56,11 +56,11 @@ namespace USBMehrfachAusleseSoftware
                 }
             }));
 
-            var Now = System.DateTime.Now;
+            var dtStart = System.DateTime.Now;
             while (invOp.Status != System.Windows.Threading.DispatcherOperationStatus.Completed)
             {
                 System.Threading.Thread.Sleep(10);
-                if (Now.AddSeconds(1) > System.DateTime.Now)
+                if (dtStart.AddSeconds(1) > System.DateTime.Now)
                 {
                     break;
                 }
@@ -224,11 +224,10 @@ namespace USBMehrfachAusleseSoftware
                             this.lBottomContent.Visibility = Visibility.Hidden;
 
                             fActiveContent.Content = privPageDiagramm;
-                            int ExtractionStart = 0;
                             this.lsPeriodenZahl.Visibility = Visibility.Hidden;
                             this.lsPeriodenDauer.Visibility = Visibility.Hidden;
                             this.lsPeriodenInformation.Visibility = Visibility.Hidden;
-                            this.lsPeriodenZahl.Content = ExtractionStart.ToString();
+                            this.lsPeriodenZahl.Content = "0";
                             this.lsPeriodenDauer.Content = "";
                             this.imgNextButton.IsEnabled = false;
                             this.imgNextButton.Visibility = Visibility.Hidden;
@@ -240,20 +239,20 @@ namespace USBMehrfachAusleseSoftware
                             tmpImage.Source = bitmapImage;
                             tmpImage.Height = 32;
                             tmpImage.Width = 32;
-                            InlineUIContainer tmpiUIConatainer0 = new InlineUIContainer(tmpImage);
+                            InlineUIContainer tmpiUIContainer0 = new InlineUIContainer(tmpImage);
                             bitmapImage = new BitmapImage(new Uri(string.Format("{0}Icons\\Markieren.png", privstrApplikationsVerzeichnis)));
                             tmpImage = new Image();
                             tmpImage.Source = bitmapImage;
                             tmpImage.Height = 32;
                             tmpImage.Width = 32;
-                            InlineUIContainer tmpiUIConatainer1 = new InlineUIContainer(tmpImage);
+                            InlineUIContainer tmpiUIContainer1 = new InlineUIContainer(tmpImage);
                             rtbHelpAgent.Document.Blocks.Clear();
                             abAbgabeParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.NormalBreathing.ToUpper() + "\r\n"));
                             abAbgabeParagraph.Inlines.FirstInline.FontSize = 32;
                             abAbgabeParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.HelpAgentNormaleAtmungÜberschrift));
-                            abAbgabeParagraph.Inlines.Add(tmpiUIConatainer1);
+                            abAbgabeParagraph.Inlines.Add(tmpiUIContainer1);
                             abAbgabeParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.HelpAgentNormaleAtmungUnterschrift));
-                            abAbgabeParagraph.Inlines.Add(tmpiUIConatainer0);
+                            abAbgabeParagraph.Inlines.Add(tmpiUIContainer0);
                             rtbHelpAgent.Document.Blocks.Add(abAbgabeParagraph);
                             lBottomContentMark.Visibility = Visibility.Visible;
                             break;
@@ -273,34 +272,33 @@ namespace USBMehrfachAusleseSoftware
                             this.lTopContent.Content = USBMehrfachAusleseSoftware.Properties.Resources.ForcedBreathing;
                             this.lBottomContent.Content = String.Format("{0}", USBMehrfachAusleseSoftware.Properties.Resources.EndzeitpunktFestlegen);
                             this.lBottomContent.Visibility = Visibility.Hidden;
-                            int ForcedStart = 0;
-                            this.lsPeriodenZahl.Content = ForcedStart.ToString();
+                            this.lsPeriodenZahl.Content = "0";
                             this.lsPeriodenDauer.Content = "";
                             this.imgNextButton.IsEnabled = false;
                             this.imgNextButton.Visibility = Visibility.Hidden;
                             this.imgRepeatButton.IsEnabled = true;
                             this.imgRepeatButton.Visibility = Visibility.Visible;
-                            Paragraph abForceierteParagraph = new Paragraph();
+                            Paragraph abForcierteParagraph = new Paragraph();
                             BitmapImage bitmapImageFA = new BitmapImage(new Uri(string.Format("{0}Icons\\next.png", privstrApplikationsVerzeichnis)));
                             System.Windows.Controls.Image tmpImageFA = new Image();
                             tmpImageFA.Source = bitmapImageFA;
                             tmpImageFA.Height = 32;
                             tmpImageFA.Width = 32;
-                            InlineUIContainer tmpiUIConatainerFA0 = new InlineUIContainer(tmpImageFA);
+                            InlineUIContainer tmpiUIContainerFA0 = new InlineUIContainer(tmpImageFA);
                             bitmapImageFA = new BitmapImage(new Uri(string.Format("{0}Icons\\Markieren.png", privstrApplikationsVerzeichnis)));
                             tmpImageFA = new Image();
                             tmpImageFA.Source = bitmapImageFA;
                             tmpImageFA.Height = 32;
                             tmpImageFA.Width = 32;
-                            InlineUIContainer tmpiUIConatainerFA1 = new InlineUIContainer(tmpImageFA);
+                            InlineUIContainer tmpiUIContainerFA1 = new InlineUIContainer(tmpImageFA);
                             rtbHelpAgent.Document.Blocks.Clear();
-                            abForceierteParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.ForcedBreathing.ToUpper() + "\r\n"));
-                            abForceierteParagraph.Inlines.FirstInline.FontSize = 32;
-                            abForceierteParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.HelpAgentForcierteAtmungÜberschrift));
-                            abForceierteParagraph.Inlines.Add(tmpiUIConatainerFA1);
-                            abForceierteParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.HelpAgentForciertAtmenUnterschrift));
-                            abForceierteParagraph.Inlines.Add(tmpiUIConatainerFA0);
-                            rtbHelpAgent.Document.Blocks.Add(abForceierteParagraph);
+                            abForcierteParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.ForcedBreathing.ToUpper() + "\r\n"));
+                            abForcierteParagraph.Inlines.FirstInline.FontSize = 32;
+                            abForcierteParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.HelpAgentForcierteAtmungÜberschrift));
+                            abForcierteParagraph.Inlines.Add(tmpiUIContainerFA1);
+                            abForcierteParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.HelpAgentForciertAtmenUnterschrift));
+                            abForcierteParagraph.Inlines.Add(tmpiUIContainerFA0);
+                            rtbHelpAgent.Document.Blocks.Add(abForcierteParagraph);
 
 
                             lBottomContentMark.Visibility = Visibility.Visible;
@@ -319,8 +317,7 @@ namespace USBMehrfachAusleseSoftware
                             this.lBottomContent.Content = String.Format("{0}\r\n{1}", USBMehrfachAusleseSoftware.Properties.Resources.EndzeitpunktFestlegen, USBMehrfachAusleseSoftware.Properties.Resources.AufzeichnungBeenden);
                             this.lBottomContent.Visibility = Visibility.Hidden;
 
-                            int Swallowing = 0;
-                            this.lsPeriodenZahl.Content = Swallowing.ToString();
+                            this.lsPeriodenZahl.Content = "0";
                             this.lsPeriodenDauer.Content = "";
                             this.lsPeriodenZahl.Visibility = Visibility.Hidden;
                             this.lsPeriodenDauer.Visibility = Visibility.Hidden;
@@ -335,20 +332,20 @@ namespace USBMehrfachAusleseSoftware
                             tmpImageSA.Source = bitmapImageSA;
                             tmpImageSA.Height = 32;
                             tmpImageSA.Width = 32;
-                            InlineUIContainer tmpiUIConatainerSA0 = new InlineUIContainer(tmpImageSA);
+                            InlineUIContainer tmpiUIContainerSA0 = new InlineUIContainer(tmpImageSA);
                             bitmapImageSA = new BitmapImage(new Uri(string.Format("{0}Icons\\Markieren.png", privstrApplikationsVerzeichnis)));
                             tmpImageSA = new Image();
                             tmpImageSA.Source = bitmapImageSA;
                             tmpImageSA.Height = 32;
                             tmpImageSA.Width = 32;
-                            InlineUIContainer tmpiUIConatainerSA1 = new InlineUIContainer(tmpImageSA);
+                            InlineUIContainer tmpiUIContainerSA1 = new InlineUIContainer(tmpImageSA);
                             rtbHelpAgent.Document.Blocks.Clear();
                             abSchluckenParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.Swallowing.ToUpper() + "\r\n"));
                             abSchluckenParagraph.Inlines.FirstInline.FontSize = 32;
                             abSchluckenParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.HelpAgentSchluckenÜberschrift));
-                            abSchluckenParagraph.Inlines.Add(tmpiUIConatainerSA1);
+                            abSchluckenParagraph.Inlines.Add(tmpiUIContainerSA1);
                             abSchluckenParagraph.Inlines.Add(new Run(USBMehrfachAusleseSoftware.Properties.Resources.HelpAgentSchluckenUnterschrift));
-                            abSchluckenParagraph.Inlines.Add(tmpiUIConatainerSA0);
+                            abSchluckenParagraph.Inlines.Add(tmpiUIContainerSA0);
                             rtbHelpAgent.Document.Blocks.Add(abSchluckenParagraph);
 
                             lBottomContentMark.Visibility = Visibility.Visible;

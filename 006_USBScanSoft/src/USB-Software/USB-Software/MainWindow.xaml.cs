@@ -76,7 +76,7 @@ namespace USBMehrfachAusleseSoftware
                             GDUSB1000UC.GDUSB1000UserControl wGDUSB1000 = (GDUSB1000UC.GDUSB1000UserControl)tvVerfuegbareGDUSBs.Items[i32Idx];
                             if (true == wGDUSB1000.VerwendeKanalInAufzeichnung)
                             {
-                                string strJASON = wGDUSB1000.GDUSB1000Eigenschaften.JSON;
+                                string strJSON = wGDUSB1000.GDUSB1000Eigenschaften.JSON;
 
                                 TimeSpan tsTimeSpanZyklusZeit = new TimeSpan(0, 0, 0, 0, (int)wGDUSB1000.ZyklusZeit);
 
@@ -149,10 +149,10 @@ namespace USBMehrfachAusleseSoftware
                                         }
                                         else
                                         {
-                                            string strAufzeichnungStartenFehlgeschlagenMettageBoxHeaderText = Properties.Resources.AufzeichnungStartenFehlgeschlagen;
-                                            string strAufzeichnungStartenFehlgeschlagenMettageBoxMessageText = Properties.Resources.AufzeichnungWirdNichtGestartetEinheitenStimmenNichtÜberein;
+                                            string strAufzeichnungStartenFehlgeschlagenMessageBoxHeaderText = Properties.Resources.AufzeichnungStartenFehlgeschlagen;
+                                            string strAufzeichnungStartenFehlgeschlagenMessageBoxMessageText = Properties.Resources.AufzeichnungWirdNichtGestartetEinheitenStimmenNichtÜberein;
 
-                                            System.Windows.MessageBox.Show(strAufzeichnungStartenFehlgeschlagenMettageBoxMessageText, strAufzeichnungStartenFehlgeschlagenMettageBoxHeaderText);
+                                            System.Windows.MessageBox.Show(strAufzeichnungStartenFehlgeschlagenMessageBoxMessageText, strAufzeichnungStartenFehlgeschlagenMessageBoxHeaderText);
 
                                             bGestartet = false;
 
@@ -164,10 +164,10 @@ namespace USBMehrfachAusleseSoftware
                                     }
                                     else
                                     {
-                                        string strAufzeichnungStartenFehlgeschlagenMettageBoxHeaderText = Properties.Resources.AufzeichnungStartenFehlgeschlagen;
-                                        string strAufzeichnungStartenFehlgeschlagenMettageBoxMessageText = Properties.Resources.AufzeichnungWirdNichtGestartetEinheitWurdeNichtGelesen;
+                                        string strAufzeichnungStartenFehlgeschlagenMessageBoxHeaderText = Properties.Resources.AufzeichnungStartenFehlgeschlagen;
+                                        string strAufzeichnungStartenFehlgeschlagenMessageBoxMessageText = Properties.Resources.AufzeichnungWirdNichtGestartetEinheitWurdeNichtGelesen;
 
-                                        System.Windows.MessageBox.Show(strAufzeichnungStartenFehlgeschlagenMettageBoxMessageText, strAufzeichnungStartenFehlgeschlagenMettageBoxHeaderText);
+                                        System.Windows.MessageBox.Show(strAufzeichnungStartenFehlgeschlagenMessageBoxMessageText, strAufzeichnungStartenFehlgeschlagenMessageBoxHeaderText);
 
                                         bGestartet = false;
 
@@ -368,17 +368,13 @@ namespace USBMehrfachAusleseSoftware
                                                     wGD1000.onEASYBusDatenEingegangen += new GDUSB1000.GDUSBBackgroundWorker.clGDUSBEinlesen.MessDatenEventArgsEventHandler(GDUSB1000_onEASYBusDatenEingegangen);
                                                     wGD1000.onMessungBeendet += new GDUSBBackgroundWorker.clGDUSBEinlesen.MessungBeendetEventHandler(GDUSB1000_onMessungBeendet);
 
-                                                    string test1 = wGDUSB1000.SchwellWert1.ToString(CultureInfo.InvariantCulture).Replace(".", "").Replace(",", "");
-                                                    double dTest1 = wGDUSB1000.SchwellWert1;
-                                                    string test2 = wGDUSB1000.SchwellWert2.ToString(CultureInfo.InvariantCulture).Replace(".", "").Replace(",", "");
-                                                    double dTest2 = wGDUSB1000.SchwellWert2;
-                                                    string test3 = wGDUSB1000.SchwellWert3.ToString(CultureInfo.InvariantCulture).Replace(".", "").Replace(",", "");
-                                                    double dTest3 = wGDUSB1000.SchwellWert3;
-                                                    string test4 = wGDUSB1000.SchwellWert4.ToString(CultureInfo.InvariantCulture).Replace(".", "").Replace(",", "");
-                                                    double dTest4 = wGDUSB1000.SchwellWert4;
+                                                    double dSchwellWert1 = wGDUSB1000.SchwellWert1;
+                                                    double dSchwellWert2 = wGDUSB1000.SchwellWert2;
+                                                    double dSchwellWert3 = wGDUSB1000.SchwellWert3;
+                                                    double dSchwellWert4 = wGDUSB1000.SchwellWert4;
 
-                                                    wGD1000.StarteSchnelleDatenAufzeichnung(dtStartZeit, (ulong)wGDUSB1000.ZyklusZeit, wGDUSB1000.StartSignal, wGDUSB1000.StartBedingung, dTest1, dTest2,
-                                                                                                                                wGDUSB1000.StoppSignal, wGDUSB1000.StoppBedingung, dTest3, dTest4, wGDUSB1000.StoppZeit, strKommentar,
+                                                    wGD1000.StarteSchnelleDatenAufzeichnung(dtStartZeit, (ulong)wGDUSB1000.ZyklusZeit, wGDUSB1000.StartSignal, wGDUSB1000.StartBedingung, dSchwellWert1, dSchwellWert2,
+                                                                                                                                wGDUSB1000.StoppSignal, wGDUSB1000.StoppBedingung, dSchwellWert3, dSchwellWert4, wGDUSB1000.StoppZeit, strKommentar,
                                                                                                                                 privbVerwendeSoftwareStartZeit);
                                                     privi32LaufendeGDUSBAufzeichnungen++;
 
@@ -464,10 +460,10 @@ namespace USBMehrfachAusleseSoftware
                             }
                             else
                             {
-                                string strAufzeichnungStartenFehlgeschlagenMettageBoxHeaderText = Properties.Resources.AufzeichnungStartenFehlgeschlagen;
-                                string strAufzeichnungStartenFehlgeschlagenMettageBoxMessageText = Properties.Resources.AufzeichnungWirdNichtGestartetGewähltesVerzeichnisUngültig;
+                                string strAufzeichnungStartenFehlgeschlagenMessageBoxHeaderText = Properties.Resources.AufzeichnungStartenFehlgeschlagen;
+                                string strAufzeichnungStartenFehlgeschlagenMessageBoxMessageText = Properties.Resources.AufzeichnungWirdNichtGestartetGewähltesVerzeichnisUngültig;
 
-                                System.Windows.MessageBox.Show(strAufzeichnungStartenFehlgeschlagenMettageBoxMessageText, strAufzeichnungStartenFehlgeschlagenMettageBoxHeaderText);
+                                System.Windows.MessageBox.Show(strAufzeichnungStartenFehlgeschlagenMessageBoxMessageText, strAufzeichnungStartenFehlgeschlagenMessageBoxHeaderText);
 
                             }
                            
@@ -503,10 +499,10 @@ namespace USBMehrfachAusleseSoftware
                     }
                     else
                     {
-                        string strAufzeichnungStartenFehlgeschlagenMettageBoxHeaderText = Properties.Resources.AufzeichnungStartenFehlgeschlagen;
-                        string strAufzeichnungStartenFehlgeschlagenMettageBoxMessageText = Properties.Resources.AufzeichnungWirdNichtGestartetKeinGDUSBGewählt;
+                        string strAufzeichnungStartenFehlgeschlagenMessageBoxHeaderText = Properties.Resources.AufzeichnungStartenFehlgeschlagen;
+                        string strAufzeichnungStartenFehlgeschlagenMessageBoxMessageText = Properties.Resources.AufzeichnungWirdNichtGestartetKeinGDUSBGewählt;
 
-                        System.Windows.MessageBox.Show(strAufzeichnungStartenFehlgeschlagenMettageBoxMessageText, strAufzeichnungStartenFehlgeschlagenMettageBoxHeaderText);
+                        System.Windows.MessageBox.Show(strAufzeichnungStartenFehlgeschlagenMessageBoxMessageText, strAufzeichnungStartenFehlgeschlagenMessageBoxHeaderText);
 
                         return;
 
@@ -516,10 +512,10 @@ namespace USBMehrfachAusleseSoftware
                 }
                 else
                 {
-                    string strAufzeichnungStartenFehlgeschlagenMettageBoxHeaderText = Properties.Resources.AufzeichnungStartenFehlgeschlagen;
-                    string strAufzeichnungStartenFehlgeschlagenMettageBoxMessageText = Properties.Resources.AufzeichnungWirdNichtGestartetKeineGDUSBVorhanden;
+                    string strAufzeichnungStartenFehlgeschlagenMessageBoxHeaderText = Properties.Resources.AufzeichnungStartenFehlgeschlagen;
+                    string strAufzeichnungStartenFehlgeschlagenMessageBoxMessageText = Properties.Resources.AufzeichnungWirdNichtGestartetKeineGDUSBVorhanden;
 
-                    System.Windows.MessageBox.Show(strAufzeichnungStartenFehlgeschlagenMettageBoxMessageText, strAufzeichnungStartenFehlgeschlagenMettageBoxHeaderText);
+                    System.Windows.MessageBox.Show(strAufzeichnungStartenFehlgeschlagenMessageBoxMessageText, strAufzeichnungStartenFehlgeschlagenMessageBoxHeaderText);
                 }
                 #endregion Check for Devices
                 #endregion GDUSB1000 VORBEREITEN
@@ -676,12 +672,12 @@ namespace USBMehrfachAusleseSoftware
                 {
                     try
                     {
-                        string strHoseNameAscii = e.UserState.ToString();
-                        short i16ComPort = (short)CP210x.ComPortNummer(strHoseNameAscii);
+                        string strGeräteInstanzPfad = e.UserState.ToString();
+                        short i16ComPort = (short)CP210x.ComPortNummer(strGeräteInstanzPfad);
                         tvVerfuegbareGDUSBs.Focusable = false;
 
-                        GDUSB1000UC.GDUSB1000UserControl GDUSBListViewItem = new GDUSB1000UC.GDUSB1000UserControl(new GDUSB1000UC.GDUSB1000UserControl.InitGDUSB1000UserControl(Properties.Settings.Default.settingStartBedingung, Properties.Settings.Default.settingStartSignal, Properties.Settings.Default.settingStoppbedingung, Properties.Settings.Default.settingStoppSignal, Properties.Settings.Default.settingStoppVerzoegerungInSekunden, Properties.Settings.Default.settingZyklusZeitInMilliSekunden, Properties.Settings.Default.settingPreTriggerBytes, Properties.Settings.Default.settingVerwendeKanalInAufzeichnung, string.Format("COM{0}", i16ComPort), Properties.Settings.Default.settingTriggerSchwelle5OderStoppZeitInSekunden, Properties.Settings.Default.settingZeigeGrossAnzeigeBeiAufzeichnungAn), strHoseNameAscii);
-                        GDUSBListViewItem.Name = strHoseNameAscii.Replace(@"\", "").Replace("&", "");
+                        GDUSB1000UC.GDUSB1000UserControl GDUSBListViewItem = new GDUSB1000UC.GDUSB1000UserControl(new GDUSB1000UC.GDUSB1000UserControl.InitGDUSB1000UserControl(Properties.Settings.Default.settingStartBedingung, Properties.Settings.Default.settingStartSignal, Properties.Settings.Default.settingStoppbedingung, Properties.Settings.Default.settingStoppSignal, Properties.Settings.Default.settingStoppVerzoegerungInSekunden, Properties.Settings.Default.settingZyklusZeitInMilliSekunden, Properties.Settings.Default.settingPreTriggerBytes, Properties.Settings.Default.settingVerwendeKanalInAufzeichnung, string.Format("COM{0}", i16ComPort), Properties.Settings.Default.settingTriggerSchwelle5OderStoppZeitInSekunden, Properties.Settings.Default.settingZeigeGrossAnzeigeBeiAufzeichnungAn), strGeräteInstanzPfad);
+                        GDUSBListViewItem.Name = strGeräteInstanzPfad.Replace(@"\", "").Replace("&", "");
                         GDUSBListViewItem.Focusable = false;
                         GDUSBListViewItem.onWertÄndern += uc_onWertÄndern;
                         tvVerfuegbareGDUSBs.Items.Add(GDUSBListViewItem);

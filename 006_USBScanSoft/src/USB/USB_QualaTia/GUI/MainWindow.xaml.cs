@@ -153,11 +153,11 @@ namespace USBMehrfachAusleseSoftware
 										double ldblXPoint;
 
 										//umstricken
-										zcChart.GraphPane.ReverseTransform(lptfPunkte, out ldblYPoint, out ldblXPoint);
+										zcChart.GraphPane.ReverseTransform(lptfPunkte, out ldblXPoint, out ldblYPoint);
 
 										//Wir setzen die Position des Textes.
-										privtoTextObjDragAndDrop.Location.Y = ldblXPoint;
-										privtoTextObjDragAndDrop.Location.X = ldblYPoint;
+										privtoTextObjDragAndDrop.Location.Y = ldblYPoint;
+										privtoTextObjDragAndDrop.Location.X = ldblXPoint;
 
 										//Textposition fixieren (Fesseln) zur Datapane
 										privtoTextObjDragAndDrop.IsClippedToChartRect = true;
@@ -184,8 +184,8 @@ namespace USBMehrfachAusleseSoftware
 										loaoAlterPfeil.Location.CoordinateFrame = CoordType.AxisXYScale;
 										loaoAlterPfeil.Location.X = lpppPointPair.X;
 										loaoAlterPfeil.Location.Y = lpppPointPair.Y;
-										loaoAlterPfeil.Location.Width = ldblYPoint - lpppPointPair.X;
-										loaoAlterPfeil.Location.Height = ldblXPoint - lpppPointPair.Y;
+										loaoAlterPfeil.Location.Width = ldblXPoint - lpppPointPair.X;
+										loaoAlterPfeil.Location.Height = ldblYPoint - lpppPointPair.Y;
 										loaoAlterPfeil.IsArrowHead = false;
 
 										//Neu zeichnen
@@ -209,20 +209,20 @@ namespace USBMehrfachAusleseSoftware
 						{
 							// lets see, if the mouse is over a certain curve object.
 
-							CurveItem finden = null;
+							CurveItem lciGefundeneKurve = null;
 
 							int curveIndex = 0;
 							PointF ptgMouseZeiger = new PointF(e.X, e.Y);
-							if (sender.GraphPane.FindNearestPoint(ptgMouseZeiger, out finden, out curveIndex))
+							if (sender.GraphPane.FindNearestPoint(ptgMouseZeiger, out lciGefundeneKurve, out curveIndex))
 							{
 								//Wenn eine Kurve gefunden wurde und diese Kurve auch sichtbar ist.
-								if (finden != null && finden.Label.IsVisible)
+								if (lciGefundeneKurve != null && lciGefundeneKurve.Label.IsVisible)
 								{
 									//ermittel welche Kurve wir haben und wo wir genau sind.
-									PointPair loppGefundenerPunkt = finden.Points[curveIndex];
+									PointPair loppGefundenerPunkt = lciGefundeneKurve.Points[curveIndex];
 
 									DateTime ldatGefundenerZeitpunktUTC =
-										DateTime.FromOADate(finden.Points[curveIndex].X);
+										DateTime.FromOADate(lciGefundeneKurve.Points[curveIndex].X);
 
 									//Lokale Zeit Bestimmen
 									DateTime ldaGefundenerZeitPunkt = ldatGefundenerZeitpunktUTC.ToLocalTime();
@@ -239,9 +239,9 @@ namespace USBMehrfachAusleseSoftware
 									string lzAktuellerWert = "";
 
 									//Hole die Kurvenwerte der gefundenen Kurve.
-									MainWindow.clKurvenWerte xmlKurvenwert = finden.Tag as MainWindow.clKurvenWerte;
+									MainWindow.clKurvenWerte lclKurvenWerte = lciGefundeneKurve.Tag as MainWindow.clKurvenWerte;
 
-									if (xmlKurvenwert != null)
+									if (lclKurvenWerte != null)
 									{
 										#region Mouse Strings ohne XML
 
@@ -276,10 +276,10 @@ namespace USBMehrfachAusleseSoftware
 											lzAktuellerWert =
 												string.Format("{0} [{1}]",
 															  EASYBusHilfsFunktionen.FloatAlsTextGenerieren(
-																  finden.Points[curveIndex].Y,
-																  (int) xmlKurvenwert.DezimalPunktPosition),
+																  lciGefundeneKurve.Points[curveIndex].Y,
+																  (int) lclKurvenWerte.DezimalPunktPosition),
 															  EASYBusEinheiten.SprachAusgabe.Texte(
-																  xmlKurvenwert.EASYBusEinheit));
+																  lclKurvenWerte.EASYBusEinheit));
 										}
 
 										#endregion
@@ -289,26 +289,26 @@ namespace USBMehrfachAusleseSoftware
 										//Min Wert der aktuellen Kurve und die Max Werte
 										lzMinkurve =
 											string.Format("{3}: {0:yyyy-MM-dd HH:mm:ss.fff} {1} [{2}]", 
-														  xmlKurvenwert.MinWertZeitPunkt.ToLocalTime(),
-														  EASYBusHilfsFunktionen.FloatAlsTextGenerieren(xmlKurvenwert.MinWert,
+														  lclKurvenWerte.MinWertZeitPunkt.ToLocalTime(),
+														  EASYBusHilfsFunktionen.FloatAlsTextGenerieren(lclKurvenWerte.MinWert,
 																						(int)
-																						xmlKurvenwert.
+																						lclKurvenWerte.
 																							DezimalPunktPosition),
 														  EASYBusEinheiten.SprachAusgabe.Texte(
-															  xmlKurvenwert.EASYBusEinheit), Properties.Resources.KurvenMinWert);
+															  lclKurvenWerte.EASYBusEinheit), Properties.Resources.KurvenMinWert);
 
 										lzMaxKurve = string.Format("{3}: {0:yyyy-MM-dd HH:mm:ss.fff} {1} [{2}]",
-																   xmlKurvenwert.MaxWertZeitPunkt.ToLocalTime(),
+																   lclKurvenWerte.MaxWertZeitPunkt.ToLocalTime(),
 																   EASYBusHilfsFunktionen.FloatAlsTextGenerieren(
-																	   xmlKurvenwert.MaxWert,
+																	   lclKurvenWerte.MaxWert,
 																	   (int)
-																	   xmlKurvenwert.DezimalPunktPosition),
+																	   lclKurvenWerte.DezimalPunktPosition),
 																EASYBusEinheiten.SprachAusgabe.Texte(
-																	   xmlKurvenwert.EASYBusEinheit), Properties.Resources.KurvenMaxWert);
+																	   lclKurvenWerte.EASYBusEinheit), Properties.Resources.KurvenMaxWert);
 										//MessZeitDauer
 										lzZeitDauer =
 											string.Format(	"{1}: {0:hh\\:mm\\:ss\\.fff}",
-															  xmlKurvenwert.StoppZeit - xmlKurvenwert.StartZeit, Properties.Resources.KurvenZeit);
+															  lclKurvenWerte.StoppZeit - lclKurvenWerte.StartZeit, Properties.Resources.KurvenZeit);
 
 										#endregion
 									}
@@ -325,7 +325,7 @@ namespace USBMehrfachAusleseSoftware
 									//Beschreibung der Kurve erfasse
 									if (Settings.Default.settingZeigeKurvenBezeichnung)
 									{
-										lzOberflächenSprache += String.Format("{0}\r\n", finden.Label.Text);
+										lzOberflächenSprache += String.Format("{0}\r\n", lciGefundeneKurve.Label.Text);
 									}
 
 									//Benutzereinstellung Uhrzeit und MessWert anzeigen
@@ -381,9 +381,9 @@ namespace USBMehrfachAusleseSoftware
 										}
 
 										//Wir markieren jetzt die gerade gefundene Kurve.
-										if (finden.Line.Width != 2.0f)
+										if (lciGefundeneKurve.Line.Width != 2.0f)
 										{
-											finden.Line.Width = 2.0f;
+											lciGefundeneKurve.Line.Width = 2.0f;
 										}
 									}
 
@@ -400,7 +400,7 @@ namespace USBMehrfachAusleseSoftware
 										//über den ganzen Wertebereich der Y-Achse
 										CoordType coorIntersection = CoordType.AxisXYScale;
 
-										if (finden.IsY2Axis)
+										if (lciGefundeneKurve.IsY2Axis)
 										{
 											//Kurve hängt an der Y2-Achse
 											coorIntersection = CoordType.AxisXY2Scale;

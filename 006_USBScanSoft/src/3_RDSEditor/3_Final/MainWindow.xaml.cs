@@ -137,26 +137,26 @@ namespace USBMehrfachAusleseSoftware
 			if(0 >= privi32LaufendeGDUSBAufzeichnungen)
 			{ // Nur wenn nichts läuft die Anzeigen aktualisieren
 
-				clEASYBusDatenPaket clCopyVonHWResSoll;
-				clEASYBusDatenPaket clCopyVonAntHWResIst;
+				clEASYBusDatenPaket clKopieEingehend;
+				clEASYBusDatenPaket clKopieAusgehend;
 				try
 				{
-					clCopyVonHWResSoll = new clEASYBusDatenPaket();
-					clCopyVonAntHWResIst = new clEASYBusDatenPaket();
+					clKopieEingehend = new clEASYBusDatenPaket();
+					clKopieAusgehend = new clEASYBusDatenPaket();
 					// Hole den Message
-					clCopyVonHWResSoll.BytesHinzufuegen(e.EingehendesDatenPaket.DatenBytes(), (sbyte)e.EingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+					clKopieEingehend.BytesHinzufuegen(e.EingehendesDatenPaket.DatenBytes(), (sbyte)e.EingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
 					// Kopie vom Defaut Fehler erstellen
 					if(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_EASYBUS_Null != e.EingehendesDatenPaket.FehlerCode())
 					{	// Dann wurde der Defaut Fehler überschrieben, kann hier mal passieren
-						clCopyVonHWResSoll.FehlerCode(e.EingehendesDatenPaket.FehlerCode());
+						clKopieEingehend.FehlerCode(e.EingehendesDatenPaket.FehlerCode());
 					}	
 					if(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_EASYBUS_Null != e.AusgehendesDatenPaket.FehlerCode())
 					{ // Kopie vom Defaut Fehler erstellen
-						clCopyVonAntHWResIst.FehlerCode(e.AusgehendesDatenPaket.FehlerCode());
+						clKopieAusgehend.FehlerCode(e.AusgehendesDatenPaket.FehlerCode());
 					}
 					// Hole den Message
-					clCopyVonAntHWResIst.BytesHinzufuegen(e.AusgehendesDatenPaket.DatenBytes(), (sbyte)e.AusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-					if (null != clCopyVonHWResSoll)
+					clKopieAusgehend.BytesHinzufuegen(e.AusgehendesDatenPaket.DatenBytes(), (sbyte)e.AusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+					if (null != clKopieEingehend)
 					{ // Wenn es Werte aus dem EasyBus gab dann weiter machen
 						if (Settings.Default.settingEASYBusLoggingAktiv || Visibility.Visible == richTextBox1.Visibility)
 						{
@@ -164,36 +164,36 @@ namespace USBMehrfachAusleseSoftware
 							{
 								String sAusgabe;
 								// Datenaufzeichung
-								sAusgabe = String.Format("Adresse: {0} -> {1}\r\n", clCopyVonAntHWResIst.Adresse(), clCopyVonHWResSoll.Adresse());
-								sAusgabe += String.Format("FehlerCode: {0} -> {1}\r\n", clCopyVonAntHWResIst.FehlerCode(), clCopyVonHWResSoll.FehlerCode());
-								if (eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_GeraeetespezifischeFunktion == clCopyVonAntHWResIst.EASYBusBefehl())
+								sAusgabe = String.Format("Adresse: {0} -> {1}\r\n", clKopieAusgehend.Adresse(), clKopieEingehend.Adresse());
+								sAusgabe += String.Format("FehlerCode: {0} -> {1}\r\n", clKopieAusgehend.FehlerCode(), clKopieEingehend.FehlerCode());
+								if (eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_GeraeetespezifischeFunktion == clKopieAusgehend.EASYBusBefehl())
 								{ // Dieser Befehl hat einen bestimmter Wert der mehr Info beinhaltet als nur den EASYBus Befehl
-									eGeraeetespezifischeFunktion eErlaubteGeraeetespezifischeFunktion = (eGeraeetespezifischeFunktion)clCopyVonAntHWResIst.FloatWert();
+									eGeraeetespezifischeFunktion eErlaubteGeraeetespezifischeFunktion = (eGeraeetespezifischeFunktion)clKopieAusgehend.FloatWert();
 									if ((int)eErlaubteGeraeetespezifischeFunktion >= 256)
 									{
-										eErlaubteGeraeetespezifischeFunktion = (eGeraeetespezifischeFunktion)(clCopyVonAntHWResIst.FloatWert() - 256);
+										eErlaubteGeraeetespezifischeFunktion = (eGeraeetespezifischeFunktion)(clKopieAusgehend.FloatWert() - 256);
 									}
 									sAusgabe += String.Format("Befehl: {0} ->", eErlaubteGeraeetespezifischeFunktion);
 								}
 								else
 								{
-									sAusgabe += String.Format("Befehl: {0} ->", clCopyVonAntHWResIst.EASYBusBefehl());
+									sAusgabe += String.Format("Befehl: {0} ->", clKopieAusgehend.EASYBusBefehl());
 								}
-								if (eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_GeraeetespezifischeFunktion == clCopyVonHWResSoll.EASYBusBefehl())
+								if (eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_GeraeetespezifischeFunktion == clKopieEingehend.EASYBusBefehl())
 								{ // Dieser Befehl hat einen bestimmter Wert der mehr Info beinhaltet als nur den EASYBus Befehl
-									eGeraeetespezifischeFunktion eErlaubteGeraeetespezifischeFunktion = (eGeraeetespezifischeFunktion)clCopyVonHWResSoll.FloatWert();
+									eGeraeetespezifischeFunktion eErlaubteGeraeetespezifischeFunktion = (eGeraeetespezifischeFunktion)clKopieEingehend.FloatWert();
 									if ((int)eErlaubteGeraeetespezifischeFunktion >= 256)
 									{
-										eErlaubteGeraeetespezifischeFunktion = (eGeraeetespezifischeFunktion)(clCopyVonHWResSoll.FloatWert() - 256);
+										eErlaubteGeraeetespezifischeFunktion = (eGeraeetespezifischeFunktion)(clKopieEingehend.FloatWert() - 256);
 									}
 									sAusgabe += String.Format("{0}\r\n", eErlaubteGeraeetespezifischeFunktion);
 								}
 								else
 								{
-									sAusgabe += String.Format("{0}\r\n", clCopyVonHWResSoll.EASYBusBefehl());
+									sAusgabe += String.Format("{0}\r\n", clKopieEingehend.EASYBusBefehl());
 								}
-								sAusgabe += String.Format("nInteger: {0} -> {1}\r\n", clCopyVonAntHWResIst.IntegerWert(), clCopyVonHWResSoll.IntegerWert());
-								sAusgabe += String.Format("nFloatWert: {0} -> {1}\r\n", clCopyVonAntHWResIst.FloatWert(), clCopyVonHWResSoll.FloatWert());
+								sAusgabe += String.Format("nInteger: {0} -> {1}\r\n", clKopieAusgehend.IntegerWert(), clKopieEingehend.IntegerWert());
+								sAusgabe += String.Format("nFloatWert: {0} -> {1}\r\n", clKopieAusgehend.FloatWert(), clKopieEingehend.FloatWert());
 
 								// Letztes Verzeichnis auslesen
 								FileInfo fiLetzes = new FileInfo(Assembly.GetEntryAssembly().Location);
@@ -241,7 +241,7 @@ namespace USBMehrfachAusleseSoftware
 						}
 					}
 					// Finde die Listbox
-					if	(	(null != clCopyVonHWResSoll)
+					if	(	(null != clKopieEingehend)
 						&&	(null != tvVerfuegbareGDUSBs)
 						&&	(0 < tvVerfuegbareGDUSBs.Items.Count)
 						&&	(tvVerfuegbareGDUSBs.HasItems)
@@ -257,26 +257,26 @@ namespace USBMehrfachAusleseSoftware
 								if(uc1000.ComPortNummer == e.ComPortNummer)
 								{
 									// Das ist wohl der richtige COM Port
-									switch(clCopyVonAntHWResIst.EASYBusBefehl())
+									switch(clKopieAusgehend.EASYBusBefehl())
 									{
 											case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_A:
-												uc1000.SetzeAnzeigeWert(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert(), clCopyVonHWResSoll.IntegerWert());
-											if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_AD_FUELLSTAND_OHNE_SENSOR == clCopyVonHWResSoll.FehlerCode()
-												|| (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_INTERN_PC2GERAET_HANDLER  == clCopyVonHWResSoll.FehlerCode() && 1.00000013e+08 == clCopyVonHWResSoll.FloatWert()))
+												uc1000.SetzeAnzeigeWert(clKopieEingehend.FehlerCode(), clKopieEingehend.FloatWert(), clKopieEingehend.IntegerWert());
+											if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_AD_FUELLSTAND_OHNE_SENSOR == clKopieEingehend.FehlerCode()
+												|| (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_INTERN_PC2GERAET_HANDLER  == clKopieEingehend.FehlerCode() && 1.00000013e+08 == clKopieEingehend.FloatWert()))
 												{ // Sensor ist abgesteckt
 													blSensorAbgesteckt = true;
 													uc1000.SensorIstAbgesteckt = true;
 												}
 											else
 											{
-												var errormsg = clCopyVonHWResSoll.FehlerCode();
+												var errormsg = clKopieEingehend.FehlerCode();
 											}
 											if(privbTracheostomaGUI)
 											{
-												if(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_EASYBUS_Null == clCopyVonHWResSoll.FehlerCode())
+												if(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_EASYBUS_Null == clKopieEingehend.FehlerCode())
 												{
-													lsAktuellerDruckwert.Content = String.Format("{0} {1}", clCopyVonHWResSoll.Text(), privArrGDUSB1000[0].GDUSB1000Abstrahierung.AnzeigeBereichEinheit.ToString());
-													if(0.0 == clCopyVonHWResSoll.FloatWert())
+													lsAktuellerDruckwert.Content = String.Format("{0} {1}", clKopieEingehend.Text(), privArrGDUSB1000[0].GDUSB1000Abstrahierung.AnzeigeBereichEinheit.ToString());
+													if(0.0 == clKopieEingehend.FloatWert())
 													{
 														lOffsetCorrection.Foreground = Brushes.Gray;
 														lOffsetCorrection.IsEnabled = false;
@@ -289,99 +289,99 @@ namespace USBMehrfachAusleseSoftware
 												}
 												else
 												{
-													lsAktuellerDruckwert.Content = clCopyVonHWResSoll.Text();
+													lsAktuellerDruckwert.Content = clKopieEingehend.Text();
 													lOffsetCorrection.Foreground = Brushes.Gray;
 													lOffsetCorrection.IsEnabled = false;
 												}
 											}
 											break;
 										case eEASYBusBefehl.SerienNummerEinlesen:
-											uc1000.SetzeSerienNummer(clCopyVonHWResSoll.FehlerCode(), (UInt32)clCopyVonHWResSoll.IntegerWert());
+											uc1000.SetzeSerienNummer(clKopieEingehend.FehlerCode(), (UInt32)clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.Programmkennung:
-											uc1000.GDUSB1000Eigenschaften.ProgrammKennungSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.GDUSB1000Eigenschaften.ProgrammKennungSetzen(clKopieEingehend.FehlerCode(), clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_Min: // Min Wert von der Anzeige
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_Min: // Min Wert von der Anzeige
-											uc1000.SetzeAnzeigeWertMin(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.SetzeAnzeigeWertMin(clKopieEingehend.FehlerCode(), clKopieEingehend.FloatWert(), clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_Max: // Max Wert von der Anzeige
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_Max: // Max Wert von der Anzeige
-											uc1000.SetzeAnzeigeWertMax(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.SetzeAnzeigeWertMax(clKopieEingehend.FehlerCode(), clKopieEingehend.FloatWert(), clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_MesseEinheiten: // Schaue in welcher Einheit Gemessen wird.
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_Einheiten: // Schaue in welcher Einheit Gemessen wird.
-											uc1000.SetzeAnzeigeEinheit(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.SetzeAnzeigeEinheit(clKopieEingehend.FehlerCode(), clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_MesseSpannungodrStrom: // Schaue in welcher Messart Gemessen wird.
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_Stromart: // Schaue in welcher Messart Gemessen wird.
-											uc1000.SetzeAnzeigeMessArt(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.SetzeAnzeigeMessArt(clKopieEingehend.FehlerCode(), clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibEinstellungAus_Megessen_einheit:
-											uc1000.GDUSB1000Eigenschaften.MessbereichEinheitSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.GDUSB1000Eigenschaften.MessbereichEinheitSetzen(clKopieEingehend.FehlerCode(), clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibEinstellungAus_gemessen_art:
-											uc1000.GDUSB1000Eigenschaften.MessbereichMessArtSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.GDUSB1000Eigenschaften.MessbereichMessArtSetzen(clKopieEingehend.FehlerCode(), clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibEinstellungAus_Messebereich_min:
-											uc1000.GDUSB1000Eigenschaften.MessbereichMinSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.GDUSB1000Eigenschaften.MessbereichMinSetzen(clKopieEingehend.FehlerCode(), clKopieEingehend.FloatWert(), clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibEinstellungAus_Messebereich_max:
-											uc1000.GDUSB1000Eigenschaften.MessbereichMaxSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.GDUSB1000Eigenschaften.MessbereichMaxSetzen(clKopieEingehend.FehlerCode(), clKopieEingehend.FloatWert(), clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibAusNormalNull:
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibAusUeberNormalNull:
-											uc1000.SetzeMeterÜberNormalHöhenNull(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+											uc1000.SetzeMeterÜberNormalHöhenNull(clKopieEingehend.FehlerCode(), clKopieEingehend.IntegerWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibKorrekturVonNullAus: // Wird immer auf 0 gehalten
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_Einlesen: // Liest den Nullpunkt
-											if(32 == (int)clCopyVonAntHWResIst.FloatWert()) // Wenn in den Nullmode gewechselt wird
+											if(32 == (int)clKopieAusgehend.FloatWert()) // Wenn in den Nullmode gewechselt wird
 											{
-												uc1000.SetzeMeterÜberNormalHöhenNullKorrekturAktiv(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+												uc1000.SetzeMeterÜberNormalHöhenNullKorrekturAktiv(clKopieEingehend.FehlerCode(), clKopieEingehend.IntegerWert());
 											}
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibNullPunktKorrekturOffsetAus: // Schaue den Offset Parameter aus.
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_Offset: // Schaue den Offset Parameter aus.
-											uc1000.SetzeOffset(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert());
+											uc1000.SetzeOffset(clKopieEingehend.FehlerCode(), clKopieEingehend.FloatWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_GibEinstellungAus_Korrekturfaktor: // Schaue den Scale Parameter aus.
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_Scale: // Schaue den Scale Parameter aus.
-											uc1000.SetzeScale(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.FloatWert());
+											uc1000.SetzeScale(clKopieEingehend.FehlerCode(), clKopieEingehend.FloatWert());
 											break;
 										case eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_A_GeraeetespezifischeFunktion: // Variable zum schauen welche Kommandos rein gekommen ist
 											{
 												eGeraeetespezifischeFunktion eAntwortkennung;
 												eGeraeetespezifischeFunktion eUrsprungsKennung;
 
-												eUrsprungsKennung = (eGeraeetespezifischeFunktion)(clCopyVonAntHWResIst.FloatWert());
-												eAntwortkennung = (eGeraeetespezifischeFunktion)(clCopyVonHWResSoll.FloatWert());
-												if (256 < clCopyVonAntHWResIst.FloatWert())
+												eUrsprungsKennung = (eGeraeetespezifischeFunktion)(clKopieAusgehend.FloatWert());
+												eAntwortkennung = (eGeraeetespezifischeFunktion)(clKopieEingehend.FloatWert());
+												if (256 < clKopieAusgehend.FloatWert())
 												{
-													eUrsprungsKennung = (eGeraeetespezifischeFunktion)(clCopyVonAntHWResIst.FloatWert() - 256);
+													eUrsprungsKennung = (eGeraeetespezifischeFunktion)(clKopieAusgehend.FloatWert() - 256);
 												}
-												if (256 < clCopyVonHWResSoll.FloatWert())
+												if (256 < clKopieEingehend.FloatWert())
 												{
-													eAntwortkennung = (eGeraeetespezifischeFunktion)(clCopyVonHWResSoll.FloatWert() - 256);
+													eAntwortkennung = (eGeraeetespezifischeFunktion)(clKopieEingehend.FloatWert() - 256);
 												}
-												if ((eAntwortkennung == eUrsprungsKennung) || (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_EASYBUS_Null != clCopyVonHWResSoll.FehlerCode()))
+												if ((eAntwortkennung == eUrsprungsKennung) || (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.ERR_EASYBUS_Null != clKopieEingehend.FehlerCode()))
 												{ // Kennung vom Ursprungs Befehl ist identisch oder ein Fehler ist in der Antwort
 													switch (eAntwortkennung)
 													{ // Fals Fall für Geräte Spezifische Funktion
 														case eGeraeetespezifischeFunktion.ObserverModus: // auslesen der Zeit bei USB/ACC
-															uc1000.GDUSB1000Eigenschaften.ZyklusZeitSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+															uc1000.GDUSB1000Eigenschaften.ZyklusZeitSetzen(clKopieEingehend.FehlerCode(), clKopieEingehend.IntegerWert());
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusTiefpassfilterZeitkonstante: // auslesen, ist die zeitkonstante des RC Filters bei USB/ACC für Messwerte abschwächung.
 															Double dZeitKonstante;
-															dZeitKonstante = (clCopyVonHWResSoll.IntegerWert() / 100.0d);
-															uc1000.SetzeTiefPassFilter(clCopyVonHWResSoll.FehlerCode(), dZeitKonstante);
+															dZeitKonstante = (clKopieEingehend.IntegerWert() / 100.0d);
+															uc1000.SetzeTiefPassFilter(clKopieEingehend.FehlerCode(), dZeitKonstante);
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusSchwellWert1TriggerBei: /* Lese Schwellwert1 imWerkaus */
 															{
 																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
 																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
-																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
-																uc1000.GDUSB1000Eigenschaften.SchwellWert1Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
+																dSchwellWert = ((Double)(short)(clKopieEingehend.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
+																uc1000.GDUSB1000Eigenschaften.SchwellWert1Setzen(clKopieEingehend.FehlerCode(), dSchwellWert);
 															}
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusSchwellWert2TriggerBei: /* Lese Schwellwert2 imWerkaus */
@@ -389,8 +389,8 @@ namespace USBMehrfachAusleseSoftware
 																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
 																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
-																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
-																uc1000.GDUSB1000Eigenschaften.SchwellWert2Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
+																dSchwellWert = ((Double)(short)(clKopieEingehend.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
+																uc1000.GDUSB1000Eigenschaften.SchwellWert2Setzen(clKopieEingehend.FehlerCode(), dSchwellWert);
 															}
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusSchwellWert3TriggerBei: /* Lese Schwellwert3 imWerkaus */
@@ -398,8 +398,8 @@ namespace USBMehrfachAusleseSoftware
 																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
 																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
-																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
-																uc1000.GDUSB1000Eigenschaften.SchwellWert3Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
+																dSchwellWert = ((Double)(short)(clKopieEingehend.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
+																uc1000.GDUSB1000Eigenschaften.SchwellWert3Setzen(clKopieEingehend.FehlerCode(), dSchwellWert);
 															}
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusSchwellWert4TriggerBei: /* Lese Schwellwert4 imWerkaus */
@@ -407,21 +407,21 @@ namespace USBMehrfachAusleseSoftware
 																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
 																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
-																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
-																uc1000.GDUSB1000Eigenschaften.SchwellWert4Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
+																dSchwellWert = ((Double)(short)(clKopieEingehend.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
+																uc1000.GDUSB1000Eigenschaften.SchwellWert4Setzen(clKopieEingehend.FehlerCode(), dSchwellWert);
 															}
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusZielZeitSetzen: /* Lese die Ziel Zeit imWerkaus */
-															uc1000.GDUSB1000Eigenschaften.StoppZeitSetzen(clCopyVonHWResSoll.FehlerCode(), (Int16)clCopyVonHWResSoll.IntegerWert());
+															uc1000.GDUSB1000Eigenschaften.StoppZeitSetzen(clKopieEingehend.FehlerCode(), (Int16)clKopieEingehend.IntegerWert());
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusStartBedingung: /* Lese die Bedingung für die Messung StartBedingung imWerkaus */
-															uc1000.GDUSB1000Eigenschaften.StartBedingungSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+															uc1000.GDUSB1000Eigenschaften.StartBedingungSetzen(clKopieEingehend.FehlerCode(), clKopieEingehend.IntegerWert());
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusStoppBedingung: /* Lese die Bedingung für die Messung StoppBedingung imWerkaus */
-															uc1000.GDUSB1000Eigenschaften.StoppBedingungSetzen(clCopyVonHWResSoll.FehlerCode(), clCopyVonHWResSoll.IntegerWert());
+															uc1000.GDUSB1000Eigenschaften.StoppBedingungSetzen(clKopieEingehend.FehlerCode(), clKopieEingehend.IntegerWert());
 															break;
 														case eGeraeetespezifischeFunktion.ObserverModusJSON: /* Aktuelle Anzeige in JSON imWerkaus */
-															if (1 == clCopyVonHWResSoll.IntegerWert())  // Mache nur wenn der erste Wert stimmt
+															if (1 == clKopieEingehend.IntegerWert())  // Mache nur wenn der erste Wert stimmt
 															{
 																String sJSONAuslesung = uc1000.GDUSB1000Eigenschaften.JSON;
 															}

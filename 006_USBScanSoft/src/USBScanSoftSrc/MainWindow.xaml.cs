@@ -34,7 +34,7 @@ namespace USBMehrfachAusleseSoftware
             privPageDiagramm = new pDiagramm();
 
             privbTracheostomaGUI = false;
-            privbVerwendeCPULastÜBerwachung = false;
+            privbVerwendeCPULastÜberwachung = false;
 
             clEASYBusDatenPaket bd = new clEASYBusDatenPaket();
             Byte[] bT = new Byte[] { 0xFE, 0x05, (Byte)'&', (Byte)'q', 0x00, (Byte)'H', 0xF6, (Byte)'n', 0x98 };
@@ -157,7 +157,7 @@ namespace USBMehrfachAusleseSoftware
 
             richTextBox1.Visibility = System.Windows.Visibility.Hidden;
             lStatus.Visibility = System.Windows.Visibility.Hidden;
-            if (!privbTracheostomaGUI && privbVerwendeCPULastÜBerwachung)
+            if (!privbTracheostomaGUI && privbVerwendeCPULastÜberwachung)
             {
                 InitialisiereCPULastÜberwachung();
                 lsCPULast.Visibility = System.Windows.Visibility.Visible;

@@ -199,7 +199,7 @@ namespace USBMehrfachAusleseSoftware
                     string strSerienNummer = Path.GetFileNameWithoutExtension(strDatenBank);
                     string strEinstellungen = Path.ChangeExtension(strDatenBank, ".se3");
                     string strBezeichnung = strSerienNummer;
-                    System.Drawing.Color clrFarbe = MainWindow.NachsteFarbe(i32AnzahlKurven);
+                    System.Drawing.Color clrFarbe = MainWindow.NächsteFarbe(i32AnzahlKurven);
                     PointPairList lstPunkte = new PointPairList();
                     System.Collections.Generic.List<TextObj> lstKommentare = new System.Collections.Generic.List<TextObj>();
                     clKurvenWerte clWerte = new clKurvenWerte();

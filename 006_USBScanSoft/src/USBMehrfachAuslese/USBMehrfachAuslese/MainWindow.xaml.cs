@@ -57,7 +57,7 @@ namespace USBMehrfachAusleseSoftware
         /// <summary>
         /// CPU Überwachung verwenden, wenn aktiv
         /// </summary>
-        private bool privbVerwendeCPULastÜBerwachung = true;
+        private bool privbVerwendeCPULastÜberwachung = true;
 
 
         /// <summary>
@@ -175,11 +175,11 @@ namespace USBMehrfachAusleseSoftware
         private string privstrLetztesVerzeichnisFürAufzeichnung="";
 
 
-        MainWindow.AufzeichnungGestartetEventHandler ao;
+        MainWindow.AufzeichnungGestartetEventHandler privAufzeichnungGestartetHandler;
         private MainWindow.tAufzeichnungGestartet cbAufzeichnungGestartetCallback = null;
 
 
-        MainWindow.AufzeichnungBeendetEventHandler ap;
+        MainWindow.AufzeichnungBeendetEventHandler privAufzeichnungBeendetHandler;
 
 
         static System.ComponentModel.BackgroundWorker bgwGDUSBSuchenUndAuflisten = null;
@@ -233,7 +233,7 @@ namespace USBMehrfachAusleseSoftware
         #endregion
         #endregion
 
-        private static System.Drawing.Color NachsteFarbe(int i32Index)
+        private static System.Drawing.Color NächsteFarbe(int i32Index)
         {
             System.Drawing.Color retFarbe = System.Drawing.Color.Black;
 
@@ -277,7 +277,7 @@ namespace USBMehrfachAusleseSoftware
 
                 string str_DateiName = $"{USBMehrfachAusleseSoftware.Properties.Settings.Default.settingLetztesSpeicherVerzeichnis}\\{ManagedEASYBus.EASYBusSerienNummern.clEASYBusSerienNummern.SerienNummerAlsString(inui32EASYBusSerienNummer)}.db3";
 
-                System.Drawing.Color Farbe = MainWindow.NachsteFarbe(zcChart.GraphPane.CurveList.Count);
+                System.Drawing.Color Farbe = MainWindow.NächsteFarbe(zcChart.GraphPane.CurveList.Count);
                 
                 PointPairList list1 = new PointPairList();
 
@@ -369,30 +369,28 @@ namespace USBMehrfachAusleseSoftware
                             {
                                 // den "Error" einmalig bei der Ausgabe abchecken
                                 privbWerteHinzugefuegt = true; // nie wieder false
-                                ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen err = inEASYBusFehlerCode;
+                                ManagedEASYBus.EASYBusFehlerMeldungen.SprachAusgabe.Text(inEASYBusFehlerCode, indblErweiterterFehlerCode);
 
-                                ManagedEASYBus.EASYBusFehlerMeldungen.SprachAusgabe.Text(err, indblErweiterterFehlerCode);
-
-                                if (err != 0)
+                                if (inEASYBusFehlerCode != ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_KEIN_FEHLER)
                                 {
                                 //Test eingefügt um die Fehlermeldung "Aufzeichnung beendet" abzufangen,
                                 //denn sonst wird ein unendliches Signal im Diagramm sichtbar.
                                 list.Add(indtZeit.ToOADate(), double.NaN);
-                                    if (err == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_ROSEN_AUFZEICHNUNG_BEENDET)
+                                    if (inEASYBusFehlerCode == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_ROSEN_AUFZEICHNUNG_BEENDET)
                                     {
                                         
-                                        if (100000019 == indblErweiterterFehlerCode || 32755 == indblErweiterterFehlerCode)
+                                        if ((double)ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFliessPunktFehlerMeldungen.AufzeichnungBeendet == indblErweiterterFehlerCode || 32755 == indblErweiterterFehlerCode)
                                         {
                                             string strFehler = ManagedEASYBus.Properties.Resources.AufzeichnungBeendet;
                                         }
                                     }
-                                    list[list.Count - 1].Tag = new object[] { err, indblErweiterterFehlerCode };
+                                    list[list.Count - 1].Tag = new object[] { inEASYBusFehlerCode, indblErweiterterFehlerCode };
                                 }
                                 else
                                 {
                                     double proz1, proz2;
                                     proz1 = 100d * (Math.Abs((indblMesswert / indblMinWert)) - 1d);
-                                    //21. hier der Test, ist ein echtes Minimum/Maximum
+                                    //hier der Test, ist ein echtes Minimum/Maximum
                                     if (proz1 >= 5d) list.Add(indtZeit.ToOADate(), indblMinWert);
 
                                     proz2 = 100d * (Math.Abs((indblMaxWert / indblMesswert)) - 1d);
@@ -400,10 +398,9 @@ namespace USBMehrfachAusleseSoftware
 
                                     list.Add(indtZeit.ToOADate(), indblMesswert);
                                 }
-                                //20B-a (2.)
                                 // hier tragen wir jetzt auch den aktuellen Druck, für die "Sehr große Darstellung"
-                                // und für die Diagno (tso) ein.
-                                if (privbTracheostomaGUI && ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_KEIN_FEHLER == err)
+                                // und für die Tracheostoma-Anzeige ein.
+                                if (privbTracheostomaGUI && ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_KEIN_FEHLER == inEASYBusFehlerCode)
                                 {
 
                                     int ganzzahl;
@@ -693,9 +690,9 @@ namespace USBMehrfachAusleseSoftware
                                 {
                                     if (item.GetType() == typeof(GDUSB1000UC.GDUSB1000UserControl))
                                     {
-                                        GDUSB1000UC.GDUSB1000UserControl j = (GDUSB1000UC.GDUSB1000UserControl)item;
+                                        GDUSB1000UC.GDUSB1000UserControl ucGDUSB1000 = (GDUSB1000UC.GDUSB1000UserControl)item;
 
-                                        j.SpracheÄndern();
+                                        ucGDUSB1000.SpracheÄndern();
                                     }
                                 }
                             }
@@ -761,7 +758,7 @@ namespace USBMehrfachAusleseSoftware
 
             //needed members
             int i32Ordinal = 0;
-            double dblDataValue = 0f;
+            double dblDataValue = 0d;
 
 
             clEASYBusKommunikation ComPort = new ManagedEASYBus.clEASYBusKommunikation();
@@ -891,7 +888,7 @@ namespace USBMehrfachAusleseSoftware
                                         values = rdline.Split(';');
                                         dblDataValue = 256 + Convert.ToInt32(values[0]);
                                         i32Ordinal = Convert.ToInt32(values[1]);
-                                        packToSend.EASYBusDatenPaket(1, (eEASYBusBefehl)(4088), dblDataValue, i32Ordinal, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.Sendepegel_EASY_BUS);
+                                        packToSend.EASYBusDatenPaket(1, eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dblDataValue, i32Ordinal, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.Sendepegel_EASY_BUS);
                                         ComPort.SendeDatenPaketUeberSchnittstelle(ref packToSend);
                                         packReceived = ComPort.HoleDatenPaketVonSchnittstelle(ref packToSend);
 

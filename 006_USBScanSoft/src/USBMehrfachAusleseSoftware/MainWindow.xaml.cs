@@ -57,7 +57,7 @@ namespace USBMehrfachAusleseSoftware
             {
                 eFehlerCode = clUniPort.InterneProgrammierungFreigeben(0, 4294967293);
 
-                if (eFehlerCode == 0)
+                if (eFehlerCode == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_KEIN_FEHLER)
                 {
                     tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "\r\n{0:yyyy-MM-dd HH:mm:ss}\tGMUD-Abgleich\r\nTemperatur: {1} °C", DateTime.UtcNow, sTemperature));
                     MainCom = new SerialPort("COM24", 9600, Parity.Even, 7, StopBits.Two);
@@ -259,7 +259,7 @@ namespace USBMehrfachAusleseSoftware
                     eFehlerCode = clRecPaket.FehlerCode();
 
                     dOldValue = 270;
-                    iOldValue = (int)(2);
+                    iOldValue = 2;
                     clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dOldValue, iOldValue, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
                     clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                     clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
@@ -267,14 +267,14 @@ namespace USBMehrfachAusleseSoftware
 
                     
                     dOldValue = 269;
-                    iOldValue = (int)(1);
+                    iOldValue = 1;
                     clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dOldValue, iOldValue, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
                     clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                     clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
                     eFehlerCode = clRecPaket.FehlerCode();
 
                     dOldValue = 268;
-                    iOldValue = (int)(2);
+                    iOldValue = 2;
                     clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dOldValue, iOldValue, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
                     clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                     clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
@@ -347,10 +347,10 @@ namespace USBMehrfachAusleseSoftware
 
                     iOldValue4mA += 250;
 
-                    double Differnce = dHighwert;
+                    double dDifferenz = dHighwert;
                     while (true)
                     {
-                        Differnce = dHighwert;
+                        dDifferenz = dHighwert;
 
                         dOldValue = 286;
                         iOldValue = iOldValue4mA;
@@ -366,11 +366,11 @@ namespace USBMehrfachAusleseSoftware
 
                         int iStepsx10 = iOldValue4mA - iDACCompare;
                         iDACCompare = iOldValue4mA;
-                        Differnce = dHighwert - Differnce;
+                        dDifferenz = dHighwert - dDifferenz;
 
                         double dRestMessWert = 0 - dHighwert;
 
-                        double dZähler = iStepsx10 * (dRestMessWert / Differnce);
+                        double dZähler = iStepsx10 * (dRestMessWert / dDifferenz);
                         if (Math.Abs(dZähler) > 1)
                         {
                             if (dZähler > 1000)    // Filter
@@ -385,7 +385,7 @@ namespace USBMehrfachAusleseSoftware
                         }
                         else
                         {
-                            if (dZähler > Differnce)
+                            if (dZähler > dDifferenz)
                             {
                                 iOldValue4mA++;
                             }
@@ -428,10 +428,10 @@ namespace USBMehrfachAusleseSoftware
                     dHighwert = HPMessung(MainCom, false);
 
                     iOldValue4mA += 100;
-                    Differnce = dHighwert;
+                    dDifferenz = dHighwert;
                     while (true)
                     {
-                        Differnce = dHighwert;
+                        dDifferenz = dHighwert;
 
                         dOldValue = 286;
                         iOldValue = iOldValue4mA;
@@ -445,11 +445,11 @@ namespace USBMehrfachAusleseSoftware
                         tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\tMin: {1:0.###} mA @ DAC:{2}", DateTime.UtcNow, dHighwert, iOldValue4mA));
                         int iStepsx10 = iOldValue4mA - iDACCompare;
                         iDACCompare = iOldValue4mA;
-                        Differnce = dHighwert - Differnce;
+                        dDifferenz = dHighwert - dDifferenz;
 
                         double dRestMessWert = 10000 - dHighwert;
 
-                        double dZähler = iStepsx10 * (dRestMessWert / Differnce);
+                        double dZähler = iStepsx10 * (dRestMessWert / dDifferenz);
                         if (Math.Abs(dZähler) > 1)
                         {
                             if (dZähler > 4000)    // Filter
@@ -464,7 +464,7 @@ namespace USBMehrfachAusleseSoftware
                         }
                         else
                         {
-                            if (dZähler > Differnce)
+                            if (dZähler > dDifferenz)
                             {
                                 iOldValue4mA++;
                             }
@@ -492,7 +492,7 @@ namespace USBMehrfachAusleseSoftware
 
 
                     dOldValue = 271;
-                    iOldValue = (int)(14);
+                    iOldValue = 14;
                     clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dOldValue, iOldValue, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
                     clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                     clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
@@ -504,7 +504,7 @@ namespace USBMehrfachAusleseSoftware
                     clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                     clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
                     eFehlerCode = clRecPaket.FehlerCode();
-                    int iWertRS485_1 = (int)clRecPaket.IntegerWert();
+                    int iWertRS485_1 = clRecPaket.IntegerWert();
 
                     dOldValue = 10;
                     iOldValue = 0;
@@ -549,7 +549,7 @@ namespace USBMehrfachAusleseSoftware
                     eFehlerCode = clRecPaket.FehlerCode();
 
                     dOldValue = 510;
-                    iOldValue = (int)(253);
+                    iOldValue = 253;
                     clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dOldValue, iOldValue, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
                     clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                     clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
@@ -559,7 +559,7 @@ namespace USBMehrfachAusleseSoftware
 
                     eFehlerCode = clUniPort.InterneProgrammierungFreigeben(0, 4294967293);
 
-                    if (eFehlerCode == 0)
+                    if (eFehlerCode == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_KEIN_FEHLER)
                     {
                         dOldValue = 11;
                         iOldValue = 0;
@@ -567,7 +567,7 @@ namespace USBMehrfachAusleseSoftware
                         clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                         clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
                         eFehlerCode = clRecPaket.FehlerCode();
-                        int iWertJiner1 = (int)clRecPaket.IntegerWert();
+                        int iWertMessBereichHigh = clRecPaket.IntegerWert();
 
                         dOldValue = 10;
                         iOldValue = 0;
@@ -575,7 +575,7 @@ namespace USBMehrfachAusleseSoftware
                         clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                         clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
                         eFehlerCode = clRecPaket.FehlerCode();
-                        int iWertJiner2 = (short)clRecPaket.IntegerWert();
+                        int iWertMessBereichLow = (short)clRecPaket.IntegerWert();
 
                         double dSensorTemp = 10;
                         double dSenTemp = -10;
@@ -636,14 +636,14 @@ namespace USBMehrfachAusleseSoftware
 
 
                             dOldValue = 271;
-                            iOldValue = (int)(14);
+                            iOldValue = 14;
                             clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dOldValue, iOldValue, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
                             clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                             clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
                             eFehlerCode = clRecPaket.FehlerCode();
 
                             dOldValue = 262;
-                            iOldValue = iWertJiner2;
+                            iOldValue = iWertMessBereichLow;
                             clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dOldValue, iOldValue, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
                             clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                             clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
@@ -658,7 +658,7 @@ namespace USBMehrfachAusleseSoftware
                             tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler * 100));
 
                             dOldValue = 262;
-                            iOldValue = (int)((iWertJiner1 + iWertJiner2) * (0.5));
+                            iOldValue = (int)((iWertMessBereichHigh + iWertMessBereichLow) * (0.5));
                             clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dOldValue, iOldValue, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
                             clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                             clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
@@ -675,7 +675,7 @@ namespace USBMehrfachAusleseSoftware
 
 
                             dOldValue = 262;
-                            iOldValue = (int)(iWertJiner1);
+                            iOldValue = iWertMessBereichHigh;
                             clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dOldValue, iOldValue, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
                             clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                             clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
@@ -692,7 +692,7 @@ namespace USBMehrfachAusleseSoftware
 
                             
                             dOldValue = 271;
-                            iOldValue = (int)(6);
+                            iOldValue = 6;
                             clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSeriennummerLesen, dOldValue, iOldValue, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
                             clUniPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                             clRecPaket = clUniPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);

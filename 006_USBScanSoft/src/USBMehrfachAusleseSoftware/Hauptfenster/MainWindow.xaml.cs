@@ -118,59 +118,59 @@ namespace USBMehrfachAusleseSoftware
                 // Display kalibration
                 short PComp = 0;
 
-                ushort Tadc = 0x6680;// Example
-                ushort Padc = 0x7ec0;// Example
+                ushort Padc = 0x6680;// Example
+                ushort Tadc = 0x7ec0;// Example
                 short a0 = 16078;
                 short b1 = -19463;
                 short b2 = -15081;
                 short c12 = 13256;
-                PComp = this.calculatePCompLong(Tadc, Padc, a0, b1, b2, c12);
+                PComp = this.calculatePCompLong(Padc, Tadc, a0, b1, b2, c12);
                 ushort Press = this.mpl115a1_CalculatePressure(PComp);
-                ushort Press_h = (ushort)((ushort)(Press >> 4));
-                ushort Press_l = (ushort)((ushort)(Press & 0xf));
+                ushort Press_h = (ushort)(Press >> 4);
+                ushort Press_l = (ushort)(Press & 0xf);
 
-                double Temp = ((Padc >> 6) - 605.75) / -5.35;
+                double Temp = ((Tadc >> 6) - 605.75) / -5.35;
             }
 
             private ushort mpl115a1_CalculatePressure(short PComp)
             {
                 int result = ((1041 * PComp) >> 14) + 800;
-                return ((ushort)result);
+                return (ushort)result;
             }
 
             private short calculatePCompLong(ushort Padc, ushort Tadc, short a0, short b1, short b2, short c12)
             {
-                Padc = (ushort)((ushort)(Padc >> 6));
-                Tadc = (ushort)((ushort)(Tadc >> 6));
+                Padc = (ushort)(Padc >> 6);
+                Tadc = (ushort)(Tadc >> 6);
 
                 int a = c12;
-                int b = (int)(((short)Tadc));
-                int c = ((int)(a * b));
+                int b = (short)Tadc;
+                int c = a * b;
 
-                int d = (int)c >> 11;
+                int d = c >> 11;
                 a = b1;
                 b = d;
-                c = ((int)(a + b));
+                c = a + b;
 
                 d = c;
                 a = d;
-                b = ((int)((short)Padc));
-                c = ((int)(a * b));
+                b = (short)Padc;
+                c = a * b;
 
                 d = c;
-                a = ((int)a0 << 10);
-                b = ((int)d);
-                c = ((int)(a + b));
+                a = a0 << 10;
+                b = d;
+                c = a + b;
                 d = c;
                 a = b2;
-                b = ((int)((short)Tadc));
-                c = ((int)(a * b));
-                a = ((int)c) >> 1;
+                b = (short)Tadc;
+                c = a * b;
+                a = c >> 1;
                 b = d;
-                c = ((int)(a + b));
-                d = ((int)c) >> 9;
+                c = a + b;
+                d = c >> 9;
 
-                return ((short)d);
+                return (short)d;
             }
         }
 

@@ -65,8 +65,8 @@ namespace USBMehrfachAusleseSoftware
 
 
                 attributes = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(System.Reflection.AssemblyProductAttribute), false);
-                var description = attributes[0] as System.Reflection.AssemblyProductAttribute;
-                privstrProduktName = description.Product;
+                var product = attributes[0] as System.Reflection.AssemblyProductAttribute;
+                privstrProduktName = product.Product;
 
                 privVDateiVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
 
@@ -253,7 +253,7 @@ namespace USBMehrfachAusleseSoftware
                     foreach (String s1 in Directory.GetDirectories(appPath))
                     {
 
-                        DirectoryInfo di1 = new DirectoryInfo(@s1);
+                        DirectoryInfo di1 = new DirectoryInfo(s1);
                         if (di1.Name != "PlugIns"
                             & di1.Name.Length == 5
                             & di1.Name != "Icons"
@@ -320,7 +320,7 @@ namespace USBMehrfachAusleseSoftware
                                         }
                                     }
                                 }
-                                catch (Exception erhe)
+                                catch (Exception ex)
                                 {
                                     StackTrace st;
                                     StackFrame sf;
@@ -335,16 +335,16 @@ namespace USBMehrfachAusleseSoftware
                                     catch
                                     {
                                     }
-                                    String tmpDeStr1 = erhe.StackTrace.ToString();
+                                    String tmpDeStr1 = ex.StackTrace;
                                     Int32 iPos = tmpDeStr1.IndexOf("line");
                                     if (iPos > 0)
                                     {
                                         String strZeilenNummer = tmpDeStr1.Substring(iPos, 7);
                                     }
-                                    String strFilename = st.GetFrame(0).GetFileLineNumber().ToString();
+                                    String strFrameZeilenNummer = st.GetFrame(0).GetFileLineNumber().ToString();
 
                                     StackTrace stEx = new StackTrace(true);
-                                    this.ExceptionInfo(stEx, erhe, true);
+                                    this.ExceptionInfo(stEx, ex, true);
                                 }
                             }
                         }

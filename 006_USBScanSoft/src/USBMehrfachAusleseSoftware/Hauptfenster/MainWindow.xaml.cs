@@ -448,7 +448,7 @@ namespace USBMehrfachAusleseSoftware
             /// </summary>
             NormWert            /* = 6 */, 
             /// <summary>
-            /// Brings the tasten werte
+            /// Tastenwerte
             /// </summary>
             TastenWerte         /* = 7 */, 
             /// <summary>

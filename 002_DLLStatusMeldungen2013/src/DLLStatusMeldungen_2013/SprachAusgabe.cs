@@ -7,7 +7,7 @@ namespace ProgrammStatus
   public static class SprachAusgabe
   {
     /// <summary>
-    /// Führt die Ausgabesflgfsetzung des enum auf einem Text durch
+    /// Führt die Ausgabeumsetzung des enum auf einem Text durch
     /// </summary>
     /// <param name="inStatusCode">Die wiederzugebende Textausgabe</param>
     public static string Text( eStatusCode inStatusCode )

@@ -26,7 +26,7 @@ namespace ManagedEASYBus
     public class clEASYBusDatenPaket : IDisposable
     {
         private const int privi32FehlerGrenze16 = 16352;
-        private const int privi32FehlerGrenze32 = 0x07F5E100 + 16352;
+        private const int privi32FehlerGrenze32 = 0x07F5E100 + privi32FehlerGrenze16;
 
         // Befehle, deren Antwort ein Wert mit Dezimalstellen ist; alle anderen antworten ganzzahlig
         private static readonly eEASYBusBefehl[] privKommaWertBefehle =

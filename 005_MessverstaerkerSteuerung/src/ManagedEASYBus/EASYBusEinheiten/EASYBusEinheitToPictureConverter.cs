@@ -26,15 +26,14 @@ namespace ManagedEASYBus.EASYBusEinheiten
             if (!File.Exists(file))
             {
                 file = Assembly.GetEntryAssembly().Location.Replace(Assembly.GetEntryAssembly().GetName().Name + ".exe", "");
-                file += String.Format("IMG\\Unbekannt.png");
+                file += "IMG\\Unbekannt.png";
             }
             return file;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            eEASYBusEinheiten tmpEasyBusEinheit = eEASYBusEinheiten.Unbekannt;
-            return tmpEasyBusEinheit;
+            return eEASYBusEinheiten.Unbekannt;
         }
     }
 }

@@ -112,9 +112,7 @@ namespace ManagedEASYBus.EASYBusFehlerMeldungen
           rueckmeldung = Properties.Resources.RueckgabewertIstFehlercode;
           if (indblErweiterteFehlerMeldung >= 1e+08)
           {
-            eEASYBusFliessPunktFehlerMeldungen statusFliessPunktMeldung;
-            statusFliessPunktMeldung = (eEASYBusFliessPunktFehlerMeldungen)indblErweiterteFehlerMeldung;
-            switch (statusFliessPunktMeldung)
+            switch ((eEASYBusFliessPunktFehlerMeldungen)indblErweiterteFehlerMeldung)
             {
               case eEASYBusFliessPunktFehlerMeldungen.MessBereichUeberschritten:
                 rueckmeldung = Properties.Resources.MessBereichUeberschritten;

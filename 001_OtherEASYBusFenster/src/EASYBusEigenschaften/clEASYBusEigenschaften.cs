@@ -417,7 +417,7 @@ namespace EASYBusEigenschaften
             return (eStatusLieferung);
         }
 
-        public eEASYBusFehlerMeldungen AnzeigeDezimalpunktPositon(out Int32 outi32DezimalPunktPosition)
+        public eEASYBusFehlerMeldungen AnzeigeDezimalpunktPosition(out Int32 outi32DezimalPunktPosition)
         {
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
             double dblWert = 0;
@@ -427,7 +427,7 @@ namespace EASYBusEigenschaften
             return (eStatusLieferung);
         }
 
-		public eEASYBusFehlerMeldungen AnzeigeDezimalpunktPositon(out Int16 outi16DezimalPunktPosition)
+		public eEASYBusFehlerMeldungen AnzeigeDezimalpunktPosition(out Int16 outi16DezimalPunktPosition)
         {
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
             double dblWert = 0;
@@ -527,14 +527,14 @@ namespace EASYBusEigenschaften
         }
 
         public eEASYBusFehlerMeldungen AnzeigeWertMaxLesen(out double outdblAnzeigeWertMax,
-														   out Int32 outi32DezimalPunktPositio)
+														   out Int32 outi32DezimalPunktPosition)
         {
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
             outdblAnzeigeWertMax = 0;
-            outi32DezimalPunktPositio = 0;
+            outi32DezimalPunktPosition = 0;
             this.AnzeigeWertMax.WertLesen(out eStatusLieferung, 
                                           out outdblAnzeigeWertMax, 
-                                          out outi32DezimalPunktPositio);
+                                          out outi32DezimalPunktPosition);
             return (eStatusLieferung);
         }
          
@@ -655,14 +655,14 @@ namespace EASYBusEigenschaften
         }
 
         public eEASYBusFehlerMeldungen MessbereichMaxLesen(out double outdblMessbereichMax,
-														   out Int32 outi32DezimalPunktPositio)
+														   out Int32 outi32DezimalPunktPosition)
         {
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
             outdblMessbereichMax = 0;
-            outi32DezimalPunktPositio = 0;
+            outi32DezimalPunktPosition = 0;
             this.MessbereichMax.WertLesen(out eStatusLieferung, 
                                                out outdblMessbereichMax, 
-                                               out outi32DezimalPunktPositio);
+                                               out outi32DezimalPunktPosition);
             return (eStatusLieferung);
         }
 

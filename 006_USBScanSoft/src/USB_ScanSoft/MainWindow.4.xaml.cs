@@ -399,7 +399,7 @@ namespace USBMehrfachAusleseSoftware
                                 {
                                     int i32DezimalPunktPosition;
                                     EASYBusEinheiten.eEASYBusEinheiten eEinheit;
-                                    ucGerät.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i32DezimalPunktPosition);
+                                    ucGerät.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPosition(out i32DezimalPunktPosition);
                                     ucGerät.GDUSB1000Eigenschaften.AnzeigeEinheitLesen(out eEinheit);
                                     clWerte.DezimalPunktPosition = i32DezimalPunktPosition;
                                     clWerte.EASYBusEinheit = eEinheit;

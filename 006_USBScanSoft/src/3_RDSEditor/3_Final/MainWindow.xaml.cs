@@ -382,7 +382,7 @@ namespace USBMehrfachAusleseSoftware
 															{
 																Int16 i16PostionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPositon(out i16PostionVomKomma);
+																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPosition(out i16PostionVomKomma);
 																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PostionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert1Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
 															}
@@ -391,7 +391,7 @@ namespace USBMehrfachAusleseSoftware
 															{
 																Int16 i16PostionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPositon(out i16PostionVomKomma);
+																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPosition(out i16PostionVomKomma);
 																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PostionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert2Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
 															}
@@ -400,7 +400,7 @@ namespace USBMehrfachAusleseSoftware
 															{
 																Int16 i16PostionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPositon(out i16PostionVomKomma);
+																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPosition(out i16PostionVomKomma);
 																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PostionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert3Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
 															}
@@ -409,7 +409,7 @@ namespace USBMehrfachAusleseSoftware
 															{
 																Int16 i16PostionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPositon(out i16PostionVomKomma);
+																((clEASYBusEigenschaften)uc1000.GDUSB1000Eigenschaften).AnzeigeDezimalpunktPosition(out i16PostionVomKomma);
 																dSchwellWert = ((Double)(short)(clCopyVonHWResSoll.IntegerWert()) / Math.Pow(10.0d, i16PostionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert4Setzen(clCopyVonHWResSoll.FehlerCode(), dSchwellWert);
 															}

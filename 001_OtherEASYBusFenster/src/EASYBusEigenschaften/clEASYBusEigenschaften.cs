@@ -90,19 +90,19 @@ namespace EASYBusEigenschaften
         //-------------------------------------------------------------------------------------------
         public void BereicheInitialisieren()
         {
-            AnzeigeWert.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, 100000022.0, 0);
-            AnzeigeEinheit.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, 100000022);
-            AnzeigeMessArt.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, 100000022);
-            AnzeigeWertMin.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, 100000022.0, 0);
-            AnzeigeWertMax.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, 100000022.0, 0);
+            AnzeigeWert.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, (double)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden, 0);
+            AnzeigeEinheit.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, (Int32)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden);
+            AnzeigeMessArt.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, (Int32)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden);
+            AnzeigeWertMin.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, (double)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden, 0);
+            AnzeigeWertMax.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, (double)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden, 0);
 
-            Scale.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend,  100000022.0 );
-            Offset.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend,  100000022.0 );
+            Scale.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend,  (double)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden );
+            Offset.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend,  (double)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden );
 
-            MessbereichEinheit.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, 100000022);
-            MessbereichMessArt.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, 100000022);
-            MessbereichMin.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, 100000022.0, 0);
-            MessbereichMax.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, 100000022.0, 0);
+            MessbereichEinheit.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, (Int32)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden);
+            MessbereichMessArt.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, (Int32)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden);
+            MessbereichMin.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, (double)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden, 0);
+            MessbereichMax.WertSetzen(eEASYBusFehlerMeldungen.gerätLieferUnzureichend, (double)eEASYBusFliessPunktFehlerMeldungen.KeineDatenVorhanden, 0);
         }
 
         //-------------------------------------------------------------------------------------------
@@ -141,17 +141,16 @@ namespace EASYBusEigenschaften
         {
 			outdblVersion = 0;
 			outi16GeräteTypenKennung = 0;
-			Int32 ProgrammKennung = 0;
+			Int32 i32ProgrammKennung = 0;
 
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
 
-            this.ProgrammKennung.WertLesen(out eStatusLieferung, out ProgrammKennung);
+            this.ProgrammKennung.WertLesen(out eStatusLieferung, out i32ProgrammKennung);
 
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outi16GeräteTypenKennung = (Int16)(ProgrammKennung & 0xFF);
-				outdblVersion = (double)outi16GeräteTypenKennung/10;
-				outi16GeräteTypenKennung = (Int16)(ProgrammKennung >> 16);
+				outdblVersion = (double)(i32ProgrammKennung & 0xFF)/10;
+				outi16GeräteTypenKennung = (Int16)(i32ProgrammKennung >> 16);
 			}
 
             return (eStatusLieferung);

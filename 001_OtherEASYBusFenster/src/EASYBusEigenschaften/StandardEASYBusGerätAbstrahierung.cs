@@ -437,36 +437,36 @@ namespace EASYBusEigenschaften
         public EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen SerienNummer(out UInt32 outui32SerienNummer)
         {
             int i32Wert = 0;
-            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen lParameter = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusFehlerZB3ByteIntUnerwartetesFehlerbyte; //Bestätigung der Seriennummer
-            this.privSerienNummer.WertLesen(out lParameter, out i32Wert); //Integerwert für Seriennummer
-            if (lParameter != EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eStatusLieferung = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusFehlerZB3ByteIntUnerwartetesFehlerbyte; //Bestätigung der Seriennummer
+            this.privSerienNummer.WertLesen(out eStatusLieferung, out i32Wert); //Integerwert für Seriennummer
+            if (eStatusLieferung != EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
                 i32Wert = 0;
             }
             outui32SerienNummer = (uint)i32Wert;
-            return lParameter;
+            return eStatusLieferung;
         }
 
         public EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen SerienNummer(out string outstrSerienNummer)
         {
-            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen lParameter = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusFehlerZB3ByteIntUnerwartetesFehlerbyte; //Bestätigung der Seriennummer
+            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eStatusLieferung = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusFehlerZB3ByteIntUnerwartetesFehlerbyte; //Bestätigung der Seriennummer
             outstrSerienNummer = "";
             int i32Wert = 0;
-            this.privSerienNummer.WertLesen(out lParameter, out i32Wert);
-            if (lParameter == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            this.privSerienNummer.WertLesen(out eStatusLieferung, out i32Wert);
+            if (eStatusLieferung == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
                 outstrSerienNummer = EASYBusSerienNummern.clEASYBusSerienNummern.SerienNummerAlsString((uint)i32Wert);
             }
-            return lParameter;
+            return eStatusLieferung;
         }
 
         public EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen SystemStatus(out EASYBusStatusFlags.eStatusFlags[] outSystemStatus)
         {
             outSystemStatus = null;
-            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen lParameter = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusFehlerZB3ByteIntUnerwartetesFehlerbyte;
+            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eStatusLieferung = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusFehlerZB3ByteIntUnerwartetesFehlerbyte;
             int i32Wert = 0;
-            this.privSystemStatus.WertLesen(out lParameter, out i32Wert);
-            if (lParameter == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            this.privSystemStatus.WertLesen(out eStatusLieferung, out i32Wert);
+            if (eStatusLieferung == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
                 outSystemStatus = new EASYBusStatusFlags.eStatusFlags[0];
 
@@ -479,128 +479,128 @@ namespace EASYBusEigenschaften
                     }
                 }
             }
-            return lParameter;
+            return eStatusLieferung;
         }
 
         public EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen Bezeichner(out string outstrBezeichner)
         {
-            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen lParameter = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK;
+            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eFehler = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK;
             outstrBezeichner = "";
 
             int i32Wert = 0;
-            byte ibtByte = 0;
-            byte obtByte = 0;
+            byte btHighByte = 0;
+            byte btLowByte = 0;
 
-            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen inQuelle = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusFehlerZB3ByteIntUnerwartetesFehlerbyte;
+            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eStatusLieferung = EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusFehlerZB3ByteIntUnerwartetesFehlerbyte;
 
             //1. Zeichenpaar
-            this.privBezeichner01.WertLesen(out inQuelle, out i32Wert);
-            if (inQuelle == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            this.privBezeichner01.WertLesen(out eStatusLieferung, out i32Wert);
+            if (eStatusLieferung == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
-                ibtByte = (byte)((i32Wert & 0xFF00) >> 8);
-                obtByte = (byte)(i32Wert & 0xFF);
-                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)obtByte), char.ToString((char)ibtByte));
+                btHighByte = (byte)((i32Wert & 0xFF00) >> 8);
+                btLowByte = (byte)(i32Wert & 0xFF);
+                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)btLowByte), char.ToString((char)btHighByte));
             }
             else
             {
                 outstrBezeichner = outstrBezeichner + "  ";
-                lParameter = inQuelle;
+                eFehler = eStatusLieferung;
             } //if/else
             //2. Zeichenpaar
-            this.privBezeichner23.WertLesen(out inQuelle, out i32Wert);
-            if (inQuelle == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            this.privBezeichner23.WertLesen(out eStatusLieferung, out i32Wert);
+            if (eStatusLieferung == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
-                ibtByte = (byte)((i32Wert & 0xFF00) >> 8);
-                obtByte = (byte)(i32Wert & 0xFF);
-                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)obtByte), char.ToString((char)ibtByte));
+                btHighByte = (byte)((i32Wert & 0xFF00) >> 8);
+                btLowByte = (byte)(i32Wert & 0xFF);
+                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)btLowByte), char.ToString((char)btHighByte));
             }
             else
             {
                 outstrBezeichner = outstrBezeichner + "  ";
-                lParameter = inQuelle;
+                eFehler = eStatusLieferung;
             } //if/else
 
             //3. Zeichenpaar
-            this.privBezeichner45.WertLesen(out inQuelle, out i32Wert);
-            if (inQuelle == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            this.privBezeichner45.WertLesen(out eStatusLieferung, out i32Wert);
+            if (eStatusLieferung == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
-                ibtByte = (byte)((i32Wert & 0xFF00) >> 8);
-                obtByte = (byte)(i32Wert & 0xFF);
-                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)obtByte), char.ToString((char)ibtByte));
+                btHighByte = (byte)((i32Wert & 0xFF00) >> 8);
+                btLowByte = (byte)(i32Wert & 0xFF);
+                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)btLowByte), char.ToString((char)btHighByte));
             }
             else
             {
                 outstrBezeichner = outstrBezeichner + "  ";
-                lParameter = inQuelle;
+                eFehler = eStatusLieferung;
             } //if/else
             //4. Zeichenpaar
-            this.privBezeichner67.WertLesen(out inQuelle, out i32Wert);
-            if (inQuelle == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            this.privBezeichner67.WertLesen(out eStatusLieferung, out i32Wert);
+            if (eStatusLieferung == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
-                ibtByte = (byte)((i32Wert & 0xFF00) >> 8);
-                obtByte = (byte)(i32Wert & 0xFF);
-                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)obtByte), char.ToString((char)ibtByte));
+                btHighByte = (byte)((i32Wert & 0xFF00) >> 8);
+                btLowByte = (byte)(i32Wert & 0xFF);
+                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)btLowByte), char.ToString((char)btHighByte));
             }
             else
             {
                 outstrBezeichner = outstrBezeichner + "  ";
-                lParameter = inQuelle;
+                eFehler = eStatusLieferung;
             } //if/else
             //5. Zeichenpaar
-            this.privBezeichner89.WertLesen(out inQuelle, out i32Wert);
-            if (inQuelle == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            this.privBezeichner89.WertLesen(out eStatusLieferung, out i32Wert);
+            if (eStatusLieferung == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
-                ibtByte = (byte)((i32Wert & 0xFF00) >> 8);
-                obtByte = (byte)(i32Wert & 0xFF);
-                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)obtByte), char.ToString((char)ibtByte));
+                btHighByte = (byte)((i32Wert & 0xFF00) >> 8);
+                btLowByte = (byte)(i32Wert & 0xFF);
+                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)btLowByte), char.ToString((char)btHighByte));
             }
             else
             {
                 outstrBezeichner = outstrBezeichner + "  ";
-                lParameter = inQuelle;
+                eFehler = eStatusLieferung;
             } //if/else
 
             //6. Zeichenpaar
-            this.privBezeichnerAB.WertLesen(out inQuelle, out i32Wert);
-            if (inQuelle == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            this.privBezeichnerAB.WertLesen(out eStatusLieferung, out i32Wert);
+            if (eStatusLieferung == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
-                ibtByte = (byte)((i32Wert & 0xFF00) >> 8);
-                obtByte = (byte)(i32Wert & 0xFF);
-                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)obtByte), char.ToString((char)ibtByte));
+                btHighByte = (byte)((i32Wert & 0xFF00) >> 8);
+                btLowByte = (byte)(i32Wert & 0xFF);
+                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)btLowByte), char.ToString((char)btHighByte));
             }
             else
             {
                 outstrBezeichner = outstrBezeichner + "  ";
-                lParameter = inQuelle;
+                eFehler = eStatusLieferung;
             } //if/else
 
             //7. Zeichenpaar
-            this.privBezeichnerCD.WertLesen(out inQuelle, out i32Wert);
-            if (inQuelle == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            this.privBezeichnerCD.WertLesen(out eStatusLieferung, out i32Wert);
+            if (eStatusLieferung == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
-                ibtByte = (byte)((i32Wert & 0xFF00) >> 8);
-                obtByte = (byte)(i32Wert & 0xFF);
-                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)obtByte), char.ToString((char)ibtByte));
+                btHighByte = (byte)((i32Wert & 0xFF00) >> 8);
+                btLowByte = (byte)(i32Wert & 0xFF);
+                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)btLowByte), char.ToString((char)btHighByte));
             }
             else
             {
                 outstrBezeichner = outstrBezeichner + "  ";
-                lParameter = inQuelle;
+                eFehler = eStatusLieferung;
             } //if/else
             //8. Zeichenpaar
-            this.privBezeichnerEF.WertLesen(out inQuelle, out i32Wert);
-            if (inQuelle == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
+            this.privBezeichnerEF.WertLesen(out eStatusLieferung, out i32Wert);
+            if (eStatusLieferung == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.EASYBusKeinFehlerOK)
             {
-                ibtByte = (byte)((i32Wert & 0xFF00) >> 8);
-                obtByte = (byte)(i32Wert & 0xFF);
-                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)obtByte), char.ToString((char)ibtByte));
+                btHighByte = (byte)((i32Wert & 0xFF00) >> 8);
+                btLowByte = (byte)(i32Wert & 0xFF);
+                outstrBezeichner = outstrBezeichner + string.Format("{0}{1}", char.ToString((char)btLowByte), char.ToString((char)btHighByte));
             }
             else
             {
                 outstrBezeichner = outstrBezeichner + "  ";
-                lParameter = inQuelle;
+                eFehler = eStatusLieferung;
             } //if/else
-            return lParameter;
+            return eFehler;
         }
 
         public short ComPortNummer

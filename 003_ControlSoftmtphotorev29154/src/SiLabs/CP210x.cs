@@ -50,17 +50,17 @@ namespace SiLabs
         {
             int out_int_ComPortNummer = -1;
 
-            RegistryKey k = Registry.LocalMachine.OpenSubKey(String.Format("SYSTEM\\CurrentControlSet\\Enum\\{0}\\Device Parameters", in_str_GerätePfad), false);
-            if (k == null)
+            RegistryKey keyDeviceParameter = Registry.LocalMachine.OpenSubKey(String.Format("SYSTEM\\CurrentControlSet\\Enum\\{0}\\Device Parameters", in_str_GerätePfad), false);
+            if (keyDeviceParameter == null)
             {
                 return (out_int_ComPortNummer);
             }
-            object o = k.GetValue("PortName", null, RegistryValueOptions.DoNotExpandEnvironmentNames);
+            object objPortName = keyDeviceParameter.GetValue("PortName", null, RegistryValueOptions.DoNotExpandEnvironmentNames);
 
-            if (o != null)
+            if (objPortName != null)
             {
                 // CP210x sichtbar
-                out_int_ComPortNummer = int.Parse(o.ToString().Remove(0,3));
+                out_int_ComPortNummer = int.Parse(objPortName.ToString().Remove(0,3));
             }
 
             return (out_int_ComPortNummer);
@@ -99,32 +99,31 @@ namespace SiLabs
             int intAnzahl = 0;
             int intAnzahlVorhandenerGeräte = -1;
             string strRegistryPfad = @"SYSTEM\CurrentControlSet\Services\silabser\Enum";
-            RegistryKey k = Registry.LocalMachine;
-            RegistryKey objKey = k.OpenSubKey(strRegistryPfad, false);
+            RegistryKey objKey = Registry.LocalMachine.OpenSubKey(strRegistryPfad, false);
 
             if (objKey != null)
             {
-                object o = objKey.GetValue("Count", null, RegistryValueOptions.DoNotExpandEnvironmentNames);
-                if (o != null)
+                object objWert = objKey.GetValue("Count", null, RegistryValueOptions.DoNotExpandEnvironmentNames);
+                if (objWert != null)
                 {
                     // alle möglichen USB Geräte durchlaufen
                     intAnzahlVorhandenerGeräte = 0;
-                    intAnzahl = (int)o;
+                    intAnzahl = (int)objWert;
                     out_enum_Fehler = e_FehlerMeldungen.KeineUSBWandlerVorhanden; // solange kein Device gefunden ist noch nichts passiert
                     for (int i = 0; i < intAnzahl; i++)
                     {
-                        o = objKey.GetValue(i.ToString(), null, RegistryValueOptions.DoNotExpandEnvironmentNames);
-                        if (o != null)
+                        objWert = objKey.GetValue(i.ToString(), null, RegistryValueOptions.DoNotExpandEnvironmentNames);
+                        if (objWert != null)
                         {
                             // Key könnte noch Wandler sein
-                            String strGerätePfad = o.ToString();
+                            String strGerätePfad = objWert.ToString();
                             if (strGerätePfad.Contains(priv_str_Arr_DORTAREN_USB_Geräte[(int)in_GeräteArt]))
                             {
                                 // Überprüfung ob CP210x sichtbar ist, d.h. evtl nicht vorhanden oder von " unvisible" überschrieben ist
-                                RegistryKey keyDeviceParameter = k.OpenSubKey(String.Format("SYSTEM\\CurrentControlSet\\Enum\\{0}\\Device Parameters", strGerätePfad), false);
-                                object oTmp = keyDeviceParameter != null ? keyDeviceParameter.GetValue("PortName", null, RegistryValueOptions.DoNotExpandEnvironmentNames) : null;
+                                RegistryKey keyDeviceParameter = Registry.LocalMachine.OpenSubKey(String.Format("SYSTEM\\CurrentControlSet\\Enum\\{0}\\Device Parameters", strGerätePfad), false);
+                                object objPortName = keyDeviceParameter != null ? keyDeviceParameter.GetValue("PortName", null, RegistryValueOptions.DoNotExpandEnvironmentNames) : null;
 
-                                if (oTmp != null)
+                                if (objPortName != null)
                                 {
                                     // CP210x sichtbar
                                     Array.Resize(ref out_str_ComPortPfad, intAnzahlVorhandenerGeräte + 1);

@@ -379,7 +379,7 @@ namespace USBMehrfachAusleseSoftware
 															{
 																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
+																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPosition(out i16PositionVomKomma);
 																dSchwellWert = ((Double)(short)(clKopieEingehend.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert1Setzen(clKopieEingehend.FehlerCode(), dSchwellWert);
 															}
@@ -388,7 +388,7 @@ namespace USBMehrfachAusleseSoftware
 															{
 																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
+																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPosition(out i16PositionVomKomma);
 																dSchwellWert = ((Double)(short)(clKopieEingehend.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert2Setzen(clKopieEingehend.FehlerCode(), dSchwellWert);
 															}
@@ -397,7 +397,7 @@ namespace USBMehrfachAusleseSoftware
 															{
 																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
+																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPosition(out i16PositionVomKomma);
 																dSchwellWert = ((Double)(short)(clKopieEingehend.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert3Setzen(clKopieEingehend.FehlerCode(), dSchwellWert);
 															}
@@ -406,7 +406,7 @@ namespace USBMehrfachAusleseSoftware
 															{
 																Int16 i16PositionVomKomma = 0;
 																Double dSchwellWert = 0.0;
-																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPositon(out i16PositionVomKomma);
+																uc1000.GDUSB1000Eigenschaften.AnzeigeDezimalpunktPosition(out i16PositionVomKomma);
 																dSchwellWert = ((Double)(short)(clKopieEingehend.IntegerWert()) / Math.Pow(10.0d, i16PositionVomKomma));
 																uc1000.GDUSB1000Eigenschaften.SchwellWert4Setzen(clKopieEingehend.FehlerCode(), dSchwellWert);
 															}

@@ -188,16 +188,16 @@ namespace EASYBusEigenschaften
 
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
-                        clEASYBusDatenPaket datenA = new clEASYBusDatenPaket();
-                        clEASYBusDatenPaket datenB = new clEASYBusDatenPaket();
-                        datenA.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        datenB.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, datenA, datenB);
+                        clEASYBusDatenPaket clAusgehendesPaket = new clEASYBusDatenPaket();
+                        clEASYBusDatenPaket clEingehendesPaket = new clEASYBusDatenPaket();
+                        clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
                         IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
                         this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
                         e.Dispose();
-                        datenA.Dispose();
-                        datenB.Dispose();
+                        clAusgehendesPaket.Dispose();
+                        clEingehendesPaket.Dispose();
                     }
 
                     privAusgehendesDatenPaket.EASYBusDatenPaket(inui8Adresse, EASYBusBefehle.eEASYBusBefehl.EASYBusBefehlMessBereichMinAbfragen, EASYBusPegelWandler.ePegelWandler.EASYBusPegelWandlerEASYBus);
@@ -207,16 +207,16 @@ namespace EASYBusEigenschaften
 
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
-                        clEASYBusDatenPaket datenA = new clEASYBusDatenPaket();
-                        clEASYBusDatenPaket datenB = new clEASYBusDatenPaket();
-                        datenA.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        datenB.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, datenA, datenB);
+                        clEASYBusDatenPaket clAusgehendesPaket = new clEASYBusDatenPaket();
+                        clEASYBusDatenPaket clEingehendesPaket = new clEASYBusDatenPaket();
+                        clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
                         IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
                         this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
                         e.Dispose();
-                        datenA.Dispose();
-                        datenB.Dispose();
+                        clAusgehendesPaket.Dispose();
+                        clEingehendesPaket.Dispose();
                     }
 
                     privAusgehendesDatenPaket.EASYBusDatenPaket(inui8Adresse, EASYBusBefehle.eEASYBusBefehl.EASYBusBefehlMessBereichMaxAbfragen, EASYBusPegelWandler.ePegelWandler.EASYBusPegelWandlerEASYBus);
@@ -226,16 +226,16 @@ namespace EASYBusEigenschaften
 
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
-                        clEASYBusDatenPaket datenA = new clEASYBusDatenPaket();
-                        clEASYBusDatenPaket datenB = new clEASYBusDatenPaket();
-                        datenA.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        datenB.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, datenA, datenB);
+                        clEASYBusDatenPaket clAusgehendesPaket = new clEASYBusDatenPaket();
+                        clEASYBusDatenPaket clEingehendesPaket = new clEASYBusDatenPaket();
+                        clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
                         IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
                         this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
                         e.Dispose();
-                        datenA.Dispose();
-                        datenB.Dispose();
+                        clAusgehendesPaket.Dispose();
+                        clEingehendesPaket.Dispose();
                     }
 
                     privAusgehendesDatenPaket.EASYBusDatenPaket(inui8Adresse, EASYBusBefehle.eEASYBusBefehl.EASYBusBefehlMessBereichEinheitAbfragen, EASYBusPegelWandler.ePegelWandler.EASYBusPegelWandlerEASYBus);
@@ -245,16 +245,16 @@ namespace EASYBusEigenschaften
 
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
-                        clEASYBusDatenPaket datenA = new clEASYBusDatenPaket();
-                        clEASYBusDatenPaket datenB = new clEASYBusDatenPaket();
-                        datenA.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        datenB.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, datenA, datenB);
+                        clEASYBusDatenPaket clAusgehendesPaket = new clEASYBusDatenPaket();
+                        clEASYBusDatenPaket clEingehendesPaket = new clEASYBusDatenPaket();
+                        clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
                         IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
                         this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
                         e.Dispose();
-                        datenA.Dispose();
-                        datenB.Dispose();
+                        clAusgehendesPaket.Dispose();
+                        clEingehendesPaket.Dispose();
                     }
 
                     privAusgehendesDatenPaket.EASYBusDatenPaket(inui8Adresse, EASYBusBefehle.eEASYBusBefehl.EASYBusBefehlMessBereichMessArtAbfragen, EASYBusPegelWandler.ePegelWandler.EASYBusPegelWandlerEASYBus);
@@ -264,16 +264,16 @@ namespace EASYBusEigenschaften
 
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
-                        clEASYBusDatenPaket datenA = new clEASYBusDatenPaket();
-                        clEASYBusDatenPaket datenB = new clEASYBusDatenPaket();
-                        datenA.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        datenB.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, datenA, datenB);
+                        clEASYBusDatenPaket clAusgehendesPaket = new clEASYBusDatenPaket();
+                        clEASYBusDatenPaket clEingehendesPaket = new clEASYBusDatenPaket();
+                        clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
                         IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
                         this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
                         e.Dispose();
-                        datenA.Dispose();
-                        datenB.Dispose();
+                        clAusgehendesPaket.Dispose();
+                        clEingehendesPaket.Dispose();
                     }
 
                     privAusgehendesDatenPaket.EASYBusDatenPaket(inui8Adresse, EASYBusBefehle.eEASYBusBefehl.EASYBusBefehlNullLinieOffsetAbfragen, EASYBusPegelWandler.ePegelWandler.EASYBusPegelWandlerEASYBus);
@@ -283,16 +283,16 @@ namespace EASYBusEigenschaften
 
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
-                        clEASYBusDatenPaket datenA = new clEASYBusDatenPaket();
-                        clEASYBusDatenPaket datenB = new clEASYBusDatenPaket();
-                        datenA.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        datenB.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, datenA, datenB);
+                        clEASYBusDatenPaket clAusgehendesPaket = new clEASYBusDatenPaket();
+                        clEASYBusDatenPaket clEingehendesPaket = new clEASYBusDatenPaket();
+                        clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
                         IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
                         this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
                         e.Dispose();
-                        datenA.Dispose();
-                        datenB.Dispose();
+                        clAusgehendesPaket.Dispose();
+                        clEingehendesPaket.Dispose();
                     }
 
                     privAusgehendesDatenPaket.EASYBusDatenPaket(inui8Adresse, EASYBusBefehle.eEASYBusBefehl.EASYBusBefehlSkalierungsFaktorAbfragen, EASYBusPegelWandler.ePegelWandler.EASYBusPegelWandlerEASYBus);
@@ -302,16 +302,16 @@ namespace EASYBusEigenschaften
 
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
-                        clEASYBusDatenPaket datenA = new clEASYBusDatenPaket();
-                        clEASYBusDatenPaket datenB = new clEASYBusDatenPaket();
-                        datenA.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        datenB.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
-                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, datenA, datenB);
+                        clEASYBusDatenPaket clAusgehendesPaket = new clEASYBusDatenPaket();
+                        clEASYBusDatenPaket clEingehendesPaket = new clEASYBusDatenPaket();
+                        clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
+                        EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
                         IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
                         this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
                         e.Dispose();
-                        datenA.Dispose();
-                        datenB.Dispose();
+                        clAusgehendesPaket.Dispose();
+                        clEingehendesPaket.Dispose();
                     }
 
                     privAusgehendesDatenPaket.EASYBusDatenPaket(inui8Adresse, EASYBusBefehle.eEASYBusBefehl.EASYBusBefehlBezeichnerBefehl1, EASYBusPegelWandler.ePegelWandler.EASYBusPegelWandlerEASYBus);

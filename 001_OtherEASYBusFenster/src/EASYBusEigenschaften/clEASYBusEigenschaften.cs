@@ -182,15 +182,15 @@ namespace EASYBusEigenschaften
 		public eEASYBusFehlerMeldungen Bezeichner01Lesen(out string outstrBezeichner01)
         {
             outstrBezeichner01 = "";
-            Int32 ini32IntegerWert = 0;
+            Int32 i32IntegerWert = 0;
 
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
 
-            Bezeichner01.WertLesen(out eStatusLieferung, out ini32IntegerWert);
+            Bezeichner01.WertLesen(out eStatusLieferung, out i32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichner01 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
-															 (char)((ini32IntegerWert >> 8) & 0xFF));
+				outstrBezeichner01 = String.Format("{0}{1}", Char.ToString((char)(i32IntegerWert & 0xFF)), 
+															 (char)((i32IntegerWert >> 8) & 0xFF));
 			}
 
             return (eStatusLieferung);
@@ -204,15 +204,15 @@ namespace EASYBusEigenschaften
 		public eEASYBusFehlerMeldungen Bezeichner23Lesen(out string outstrBezeichner23)
         {
             outstrBezeichner23 = "";
-            Int32 ini32IntegerWert = 0;
+            Int32 i32IntegerWert = 0;
 
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
 
-            Bezeichner23.WertLesen(out eStatusLieferung, out ini32IntegerWert);
+            Bezeichner23.WertLesen(out eStatusLieferung, out i32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichner23 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
-																 (char)((ini32IntegerWert >> 8) & 0xFF));
+				outstrBezeichner23 = String.Format("{0}{1}", Char.ToString((char)(i32IntegerWert & 0xFF)), 
+																 (char)((i32IntegerWert >> 8) & 0xFF));
 			}
 
             return (eStatusLieferung);
@@ -227,15 +227,15 @@ namespace EASYBusEigenschaften
 		public eEASYBusFehlerMeldungen Bezeichner45Lesen(out string outstrBezeichner45)
         {
             outstrBezeichner45 = "";
-            Int32 ini32IntegerWert = 0;
+            Int32 i32IntegerWert = 0;
 
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
 
-            Bezeichner45.WertLesen(out eStatusLieferung, out ini32IntegerWert);
+            Bezeichner45.WertLesen(out eStatusLieferung, out i32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichner45 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
-																 (char)((ini32IntegerWert >> 8) & 0xFF));
+				outstrBezeichner45 = String.Format("{0}{1}", Char.ToString((char)(i32IntegerWert & 0xFF)), 
+																 (char)((i32IntegerWert >> 8) & 0xFF));
 			}
             return (eStatusLieferung);
         }
@@ -249,15 +249,15 @@ namespace EASYBusEigenschaften
 		public eEASYBusFehlerMeldungen Bezeichner67Lesen(out string outstrBezeichner67)
         {
             outstrBezeichner67 = "";
-            Int32 ini32IntegerWert = 0;
+            Int32 i32IntegerWert = 0;
 
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
 
-            Bezeichner67.WertLesen(out eStatusLieferung, out ini32IntegerWert);
+            Bezeichner67.WertLesen(out eStatusLieferung, out i32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichner67 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
-																 (char)((ini32IntegerWert >> 8) & 0xFF));
+				outstrBezeichner67 = String.Format("{0}{1}", Char.ToString((char)(i32IntegerWert & 0xFF)), 
+																 (char)((i32IntegerWert >> 8) & 0xFF));
 			}
             return (eStatusLieferung);
         }
@@ -271,15 +271,15 @@ namespace EASYBusEigenschaften
 		public eEASYBusFehlerMeldungen Bezeichner89Lesen(out string outstrBezeichner89)
         {
             outstrBezeichner89 = "";
-            Int32 ini32IntegerWert = 0;
+            Int32 i32IntegerWert = 0;
 
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
 
-            Bezeichner89.WertLesen(out eStatusLieferung, out ini32IntegerWert);
+            Bezeichner89.WertLesen(out eStatusLieferung, out i32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichner89 = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
-																 (char)((ini32IntegerWert >> 8) & 0xFF));
+				outstrBezeichner89 = String.Format("{0}{1}", Char.ToString((char)(i32IntegerWert & 0xFF)), 
+																 (char)((i32IntegerWert >> 8) & 0xFF));
 			}
             return (eStatusLieferung);
         }
@@ -293,15 +293,15 @@ namespace EASYBusEigenschaften
 		public eEASYBusFehlerMeldungen BezeichnerABLesen(out string outstrBezeichnerAB)
         {
             outstrBezeichnerAB = "";
-            Int32 ini32IntegerWert = 0;
+            Int32 i32IntegerWert = 0;
 
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
 
-            BezeichnerAB.WertLesen(out eStatusLieferung, out ini32IntegerWert);
+            BezeichnerAB.WertLesen(out eStatusLieferung, out i32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichnerAB = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
-																 (char)((ini32IntegerWert >> 8) & 0xFF));
+				outstrBezeichnerAB = String.Format("{0}{1}", Char.ToString((char)(i32IntegerWert & 0xFF)), 
+																 (char)((i32IntegerWert >> 8) & 0xFF));
 			}
 
             return (eStatusLieferung);
@@ -316,15 +316,15 @@ namespace EASYBusEigenschaften
 		public eEASYBusFehlerMeldungen BezeichnerCDLesen(out string outstrBezeichnerCD)
         {
             outstrBezeichnerCD = "";
-            Int32 ini32IntegerWert = 0;
+            Int32 i32IntegerWert = 0;
 
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
 
-            BezeichnerCD.WertLesen(out eStatusLieferung, out ini32IntegerWert);
+            BezeichnerCD.WertLesen(out eStatusLieferung, out i32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichnerCD = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
-																 (char)((ini32IntegerWert >> 8) & 0xFF));
+				outstrBezeichnerCD = String.Format("{0}{1}", Char.ToString((char)(i32IntegerWert & 0xFF)), 
+																 (char)((i32IntegerWert >> 8) & 0xFF));
 			}
 
             return (eStatusLieferung);
@@ -339,15 +339,15 @@ namespace EASYBusEigenschaften
 		public eEASYBusFehlerMeldungen BezeichnerEFLesen(out string outstrBezeichnerEF)
         {
             outstrBezeichnerEF = "";
-            Int32 ini32IntegerWert = 0;
+            Int32 i32IntegerWert = 0;
 
             eEASYBusFehlerMeldungen eStatusLieferung = eEASYBusFehlerMeldungen.nichtInitialisiert;
 
-            BezeichnerEF.WertLesen(out eStatusLieferung, out ini32IntegerWert);
+            BezeichnerEF.WertLesen(out eStatusLieferung, out i32IntegerWert);
 			if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
 			{
-				outstrBezeichnerEF = String.Format("{0}{1}", Char.ToString((char)(ini32IntegerWert & 0xFF)), 
-																 (char)((ini32IntegerWert >> 8) & 0xFF));
+				outstrBezeichnerEF = String.Format("{0}{1}", Char.ToString((char)(i32IntegerWert & 0xFF)), 
+																 (char)((i32IntegerWert >> 8) & 0xFF));
 			}
 
             return (eStatusLieferung);
@@ -672,7 +672,7 @@ namespace EASYBusEigenschaften
             get 
             {
                 string strJSON = "";
-                Int32 ini32IntegerWert = 0;
+                Int32 i32IntegerWert = 0;
                 double dblFloatWert = 0;
 				string  strBezeichner = "";
 				eEASYBusEinheiten eEinheit = 0;
@@ -682,21 +682,21 @@ namespace EASYBusEigenschaften
 
                 strJSON += String.Format("\"LetzterSchreibZugriff\": \"{0:yyyy-MM-dd HH:mm:ss}\",\r\n", privdtLetzterSchreibZugriff);
 
-                eStatusLieferung = this.SystemStatusLesen(out ini32IntegerWert);
+                eStatusLieferung = this.SystemStatusLesen(out i32IntegerWert);
                 if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
-                    strJSON += String.Format("\"SystemZustand\": {0},\r\n", ini32IntegerWert);
+                    strJSON += String.Format("\"SystemZustand\": {0},\r\n", i32IntegerWert);
                 else
                     strJSON += "\"SystemZustand\": null,\r\n";
 
-                eStatusLieferung = this.ProgrammKennungLesen(out ini32IntegerWert);
+                eStatusLieferung = this.ProgrammKennungLesen(out i32IntegerWert);
                 if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
-                    strJSON += String.Format("\"Version\": {0},\r\n", ini32IntegerWert);
+                    strJSON += String.Format("\"Version\": {0},\r\n", i32IntegerWert);
                 else
                     strJSON += "\"Version\": null,\r\n";
 
-                eStatusLieferung = this.SerienNummerLesen(out ini32IntegerWert);
+                eStatusLieferung = this.SerienNummerLesen(out i32IntegerWert);
                 if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
-                    strJSON += String.Format("\"SerienNummer\": \"{0}\",\r\n", clEASYBusSerienNummern.ToEASYBusSerialNumber(ini32IntegerWert));
+                    strJSON += String.Format("\"SerienNummer\": \"{0}\",\r\n", clEASYBusSerienNummern.ToEASYBusSerialNumber(i32IntegerWert));
                 else
                     strJSON += "\"SerienNummer\": null,\r\n";
 

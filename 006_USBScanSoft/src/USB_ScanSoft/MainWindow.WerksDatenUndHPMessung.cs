@@ -200,11 +200,11 @@ namespace USBMehrfachAusleseSoftware
             HPSerialPort.Write("*CLS\n");
             System.Threading.Thread.Sleep(10);
 
-            bool init = false;
+            bool blDsrGesetzt = false;
             clStopper.Start();
-            while (!init)
+            while (!blDsrGesetzt)
             {
-                init = HPSerialPort.DsrHolding;
+                blDsrGesetzt = HPSerialPort.DsrHolding;
                 System.Threading.Thread.Sleep(10);
                 if (clStopper.ElapsedMilliseconds > 750)
                 {
@@ -221,10 +221,10 @@ namespace USBMehrfachAusleseSoftware
             {
                 HPSerialPort.Write("READ?\n");
             }
-            init = HPSerialPort.DsrHolding;
-            while (init)
+            blDsrGesetzt = HPSerialPort.DsrHolding;
+            while (blDsrGesetzt)
             {
-                init = HPSerialPort.DsrHolding;
+                blDsrGesetzt = HPSerialPort.DsrHolding;
                 System.Threading.Thread.Sleep(2);
                 if (clStopper.ElapsedMilliseconds > 50)
                 {
@@ -232,11 +232,11 @@ namespace USBMehrfachAusleseSoftware
                 }
             }
 
-            init = false;
+            blDsrGesetzt = false;
             clStopper.Restart();
-            while (!init)
+            while (!blDsrGesetzt)
             {
-                init = HPSerialPort.DsrHolding;
+                blDsrGesetzt = HPSerialPort.DsrHolding;
                 System.Threading.Thread.Sleep(2);
                 if (clStopper.ElapsedMilliseconds > 750)
                 {
@@ -248,10 +248,10 @@ namespace USBMehrfachAusleseSoftware
             clStopper.Restart();
             HPSerialPort.Write("*ESR?\n");
 
-            init = HPSerialPort.DsrHolding;
-            while (init)
+            blDsrGesetzt = HPSerialPort.DsrHolding;
+            while (blDsrGesetzt)
             {
-                init = HPSerialPort.DsrHolding;
+                blDsrGesetzt = HPSerialPort.DsrHolding;
                 System.Threading.Thread.Sleep(2);
                 if (clStopper.ElapsedMilliseconds > 50)
                 {
@@ -259,11 +259,11 @@ namespace USBMehrfachAusleseSoftware
                 }
             }
 
-            init = false;
+            blDsrGesetzt = false;
             clStopper.Restart();
-            while (!init)
+            while (!blDsrGesetzt)
             {
-                init = HPSerialPort.DsrHolding;
+                blDsrGesetzt = HPSerialPort.DsrHolding;
                 System.Threading.Thread.Sleep(2);
                 if (clStopper.ElapsedMilliseconds > 750)
                 {
@@ -287,9 +287,9 @@ namespace USBMehrfachAusleseSoftware
 
             clStopper.Restart();
             HPSerialPort.Write(string.Format(NumberFormatInfo.InvariantInfo, "DISP:TEXT \"I: {0:0.000} mA\"\n", I));
-            while (init)
+            while (blDsrGesetzt)
             {
-                init = HPSerialPort.DsrHolding;
+                blDsrGesetzt = HPSerialPort.DsrHolding;
                 System.Threading.Thread.Sleep(2);
                 if (clStopper.ElapsedMilliseconds > 50)
                 {
@@ -297,11 +297,11 @@ namespace USBMehrfachAusleseSoftware
                 }
             }
 
-            init = false;
+            blDsrGesetzt = false;
             clStopper.Restart();
-            while (!init)
+            while (!blDsrGesetzt)
             {
-                init = HPSerialPort.DsrHolding;
+                blDsrGesetzt = HPSerialPort.DsrHolding;
                 System.Threading.Thread.Sleep(2);
                 if (clStopper.ElapsedMilliseconds > 750)
                 {

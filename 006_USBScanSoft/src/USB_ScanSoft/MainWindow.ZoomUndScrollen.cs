@@ -99,31 +99,31 @@ namespace USBMehrfachAusleseSoftware
 											long iStepMin = iIDSpanne / 4000;
 											if (iStepMin < 1)
 												iStepMin = 1;
-											for (long iIDCounter0 = iIDMin - 1; iIDCounter0 <= iIDMax; iIDCounter0 = iIDCounter0 + iStepMin)
+											for (long iIDCounter = iIDMin - 1; iIDCounter <= iIDMax; iIDCounter = iIDCounter + iStepMin)
 											{
 												strSqLite = "SELECT\r\n\tMIN(\"zeit\"),\r\n\tCOUNT (\"id\"),\r\n\tMIN(\"messwert\"),\r\n\tAVG(\"messwert\"),\r\n\tMAX(\"messwert\")\r\n\tFROM messwerte\r\n\tWHERE \"id\" BETWEEN @idVon AND @idBis\r\n\tAND \"messwertfehlercode\" = 0;";
 												sqCommand.CommandText = strSqLite;
 												sqCommand.Parameters.Clear();
-												sqCommand.Parameters.AddWithValue("@idVon", iIDCounter0);
-												sqCommand.Parameters.AddWithValue("@idBis", iIDCounter0 + iStepMin - 1);
+												sqCommand.Parameters.AddWithValue("@idVon", iIDCounter);
+												sqCommand.Parameters.AddWithValue("@idBis", iIDCounter + iStepMin - 1);
 												sqReader = sqCommand.ExecuteReader();
-												int iMessWertAnzahl0 = 0;
-												double dbMinValue0 = 0;
-												double dbMeanValue0 = 0;
-												double dbMaxValue0 = 0;
+												int iMessWertAnzahl = 0;
+												double dbMinValue = 0;
+												double dbMeanValue = 0;
+												double dbMaxValue = 0;
 												while (sqReader.Read())
 													try
 													{
-														iMessWertAnzahl0 = sqReader.GetInt32(1);
-														if (iMessWertAnzahl0 > 0)
+														iMessWertAnzahl = sqReader.GetInt32(1);
+														if (iMessWertAnzahl > 0)
 														{
-															DateTime dt0 = sqReader.GetDateTime(0);
-															dbMinValue0 = sqReader.GetDouble(2);
-															dbMeanValue0 = sqReader.GetDouble(3);
-															dbMaxValue0 = sqReader.GetDouble(4);
-															crvItem.AddPoint(dt0.ToOADate(), dbMinValue0);
-															crvItem.AddPoint(dt0.ToOADate(), dbMeanValue0);
-															crvItem.AddPoint(dt0.ToOADate(), dbMaxValue0);
+															DateTime dt = sqReader.GetDateTime(0);
+															dbMinValue = sqReader.GetDouble(2);
+															dbMeanValue = sqReader.GetDouble(3);
+															dbMaxValue = sqReader.GetDouble(4);
+															crvItem.AddPoint(dt.ToOADate(), dbMinValue);
+															crvItem.AddPoint(dt.ToOADate(), dbMeanValue);
+															crvItem.AddPoint(dt.ToOADate(), dbMaxValue);
 														}
 														else
 														{
@@ -131,18 +131,18 @@ namespace USBMehrfachAusleseSoftware
 															strSqLite = "SELECT\r\n\tMIN(\"zeit\"),\r\n\tCOUNT (\"id\"),\r\n\tMIN(\"messwertfehlercode\"),\r\n\t\"messwert\",\r\n\tMAX(\"messwertfehlercode\")\r\n\tFROM messwerte\r\n\tWHERE \"id\" BETWEEN @idVon AND @idBis\r\n\tAND \"messwertfehlercode\" != 0;";
 															sqCommand.CommandText = strSqLite;
 															sqCommand.Parameters.Clear();
-															sqCommand.Parameters.AddWithValue("@idVon", iIDCounter0);
-															sqCommand.Parameters.AddWithValue("@idBis", iIDCounter0 + iStepMin - 1);
+															sqCommand.Parameters.AddWithValue("@idVon", iIDCounter);
+															sqCommand.Parameters.AddWithValue("@idBis", iIDCounter + iStepMin - 1);
 															sqReader = sqCommand.ExecuteReader();
 															if (sqReader.Read() == true)
 															{
-																DateTime dt0 = sqReader.GetDateTime(0);
-																dbMinValue0 = sqReader.GetDouble(2);
-																dbMeanValue0 = sqReader.GetDouble(3);
-																dbMaxValue0 = sqReader.GetDouble(4);
+																DateTime dt = sqReader.GetDateTime(0);
+																dbMinValue = sqReader.GetDouble(2);
+																dbMeanValue = sqReader.GetDouble(3);
+																dbMaxValue = sqReader.GetDouble(4);
 
-																crvItem.AddPoint(dt0.ToOADate(), Double.NaN);
-																crvItem.Points[crvItem.Points.Count-1].Tag = new object[] { (int) dbMinValue0, dbMeanValue0 };
+																crvItem.AddPoint(dt.ToOADate(), Double.NaN);
+																crvItem.Points[crvItem.Points.Count-1].Tag = new object[] { (int) dbMinValue, dbMeanValue };
 															}
 														}
 													}
@@ -294,31 +294,31 @@ namespace USBMehrfachAusleseSoftware
 									long iStepMin = iIDSpanne / 4000;
 									if (iStepMin < 1)
 										iStepMin = 1;
-									for (long iIDCounter0 = iIDMin - 1; iIDCounter0 <= iIDMax; iIDCounter0 = iIDCounter0 + iStepMin)
+									for (long iIDCounter = iIDMin - 1; iIDCounter <= iIDMax; iIDCounter = iIDCounter + iStepMin)
 									{
 										strSqLite = "SELECT\r\n\tMIN(\"zeit\"),\r\n\tCOUNT (\"id\"),\r\n\tMIN(\"messwert\"),\r\n\tAVG(\"messwert\"),\r\n\tMAX(\"messwert\")\r\n\tFROM messwerte\r\n\tWHERE \"id\" BETWEEN @idVon AND @idBis\r\n\tAND \"messwertfehlercode\" = 0;";
 										sqCommand.CommandText = strSqLite;
 										sqCommand.Parameters.Clear();
-										sqCommand.Parameters.AddWithValue("@idVon", iIDCounter0);
-										sqCommand.Parameters.AddWithValue("@idBis", iIDCounter0 + iStepMin - 1);
+										sqCommand.Parameters.AddWithValue("@idVon", iIDCounter);
+										sqCommand.Parameters.AddWithValue("@idBis", iIDCounter + iStepMin - 1);
 										sqReader = sqCommand.ExecuteReader();
-										int iMessWertAnzahl0 = 0;
-										double dbMinValue0 = 0;
-										double dbMeanValue0 = 0;
-										double dbMaxValue0 = 0;
+										int iMessWertAnzahl = 0;
+										double dbMinValue = 0;
+										double dbMeanValue = 0;
+										double dbMaxValue = 0;
 										while (sqReader.Read())
 											try
 											{
-												iMessWertAnzahl0 = sqReader.GetInt32(1);
-												if (iMessWertAnzahl0 > 0)
+												iMessWertAnzahl = sqReader.GetInt32(1);
+												if (iMessWertAnzahl > 0)
 												{
-													DateTime dt0 = sqReader.GetDateTime(0);
-													dbMinValue0 = sqReader.GetDouble(2);
-													dbMeanValue0 = sqReader.GetDouble(3);
-													dbMaxValue0 = sqReader.GetDouble(4);
-													crvItem.AddPoint(dt0.ToOADate(), dbMinValue0);
-													crvItem.AddPoint(dt0.ToOADate(), dbMeanValue0);
-													crvItem.AddPoint(dt0.ToOADate(), dbMaxValue0);
+													DateTime dt = sqReader.GetDateTime(0);
+													dbMinValue = sqReader.GetDouble(2);
+													dbMeanValue = sqReader.GetDouble(3);
+													dbMaxValue = sqReader.GetDouble(4);
+													crvItem.AddPoint(dt.ToOADate(), dbMinValue);
+													crvItem.AddPoint(dt.ToOADate(), dbMeanValue);
+													crvItem.AddPoint(dt.ToOADate(), dbMaxValue);
 												}
 												else
 												{
@@ -326,18 +326,18 @@ namespace USBMehrfachAusleseSoftware
 													strSqLite = "SELECT\r\n\tMIN(\"zeit\"),\r\n\tCOUNT (\"id\"),\r\n\tMIN(\"messwertfehlercode\"),\r\n\t\"messwert\",\r\n\tMAX(\"messwertfehlercode\")\r\n\tFROM messwerte\r\n\tWHERE \"id\" BETWEEN @idVon AND @idBis\r\n\tAND \"messwertfehlercode\" != 0;";
 													sqCommand.CommandText = strSqLite;
 													sqCommand.Parameters.Clear();
-													sqCommand.Parameters.AddWithValue("@idVon", iIDCounter0);
-													sqCommand.Parameters.AddWithValue("@idBis", iIDCounter0 + iStepMin - 1);
+													sqCommand.Parameters.AddWithValue("@idVon", iIDCounter);
+													sqCommand.Parameters.AddWithValue("@idBis", iIDCounter + iStepMin - 1);
 													sqReader = sqCommand.ExecuteReader();
 													if (sqReader.Read() == true)
 													{
-														DateTime dt0 = sqReader.GetDateTime(0);
-														dbMinValue0 = sqReader.GetDouble(2);
-														dbMeanValue0 = sqReader.GetDouble(3);
-														dbMaxValue0 = sqReader.GetDouble(4);
+														DateTime dt = sqReader.GetDateTime(0);
+														dbMinValue = sqReader.GetDouble(2);
+														dbMeanValue = sqReader.GetDouble(3);
+														dbMaxValue = sqReader.GetDouble(4);
 
-														crvItem.AddPoint(dt0.ToOADate(), Double.NaN);
-														crvItem.Points[crvItem.Points.Count-1].Tag = new object[] { (int) dbMinValue0, dbMeanValue0 };
+														crvItem.AddPoint(dt.ToOADate(), Double.NaN);
+														crvItem.Points[crvItem.Points.Count-1].Tag = new object[] { (int) dbMinValue, dbMeanValue };
 													}
 												}
 											}

@@ -24,7 +24,6 @@ using System.Threading;
 
 using GDUSB1000;
 using ManagedEASYBus;
-using ManagedEASYBus.USBAbstrahierung;
 using ManagedEASYBus.EASYBusBefehle;
 using EASYBusEigenschaften;
 using ManagedEASYBus.EASYBusPegelWandler;

@@ -35,15 +35,8 @@ using SiLabs; // GUI Steuerung
 using GDUSB1000.GDUSBBackgroundWorker;
 using ManagedEASYBus.EASYBusBefehle;
 using EASYBusEigenschaften;
-using ManagedEASYBus.EASYBusFuelstandsGeberBefehle;
-using ManagedEASYBus.EASYBusInklinometerBefehle;
-using ManagedEASYBus.EASYBusManometerBefehle;
 using ManagedEASYBus.EASYBusSerienNummern;
 using ManagedEASYBus.GDUSB;
-using ManagedEASYBus.GDUSB.QS;
-using ManagedEASYBus.GDUSB.Intern;
-using ManagedEASYBus.GDUSBPc2Serie;
-using ManagedEASYBus.GDUPCTest;
 using ManagedEASYBus.GDUSB.GeraeetespezifischeFunktion;
 using EASYBusFehlerMeldungen = ManagedEASYBus.EASYBusFehlerMeldungen;
 using GDUSB1000UC;

@@ -5,8 +5,6 @@ using System.Security.AccessControl;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media;
-using SiLabs.Bussysteme.EASYBus;
-using ManagedEASYBus.EASYBusModulDeviceDriver;
 using ManagedEASYBus;
 using System.Windows.Controls;
 using USBMehrfachAusleseSoftware.Properties;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Globalization;
 using System.Windows.Data;
 using System.Reflection;
-using ManagedEASYBus.EASYBusSerielleKommunikation;
 
 
 namespace ManagedEASYBus.EASYBusEinheiten

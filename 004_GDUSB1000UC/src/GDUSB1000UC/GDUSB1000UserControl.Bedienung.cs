@@ -367,8 +367,6 @@ namespace GDUSB1000UC
             {
                 clEASYBusDatenPaket EASYBusDatenPaket = new clEASYBusDatenPaket();
 
-                Double dblTmp = 32;
-
                 Int32 i32Hilfsvariable = 0;
 
                 if (true == this.cbHöhenkorrektur.IsChecked)
@@ -379,7 +377,7 @@ namespace GDUSB1000UC
 
                 EASYBusDatenPaket.EASYBusDatenPaket(1,
                                                     eEASYBusBefehl.MeterÜberNormalHöhenNullKorrekturAktiv,
-                                                    dblTmp,
+                                                    32.0,
                                                     i32Hilfsvariable,
                                                     ePegelWandler.Nicht_Vorhanden);
 
@@ -404,11 +402,9 @@ namespace GDUSB1000UC
             {
                 clEASYBusDatenPaket EASYBusDatenPaket = new clEASYBusDatenPaket();
 
-                Double dblTmp = 0;
-
                 Int32 i32Hilfsvariable = (Int32)((EASYBusEinheiten.eEASYBusEinheiten)cbEinheit.SelectedValue);
 
-                EASYBusDatenPaket.EASYBusDatenPaket(1,eEASYBusBefehl.AnzeigeEinheit, dblTmp, i32Hilfsvariable, ePegelWandler.Nicht_Vorhanden);
+                EASYBusDatenPaket.EASYBusDatenPaket(1,eEASYBusBefehl.AnzeigeEinheit, 0.0, i32Hilfsvariable, ePegelWandler.Nicht_Vorhanden);
     
                 evtargWertGeändert evtWertGeändert = new evtargWertGeändert(this.ComPortNummer, EASYBusDatenPaket);
                 

@@ -34,24 +34,24 @@ namespace GDUSB1000UC
             //Abmelden beim Event, das das SelectionChanged-Event auf Event triggt.
             this.cbStartSignal.SelectionChanged  -= new SelectionChangedEventHandler(cbStartSignal_SelectionChanged);
             
-            GDUSB1000.Signale.eGDUSBSignale eInitialsierung = privInitialisation.StartSignal;
+            GDUSB1000.Signale.eGDUSBSignale eInitialisierung = privInitialisation.StartSignal;
 
             cbStartSignal.DisplayMemberPath = GDUSB1000.Signale.SprachAusgabe.DisplayMemberPath;
             cbStartSignal.SelectedValuePath = GDUSB1000.Signale.SprachAusgabe.SelectedValuePath;
 
             if (0 < cbStartSignal.Items.Count) //die wurde der Aufrufer verlassen, die Combobox wird neu mit dem entsprechend der Sprach volkommen neu aufgesetzt
             {
-                eInitialsierung = (GDUSB1000.Signale.eGDUSBSignale)cbStartSignal.SelectedValue;
+                eInitialisierung = (GDUSB1000.Signale.eGDUSBSignale)cbStartSignal.SelectedValue;
 
                 cbStartSignal.Items.Clear();
             }
-            foreach (Int32 i32Tmp in Enum.GetValues(typeof(GDUSB1000.Signale.eGDUSBSignale)))
+            foreach (GDUSB1000.Signale.eGDUSBSignale eSignal in Enum.GetValues(typeof(GDUSB1000.Signale.eGDUSBSignale)))
             {
                 cbStartSignal.Items.Add(
-                    new GDUSB1000.Signale.SprachAusgabe.clComboBoxEintrag(((GDUSB1000.Signale.eGDUSBSignale)i32Tmp)));
+                    new GDUSB1000.Signale.SprachAusgabe.clComboBoxEintrag(eSignal));
             }
 
-            cbStartSignal.SelectedValue = eInitialsierung;
+            cbStartSignal.SelectedValue = eInitialisierung;
 
             //Einloggen beim Event, das das SelectionChanged-Event auf Event triggt.
             this.cbStartSignal.SelectionChanged  += new SelectionChangedEventHandler(cbStartSignal_SelectionChanged);
@@ -98,7 +98,7 @@ namespace GDUSB1000UC
         /// </summary>
         private void StoppSignalBelegen()
         {
-            GDUSB1000.Signale.eGDUSBSignale eInitialsierung = privInitialisation.StoppSignal;
+            GDUSB1000.Signale.eGDUSBSignale eInitialisierung = privInitialisation.StoppSignal;
 
             cbStoppSignal.DisplayMemberPath = GDUSB1000.Signale.SprachAusgabe.DisplayMemberPath;
 
@@ -106,17 +106,17 @@ namespace GDUSB1000UC
 
             if (0 < cbStoppSignal.Items.Count) //die wurde der Aufrufer verlassen, die Combobox wird neu mit dem entsprechend der Sprach volkommen neu aufgesetzt
             {
-                eInitialsierung = (GDUSB1000.Signale.eGDUSBSignale)cbStoppSignal.SelectedValue;
+                eInitialisierung = (GDUSB1000.Signale.eGDUSBSignale)cbStoppSignal.SelectedValue;
 
                 cbStoppSignal.Items.Clear();
             }
-            foreach (Int32 i32Tmp in Enum.GetValues(typeof(GDUSB1000.Signale.eGDUSBSignale)))
+            foreach (GDUSB1000.Signale.eGDUSBSignale eSignal in Enum.GetValues(typeof(GDUSB1000.Signale.eGDUSBSignale)))
             {
                 cbStoppSignal.Items.Add(
-                    new GDUSB1000.Signale.SprachAusgabe.clComboBoxEintrag(((GDUSB1000.Signale.eGDUSBSignale)i32Tmp)));
+                    new GDUSB1000.Signale.SprachAusgabe.clComboBoxEintrag(eSignal));
             }
 
-            cbStoppSignal.SelectedValue = eInitialsierung;
+            cbStoppSignal.SelectedValue = eInitialisierung;
         }
 
         /// <summary>
@@ -138,11 +138,11 @@ namespace GDUSB1000UC
             
             #region == Untere Anzeigegrenze belegen ==
             // anzeigeunterwert lesen
-            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eEASYBusFehlerMeldungen = 
+            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eFehlerAnzeigeWertMin = 
                 privGDUSB1000Eigenschaften.AnzeigeWertMinLesen(out dblUntereFehlergrenze,out i32DezimalPunktPosition);
 
-            if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eEASYBusFehlerMeldungen ||
-                (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eEASYBusFehlerMeldungen))
+            if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eFehlerAnzeigeWertMin ||
+                (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eFehlerAnzeigeWertMin))
             {
                 strLinks = EASYBusHilfsFunktionen.FloatAlsTextGenerieren(dblUntereFehlergrenze, i32DezimalPunktPosition);
 
@@ -152,12 +152,12 @@ namespace GDUSB1000UC
             #endregion
             #region == Obere Anzeigegrenze belegen ==
             //anzeigeoberwert lesen
-            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eEASYBusFehlerMeldungen1 =
+            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eFehlerAnzeigeWertMax =
                 privGDUSB1000Eigenschaften.AnzeigeWertMaxLesen(out dblObereFehlergrenze,out i32DezimalPunktPosition);
 
 
-            if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eEASYBusFehlerMeldungen1 ||
-                (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eEASYBusFehlerMeldungen1))
+            if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eFehlerAnzeigeWertMax ||
+                (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eFehlerAnzeigeWertMax))
             {
                 strRechts = EASYBusHilfsFunktionen.FloatAlsTextGenerieren(dblObereFehlergrenze, i32DezimalPunktPosition);
 
@@ -168,11 +168,11 @@ namespace GDUSB1000UC
 
             #region == Anzeigeeinheit lesen  ==
             // Anzeigeeinheit lesen
-            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eEASYBusFehlerMeldungen2 = 
+            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eFehlerAnzeigeEinheit = 
                 privGDUSB1000Eigenschaften.AnzeigeEinheitLesen(out eBusEinheiten);
 
-            if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eEASYBusFehlerMeldungen2 ||
-                (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eEASYBusFehlerMeldungen2))
+            if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eFehlerAnzeigeEinheit ||
+                (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eFehlerAnzeigeEinheit))
             {
                 this.lEinheitSchwellWert1.Content = EASYBusEinheiten.SprachAusgabe.Texte(eBusEinheiten);
                 this.lEinheitSchwellWert2.Content = EASYBusEinheiten.SprachAusgabe.Texte(eBusEinheiten);
@@ -186,21 +186,21 @@ namespace GDUSB1000UC
             #endregion
             #region == Bereich im Expander als beschriftung belegen ==
             // anzeigemessart lesen
-            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eEASYBusFehlerMeldungen3 = 
+            EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen eFehlerAnzeigeMessArt = 
                 privGDUSB1000Eigenschaften.AnzeigeMessArtLesen(out eMessArt);
 
 
-            if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eEASYBusFehlerMeldungen3 ||
-                (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eEASYBusFehlerMeldungen3))
+            if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eFehlerAnzeigeMessArt ||
+                (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eFehlerAnzeigeMessArt))
             {
-                if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eEASYBusFehlerMeldungen2 ||
-                    (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eEASYBusFehlerMeldungen2))
+                if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eFehlerAnzeigeEinheit ||
+                    (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eFehlerAnzeigeEinheit))
                 {
-                    if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eEASYBusFehlerMeldungen1 ||
-                        (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eEASYBusFehlerMeldungen1))
+                    if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eFehlerAnzeigeWertMax ||
+                        (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eFehlerAnzeigeWertMax))
                     {
-                        if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eEASYBusFehlerMeldungen ||
-                        (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eEASYBusFehlerMeldungen))
+                        if (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == eFehlerAnzeigeWertMin ||
+                        (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == eFehlerAnzeigeWertMin))
                         {
                             this.lsMessBereichVonBisEinheit.Content = String.Format(ManagedEASYBus.Properties.Resources.MessBereichVonBis,
                                                                                             String.Format("{0} {1}", strLinks, EASYBusEinheiten.SprachAusgabe.Texte(eBusEinheiten)),
@@ -235,21 +235,21 @@ namespace GDUSB1000UC
             lsMessArt.Content               = ManagedEASYBus.Properties.Resources.MessArt;
 
                
-            EASYBusMessArten.eEASYBusMessArten eInitialsierung = EASYBusMessArten.eEASYBusMessArten.Unbekannte_MessArt;
+            EASYBusMessArten.eEASYBusMessArten eInitialisierung = EASYBusMessArten.eEASYBusMessArten.Unbekannte_MessArt;
 
             if (0 < cbMessArt.Items.Count) //die wurde der Aufrufer verlassen, die Combobox wird neu mit dem entsprechend der Sprach volkommen neu aufgesetzt
             { 
-                eInitialsierung = (EASYBusMessArten.eEASYBusMessArten)cbMessArt.SelectedValue;
+                eInitialisierung = (EASYBusMessArten.eEASYBusMessArten)cbMessArt.SelectedValue;
 
                 cbMessArt.Items.Clear();
             }
 
-            foreach (Int32 i32Tmp in Enum.GetValues(typeof(EASYBusMessArten.eEASYBusMessArten)))
+            foreach (EASYBusMessArten.eEASYBusMessArten eMessArt in Enum.GetValues(typeof(EASYBusMessArten.eEASYBusMessArten)))
             {                    
-                cbMessArt.Items.Add(new EASYBusMessArten.SprachAusgabe.clComboBoxEintrag((EASYBusMessArten.eEASYBusMessArten)i32Tmp));
+                cbMessArt.Items.Add(new EASYBusMessArten.SprachAusgabe.clComboBoxEintrag(eMessArt));
             }
 
-            cbMessArt.SelectedValue = eInitialsierung;
+            cbMessArt.SelectedValue = eInitialisierung;
 
         }
 
@@ -269,9 +269,9 @@ namespace GDUSB1000UC
             lsSchwellWert1.Content              = GDUSB1000.Properties.Resources.SchwellWert1;
             lsSchwellWert2.Content              = GDUSB1000.Properties.Resources.SchwellWert2;
 
-            GDUSB1000.StartBedingungen.eStartBedingungen eInitialsierung = privInitialisation.StartBedingung;
+            GDUSB1000.StartBedingungen.eStartBedingungen eInitialisierung = privInitialisation.StartBedingung;
 
-            switch (eInitialsierung)
+            switch (eInitialisierung)
             {
                 case GDUSB1000.StartBedingungen.eStartBedingungen.GößerAls:
                     this.tbSchwellWert1.IsEnabled = true;
@@ -297,19 +297,19 @@ namespace GDUSB1000UC
 
             if (0 < cbStartBedingung.Items.Count) //die wurde der Aufrufer verlassen, die Combobox wird neu mit dem entsprechend der Sprach volkommen neu aufgesetzt
             {
-                eInitialsierung = (GDUSB1000.StartBedingungen.eStartBedingungen)cbStartBedingung.SelectedValue;
+                eInitialisierung = (GDUSB1000.StartBedingungen.eStartBedingungen)cbStartBedingung.SelectedValue;
 
                 cbStartBedingung.Items.Clear();
             }
 
-            foreach (Int32 i32Tmp in Enum.GetValues(typeof(GDUSB1000.StartBedingungen.eStartBedingungen)))
+            foreach (GDUSB1000.StartBedingungen.eStartBedingungen eBedingung in Enum.GetValues(typeof(GDUSB1000.StartBedingungen.eStartBedingungen)))
             {
                 cbStartBedingung.Items.Add(
-                    new GDUSB1000.StartBedingungen.SprachAusgabe.clComboBoxEintrag((GDUSB1000.StartBedingungen.eStartBedingungen)i32Tmp));
+                    new GDUSB1000.StartBedingungen.SprachAusgabe.clComboBoxEintrag(eBedingung));
             }
 
 
-            cbStartBedingung.SelectedValue = eInitialsierung;
+            cbStartBedingung.SelectedValue = eInitialisierung;
 
             // Expander Header beschriften
             Double dblSchwellWert1 = 0.0;
@@ -320,7 +320,7 @@ namespace GDUSB1000UC
 
             String strTmp = String.Format("{0}: {1}", 
                                           GDUSB1000.Properties.Resources.StartBedingung, 
-                                          GDUSB1000.StartBedingungen.SprachAusgabe.Texte(eInitialsierung,
+                                          GDUSB1000.StartBedingungen.SprachAusgabe.Texte(eInitialisierung,
                                                                                          (GDUSB1000.Signale.eGDUSBSignale)cbStartSignal.SelectedValue,
                                                                                          dblSchwellWert1,
                                                                                          dblSchwellWert2,
@@ -351,9 +351,9 @@ namespace GDUSB1000UC
             lsSchwellWert5.Content              = GDUSB1000.Properties.Resources.SchwellWert5OderStoppZeit;
             lsEinheitSchwellWert5.Content       = ManagedEASYBus.Properties.Resources.Sekunde;
 
-            GDUSB1000.StoppBedingungen.eStoppBedingung eInitialsierung = privInitialisation.StoppBedingung;
+            GDUSB1000.StoppBedingungen.eStoppBedingung eInitialisierung = privInitialisation.StoppBedingung;
 
-            switch (eInitialsierung)
+            switch (eInitialisierung)
             {
                 case GDUSB1000.StoppBedingungen.eStoppBedingung.GößerAls:
                     this.tbSchwellWert3.IsEnabled = true;
@@ -397,17 +397,17 @@ namespace GDUSB1000UC
 
             if (0 < cbStoppBedingung.Items.Count) //die wurde der Aufrufer verlassen, die Combobox wird neu mit dem entsprechend der Sprach volkommen neu aufgesetzt
             {
-                eInitialsierung = (GDUSB1000.StoppBedingungen.eStoppBedingung)cbStoppBedingung.SelectedValue;
+                eInitialisierung = (GDUSB1000.StoppBedingungen.eStoppBedingung)cbStoppBedingung.SelectedValue;
 
                 cbStoppBedingung.Items.Clear();
             }
-            foreach (Int32 i32Tmp in Enum.GetValues(typeof(GDUSB1000.StoppBedingungen.eStoppBedingung)))
+            foreach (GDUSB1000.StoppBedingungen.eStoppBedingung eBedingung in Enum.GetValues(typeof(GDUSB1000.StoppBedingungen.eStoppBedingung)))
             {
                 cbStoppBedingung.Items.Add(
-                    new GDUSB1000.StoppBedingungen.SprachAusgabe.clComboBoxEintrag((GDUSB1000.StoppBedingungen.eStoppBedingung)i32Tmp));
+                    new GDUSB1000.StoppBedingungen.SprachAusgabe.clComboBoxEintrag(eBedingung));
             }
 
-            cbStoppBedingung.SelectedValue = eInitialsierung;
+            cbStoppBedingung.SelectedValue = eInitialisierung;
 
             // Expander Header beschriften
             Double dblSchwellWert3 = 0.0;
@@ -419,7 +419,7 @@ namespace GDUSB1000UC
 
             String strTmp = String.Format("{0}: {1}", 
                                           GDUSB1000.Properties.Resources.StoppBedingung, 
-                                          GDUSB1000.StoppBedingungen.SprachAusgabe.Texte(eInitialsierung,
+                                          GDUSB1000.StoppBedingungen.SprachAusgabe.Texte(eInitialisierung,
                                                                                          (GDUSB1000.Signale.eGDUSBSignale)cbStoppSignal.SelectedValue,
                                                                                          dblSchwellWert3,
                                                                                          dblSchwellWert4,

@@ -22,11 +22,11 @@ namespace GDUSB1000UC
         /// Setzt den anzuzeigenden Messbereichsstart
         /// </summary>
         /// <param name="inEASYBusFehlerMeldungen"></param>
-        /// <param name="inidblAnzeigeMinWert"></param>
+        /// <param name="indblAnzeigeMinWert"></param>
         /// <param name="ini32DezimalPunktPosition"></param>
-        public void SetzeAnzeigeWertMin(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen inEASYBusFehlerMeldungen, Double inidblAnzeigeMinWert, Int32 ini32DezimalPunktPosition)
+        public void SetzeAnzeigeWertMin(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen inEASYBusFehlerMeldungen, Double indblAnzeigeMinWert, Int32 ini32DezimalPunktPosition)
         {
-            privGDUSB1000Eigenschaften.AnzeigeWertMinSetzen(inEASYBusFehlerMeldungen, inidblAnzeigeMinWert, ini32DezimalPunktPosition);
+            privGDUSB1000Eigenschaften.AnzeigeWertMinSetzen(inEASYBusFehlerMeldungen, indblAnzeigeMinWert, ini32DezimalPunktPosition);
 
             MessBereichBelegen();
         }
@@ -35,11 +35,11 @@ namespace GDUSB1000UC
         /// Setzt den anzuzeigenden Messbereichsende
         /// </summary>
         /// <param name="inEASYBusFehlerMeldungen"></param>
-        /// <param name="inidblAnzeigeMaxWert"></param>
+        /// <param name="indblAnzeigeMaxWert"></param>
         /// <param name="ini32DezimalPunktPosition"></param>
-        public void SetzeAnzeigeWertMax(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen inEASYBusFehlerMeldungen, Double inidblAnzeigeMaxWert, Int32 ini32DezimalPunktPosition)
+        public void SetzeAnzeigeWertMax(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen inEASYBusFehlerMeldungen, Double indblAnzeigeMaxWert, Int32 ini32DezimalPunktPosition)
         {
-            privGDUSB1000Eigenschaften.AnzeigeWertMaxSetzen(inEASYBusFehlerMeldungen, inidblAnzeigeMaxWert, ini32DezimalPunktPosition);
+            privGDUSB1000Eigenschaften.AnzeigeWertMaxSetzen(inEASYBusFehlerMeldungen, indblAnzeigeMaxWert, ini32DezimalPunktPosition);
 
             MessBereichBelegen();
         }
@@ -60,7 +60,7 @@ namespace GDUSB1000UC
                 {
                     this.expGDUSB1000.IsEnabled = true;
 
-                    EASYBusFehlerMeldungen.SprachAusgabe.Text(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Sensor_nicht_vorhanden, 100000001);
+                    EASYBusFehlerMeldungen.SprachAusgabe.Text(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Sensor_nicht_vorhanden, (Double)EASYBusFehlerMeldungen.eEASYBusFliessPunktFehlerMeldungen.KeinSensor);
                 }
 
                 // Messwert setzen
@@ -166,7 +166,7 @@ namespace GDUSB1000UC
 
                         if (inEASYBusFehlerMeldungen == EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Sensor_nicht_vorhanden
                             &&
-                            indblAnzeigeWert == 100000001)
+                            indblAnzeigeWert == (Double)EASYBusFehlerMeldungen.eEASYBusFliessPunktFehlerMeldungen.KeinSensor)
                         {
                             //Wenn der Sensor nicht vorhanden ist muss die Aufzeichnung angehalten werden.
 
@@ -191,10 +191,10 @@ namespace GDUSB1000UC
                         }
 
                         
-                        EASYBusEinheiten.eEASYBusEinheiten eInitialsierung = EASYBusEinheiten.eEASYBusEinheiten.Ohne_Einheit;
+                        EASYBusEinheiten.eEASYBusEinheiten eAnzeigeEinheit = EASYBusEinheiten.eEASYBusEinheiten.Ohne_Einheit;
 
 
-                        this.privGDUSB1000Eigenschaften.AnzeigeEinheitLesen(out eInitialsierung);
+                        this.privGDUSB1000Eigenschaften.AnzeigeEinheitLesen(out eAnzeigeEinheit);
 
                         if (typeof(StackPanel) == this.expGDUSB1000.Header.GetType())
                         {
@@ -213,7 +213,7 @@ namespace GDUSB1000UC
                                                         strTmp,
                                                         GDUSB1000UC.Properties.Resources.AktuellerMessWert,
                                                         EASYBusHilfsFunktionen.FloatAlsTextGenerieren(indblAnzeigeWert,ini32DezimalPunktPosition),
-                                                        EASYBusEinheiten.SprachAusgabe.Texte(eInitialsierung))
+                                                        EASYBusEinheiten.SprachAusgabe.Texte(eAnzeigeEinheit))
                                                         );
 
                                     break;
@@ -305,8 +305,8 @@ namespace GDUSB1000UC
         /// Setzt benutzerdefinierten Scale
         /// </summary>
         /// <param name="inEASYBusFehlerMeldungen"></param>
-        /// <param name="inidblScale"></param>
-        public void SetzeScale(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen inEASYBusFehlerMeldungen, Double inidblScale)
+        /// <param name="indblScale"></param>
+        public void SetzeScale(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen inEASYBusFehlerMeldungen, Double indblScale)
         {
             //Eventhandler ausmelden
             this.tbScale.LostFocus -= new RoutedEventHandler(TextFeldVerlassenUndWertSenden);
@@ -316,12 +316,12 @@ namespace GDUSB1000UC
                 this.tbScale.Visibility = System.Windows.Visibility.Visible;
             }
 
-            privGDUSB1000Eigenschaften.ScaleSetzen(inEASYBusFehlerMeldungen, inidblScale);
+            privGDUSB1000Eigenschaften.ScaleSetzen(inEASYBusFehlerMeldungen, indblScale);
 
             if ((EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == inEASYBusFehlerMeldungen) ||
                 (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == inEASYBusFehlerMeldungen))
             {
-                tbScale.Text = inidblScale.ToString();
+                tbScale.Text = indblScale.ToString();
 
                 tbScale.ToolTip = null;
 
@@ -331,9 +331,9 @@ namespace GDUSB1000UC
             {
                 tbScale.Text = "0";
 
-                tbScale.ToolTip = EASYBusFehlerMeldungen.SprachAusgabe.Text(inEASYBusFehlerMeldungen, inidblScale);
+                tbScale.ToolTip = EASYBusFehlerMeldungen.SprachAusgabe.Text(inEASYBusFehlerMeldungen, indblScale);
 
-                lsScale.ToolTip = EASYBusFehlerMeldungen.SprachAusgabe.Text(inEASYBusFehlerMeldungen, inidblScale);
+                lsScale.ToolTip = EASYBusFehlerMeldungen.SprachAusgabe.Text(inEASYBusFehlerMeldungen, indblScale);
             }
 
             MessBereichBelegen();
@@ -348,8 +348,8 @@ namespace GDUSB1000UC
         /// Setzt benutzerdefinierten Offset
         /// </summary>
         /// <param name="inEASYBusFehlerMeldungen"></param>
-        /// <param name="inidblOffset"></param>
-        public void SetzeOffset(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen inEASYBusFehlerMeldungen, Double inidblOffset)
+        /// <param name="indblOffset"></param>
+        public void SetzeOffset(EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen inEASYBusFehlerMeldungen, Double indblOffset)
         {
             //Eventhandler ausmelden
             this.tbOffset.LostFocus -= new RoutedEventHandler(TextFeldVerlassenUndWertSenden);
@@ -360,13 +360,13 @@ namespace GDUSB1000UC
             }
 
 
-            privGDUSB1000Eigenschaften.OffsetSetzen(inEASYBusFehlerMeldungen, inidblOffset);
+            privGDUSB1000Eigenschaften.OffsetSetzen(inEASYBusFehlerMeldungen, indblOffset);
 
 
             if ((EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.OK == inEASYBusFehlerMeldungen) ||
                 (EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.Wert_nicht_eingelesen == inEASYBusFehlerMeldungen))
             {
-                tbOffset.Text = inidblOffset.ToString();
+                tbOffset.Text = indblOffset.ToString();
 
                 tbOffset.ToolTip = null;
 
@@ -376,9 +376,9 @@ namespace GDUSB1000UC
             {
                 tbOffset.Text = "0";
 
-                tbOffset.ToolTip = EASYBusFehlerMeldungen.SprachAusgabe.Text(inEASYBusFehlerMeldungen, inidblOffset);
+                tbOffset.ToolTip = EASYBusFehlerMeldungen.SprachAusgabe.Text(inEASYBusFehlerMeldungen, indblOffset);
 
-                lsOffset.ToolTip = EASYBusFehlerMeldungen.SprachAusgabe.Text(inEASYBusFehlerMeldungen, inidblOffset);
+                lsOffset.ToolTip = EASYBusFehlerMeldungen.SprachAusgabe.Text(inEASYBusFehlerMeldungen, indblOffset);
             }
 
 

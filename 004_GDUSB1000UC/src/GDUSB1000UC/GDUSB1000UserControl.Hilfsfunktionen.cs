@@ -240,20 +240,20 @@ namespace GDUSB1000UC
                     cbEinheit.Items.Clear();
                 }
 
-                foreach (int i32Tmp in Enum.GetValues(typeof(ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten)))
+                foreach (ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten eEinheit in Enum.GetValues(typeof(ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten)))
                 {                    
                     // Bei aktiven Einheitenüberwachungsfunktionen müssen die Einheiten auf die eingestellte Messart abgestimmt sein :
 
                     // Einheiten-Überwachen auf PPM-Messer abstimmen:
-                    if (ManagedEASYBus.EASYBusMessArten.eEASYBusMessArten.PPM == ManagedEASYBus.EASYBusEinheiten.SprachAusgabe.ZugehörigeMessart(((ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten)i32Tmp)))
+                    if (ManagedEASYBus.EASYBusMessArten.eEASYBusMessArten.PPM == ManagedEASYBus.EASYBusEinheiten.SprachAusgabe.ZugehörigeMessart(eEinheit))
                     {
                         cbEinheit.Items.Add(
-                            new ManagedEASYBus.EASYBusEinheiten.SprachAusgabe.clComboBoxEintrag(((ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten)i32Tmp)));
+                            new ManagedEASYBus.EASYBusEinheiten.SprachAusgabe.clComboBoxEintrag(eEinheit));
                     }
-                    else if(ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten.Bit == (ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten)i32Tmp)
+                    else if(ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten.Bit == eEinheit)
                     {
                             cbEinheit.Items.Add(
-                            new ManagedEASYBus.EASYBusEinheiten.SprachAusgabe.clComboBoxEintrag(((ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten)i32Tmp)));
+                            new ManagedEASYBus.EASYBusEinheiten.SprachAusgabe.clComboBoxEintrag(eEinheit));
                     }
 
                 }

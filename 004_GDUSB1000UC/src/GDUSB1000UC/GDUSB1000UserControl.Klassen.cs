@@ -16,7 +16,7 @@ namespace GDUSB1000UC
         {
             private ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten privAnzeigeEinheit;
 
-            private Double privdblOffstet;
+            private Double privdblOffset;
 
             private Double privdblScale;
 
@@ -34,7 +34,7 @@ namespace GDUSB1000UC
             /// Parameter der Klasse vorbelegen
             /// </summary>
             /// <param name="inAnzeigeEinheit"></param>
-            /// <param name="indblOffstet"></param>
+            /// <param name="indblOffset"></param>
             /// <param name="indblScale"></param>
             /// <param name="inStoppSignal"></param>
             /// <param name="inStartSignal"></param>
@@ -42,13 +42,13 @@ namespace GDUSB1000UC
             /// <param name="inStoppBedingung"></param>
             /// <param name="inui32ZyklusZeit"></param>
             public clEinstellungen(EASYBusEinheiten.eEASYBusEinheiten inAnzeigeEinheit,
-                                   Double indblOffstet,Double indblScale,
+                                   Double indblOffset,Double indblScale,
                                    GDUSB1000.Signale.eGDUSBSignale inStoppSignal,GDUSB1000.Signale.eGDUSBSignale inStartSignal,
                                    GDUSB1000.StartBedingungen.eStartBedingungen inStartBedingung,GDUSB1000.StoppBedingungen.eStoppBedingung inStoppBedingung,
                                    UInt32 inui32ZyklusZeit)
             {
                 privAnzeigeEinheit = inAnzeigeEinheit;
-                privdblOffstet = indblOffstet;
+                privdblOffset = indblOffset;
                 privdblScale = indblScale;
                 privStoppSignal=inStoppSignal;
                 privStartSignal=inStartSignal;
@@ -66,11 +66,11 @@ namespace GDUSB1000UC
             }
 
             /// <summary>
-            /// benutzerdefinierter Offstet
+            /// benutzerdefinierter Offset
             /// </summary>
-            public Double Offstet
+            public Double Offset
             {
-                get { return privdblOffstet; }
+                get { return privdblOffset; }
             }
 
             /// <summary>
@@ -189,7 +189,7 @@ namespace GDUSB1000UC
 
             private Int32 privi32TriggerSchwelle5OderStoppZeit;
 
-            private Boolean privinbGrossAnzeigeAktivieren;
+            private Boolean privbGrossAnzeigeAktivieren;
 
             /// <summary>
             /// Initialisierungsparameter vom GDUSB1000
@@ -225,7 +225,7 @@ namespace GDUSB1000UC
 
                        privstrSchnittstelle = instrSchnittstelle;
                        privi32TriggerSchwelle5OderStoppZeit = ini32TriggerSchwelle5OderStoppZeit;
-                       privinbGrossAnzeigeAktivieren = inbGrossAnzeigeAktivieren;
+                       privbGrossAnzeigeAktivieren = inbGrossAnzeigeAktivieren;
             }
 
             /// <summary>
@@ -294,7 +294,7 @@ namespace GDUSB1000UC
             {
                 get 
                 {
-                    return privinbGrossAnzeigeAktivieren; 
+                    return privbGrossAnzeigeAktivieren; 
                 }               
             }
 

@@ -91,11 +91,11 @@ namespace GDUSB1000UC
 
             #region == Kopfzeile ==
 
-            TextBlock tbFakeGerätIdendifikation = new TextBlock(new Run(privstrUSBAdapterKennung));
+            TextBlock tbFakeGerätIdentifikation = new TextBlock(new Run(privstrUSBAdapterKennung));
 
-            tbFakeGerätIdendifikation.Width = Double.NaN;
-            tbFakeGerätIdendifikation.Height = Double.NaN;
-            tbFakeGerätIdendifikation.VerticalAlignment = VerticalAlignment.Stretch;
+            tbFakeGerätIdentifikation.Width = Double.NaN;
+            tbFakeGerätIdentifikation.Height = Double.NaN;
+            tbFakeGerätIdentifikation.VerticalAlignment = VerticalAlignment.Stretch;
 
 
             ProgressBar pbFakeProgressBarStatus = new ProgressBar();
@@ -108,7 +108,7 @@ namespace GDUSB1000UC
             pbFakeProgressBarStatus.IsIndeterminate = true;
 
 
-            stpTmp.Children.Add(tbFakeGerätIdendifikation);
+            stpTmp.Children.Add(tbFakeGerätIdentifikation);
             stpTmp.Children.Add(pbFakeProgressBarStatus);
 
 

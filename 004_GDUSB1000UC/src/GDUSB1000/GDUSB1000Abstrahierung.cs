@@ -41,7 +41,7 @@ namespace GDUSB1000
         /// <summary>
         /// Liest die Eigenschaften des Sensormoduls wie jedes EASYBus-Gerät, danach (bei gelesener Seriennummer)
         /// Höhenkorrektur, die gerätespezifischen Funktionen des GDUSB1000 (Befehl 0xFF8) und zuletzt den Messwert
-        /// (zuletzt, weil 3_RDSEditor nach "Sensor abgesteckt" bei jeder weiteren Antwort neu einlesen lässt).
+        /// (zuletzt, weil das Hauptfenster nach "Sensor abgesteckt" bei jeder weiteren Antwort neu einlesen lässt).
         /// Nach jeder Abfrage wird onEASYBusDatenÜbertragungBeendet ausgelöst.
         /// </summary>
         /// <param name="inui8Adresse">Adresse des angeschlossen EASYBus-Gerätes</param>

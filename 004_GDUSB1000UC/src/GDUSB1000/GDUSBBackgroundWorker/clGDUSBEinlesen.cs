@@ -47,7 +47,7 @@ namespace GDUSB1000.GDUSBBackgroundWorker
             public EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen FehlerCode;
         }
 
-        private const double dblAufzeichnungBeendet = 100000019.0;                         // erweiterter Fehlercode
+        private const double dblAufzeichnungBeendet = (double)EASYBusFehlerMeldungen.eEASYBusFliessPunktFehlerMeldungen.AufzeichnungBeendet;   // erweiterter Fehlercode
         private static readonly string[] privarrKurvenFarben = { "Blue", "Red", "Green", "DarkOrange", "Magenta", "Brown", "DarkCyan", "Black" };
 
         private short privi16ComPort;

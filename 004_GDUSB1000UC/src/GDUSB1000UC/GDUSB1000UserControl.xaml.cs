@@ -91,25 +91,25 @@ namespace GDUSB1000UC
 
             #region == Kopfzeile ==
 
-            TextBlock tbFakeGerätIdentifikation = new TextBlock(new Run(privstrUSBAdapterKennung));
+            TextBlock tbGeräteInfo = new TextBlock(new Run(privstrUSBAdapterKennung));
 
-            tbFakeGerätIdentifikation.Width = Double.NaN;
-            tbFakeGerätIdentifikation.Height = Double.NaN;
-            tbFakeGerätIdentifikation.VerticalAlignment = VerticalAlignment.Stretch;
-
-
-            ProgressBar pbFakeProgressBarStatus = new ProgressBar();
-
-            pbFakeProgressBarStatus.VerticalContentAlignment = VerticalAlignment.Stretch;
-
-            pbFakeProgressBarStatus.Height = 18;
-            pbFakeProgressBarStatus.Width = Double.NaN;
-
-            pbFakeProgressBarStatus.IsIndeterminate = true;
+            tbGeräteInfo.Width = Double.NaN;
+            tbGeräteInfo.Height = Double.NaN;
+            tbGeräteInfo.VerticalAlignment = VerticalAlignment.Stretch;
 
 
-            stpTmp.Children.Add(tbFakeGerätIdentifikation);
-            stpTmp.Children.Add(pbFakeProgressBarStatus);
+            ProgressBar pbGeräteStatus = new ProgressBar();
+
+            pbGeräteStatus.VerticalContentAlignment = VerticalAlignment.Stretch;
+
+            pbGeräteStatus.Height = 18;
+            pbGeräteStatus.Width = Double.NaN;
+
+            pbGeräteStatus.IsIndeterminate = true;
+
+
+            stpTmp.Children.Add(tbGeräteInfo);
+            stpTmp.Children.Add(pbGeräteStatus);
 
 
             this.expGDUSB1000.Header = stpTmp;

@@ -132,7 +132,7 @@ namespace GDUSB1000UC
             biTmp.UriSource = new Uri(privstrApplikationsVerzeichnis + "Icons\\D.png");
             biTmp.EndInit();
 
-            image1.Source = biTmp;
+            imgGeräteSymbol.Source = biTmp;
 
 
             this.EventsBelegen();

@@ -91,25 +91,25 @@ namespace GDUSB1000UC
 
             #region == Kopfzeile ==
 
-            TextBlock tbFakeGerätIdendifikation = new TextBlock(new Run(privstrUSBAdapterKennung));
+            TextBlock tbGeräteInfo = new TextBlock(new Run(privstrUSBAdapterKennung));
 
-            tbFakeGerätIdendifikation.Width = Double.NaN;
-            tbFakeGerätIdendifikation.Height = Double.NaN;
-            tbFakeGerätIdendifikation.VerticalAlignment = VerticalAlignment.Stretch;
-
-
-            ProgressBar pbFakeProgressBarStatus = new ProgressBar();
-
-            pbFakeProgressBarStatus.VerticalContentAlignment = VerticalAlignment.Stretch;
-
-            pbFakeProgressBarStatus.Height = 18;
-            pbFakeProgressBarStatus.Width = Double.NaN;
-
-            pbFakeProgressBarStatus.IsIndeterminate = true;
+            tbGeräteInfo.Width = Double.NaN;
+            tbGeräteInfo.Height = Double.NaN;
+            tbGeräteInfo.VerticalAlignment = VerticalAlignment.Stretch;
 
 
-            stpTmp.Children.Add(tbFakeGerätIdendifikation);
-            stpTmp.Children.Add(pbFakeProgressBarStatus);
+            ProgressBar pbGeräteStatus = new ProgressBar();
+
+            pbGeräteStatus.VerticalContentAlignment = VerticalAlignment.Stretch;
+
+            pbGeräteStatus.Height = 18;
+            pbGeräteStatus.Width = Double.NaN;
+
+            pbGeräteStatus.IsIndeterminate = true;
+
+
+            stpTmp.Children.Add(tbGeräteInfo);
+            stpTmp.Children.Add(pbGeräteStatus);
 
 
             this.expGDUSB1000.Header = stpTmp;
@@ -132,7 +132,7 @@ namespace GDUSB1000UC
             biTmp.UriSource = new Uri(privstrApplikationsVerzeichnis + "Icons\\D.png");
             biTmp.EndInit();
 
-            image1.Source = biTmp;
+            imgGeräteSymbol.Source = biTmp;
 
 
             this.EventsBelegen();

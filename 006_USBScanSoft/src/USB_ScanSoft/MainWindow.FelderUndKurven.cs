@@ -31,7 +31,6 @@ using GDUSBBackgroundWorker = GDUSB1000.GDUSBBackgroundWorker;
 
 using System.Windows.Forms;
 using System.Diagnostics.Eventing.Reader;
-using GDUSB1000.USB;
 using System.Drawing;
 using ZedGraph;
 using System.ComponentModel.Design;

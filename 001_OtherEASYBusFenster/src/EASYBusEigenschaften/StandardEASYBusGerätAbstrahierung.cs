@@ -1,7 +1,7 @@
 using System;
 using ManagedEASYBus;
 using EASYBusSerienNummern = ManagedEASYBus.EASYBusSerienNummern;
-using EASYBusStatusFlags = ManagedEASYBus.EASYBusstatusFlags;
+using EASYBusStatusFlags = ManagedEASYBus.EASYBusStatusFlags;
 using EASYBusBefehle = ManagedEASYBus.EASYBusBefehle;
 using EASYBusFehlerMeldungen = ManagedEASYBus.EASYBusFehlerMeldungen;
 using EASYBusPegelWandler = ManagedEASYBus.EASYBusPegelWandler;

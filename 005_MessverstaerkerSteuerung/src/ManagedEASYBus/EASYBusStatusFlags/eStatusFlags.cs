@@ -1,4 +1,4 @@
-namespace ManagedEASYBus.EASYBusstatusFlags
+namespace ManagedEASYBus.EASYBusStatusFlags
 {
     /// <summary>
     /// Bits des Systemstatus (EASYBusBefehlStatusAbfrage); 0 = alles in Ordnung.

@@ -129,6 +129,25 @@ namespace USBScanSoft.Tests
             }
         }
 
+        [Fact]
+        public void ZweiAbonnentenDerAbstrahierungErhaltenJedeAntwort()
+        {
+            using (new GeraetStandIn(56, 56000001))
+            {
+                clGDUSB1000Abstrahierung abstrahierung = new clGDUSB1000Abstrahierung(56);
+                List<eEASYBusBefehl> lstBefehle = new List<eEASYBusBefehl>();
+                int i32Zweiter = 0;
+                abstrahierung.onEASYBusDatenÜbertragungBeendet += (s, e) => lstBefehle.Add(e.AusgehendesDatenPaket.EASYBusBefehl());
+                abstrahierung.onEASYBusDatenÜbertragungBeendet += (s, e) => i32Zweiter++;
+
+                abstrahierung.LeseDatenÜberEASYBus(1);
+
+                // zuletzt fragt die GDUSB1000-Abstrahierung den Messwert ab
+                Assert.Equal(eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_A, lstBefehle.Last());
+                Assert.Equal(lstBefehle.Count, i32Zweiter);
+            }
+        }
+
         /// <summary>Eine Aufzeichnung mit 100 ms Zyklus im Ordner eines Stand-ins; liefert die Messwert-Events.</summary>
         internal sealed class Aufzeichnung : IDisposable
         {

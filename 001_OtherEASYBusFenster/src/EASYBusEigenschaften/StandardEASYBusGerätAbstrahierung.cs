@@ -109,8 +109,7 @@ namespace EASYBusEigenschaften
                 if (this.onEASYBusDatenÜbertragungBeendet != null)
                 {
                     EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, this.privAusgehendesDatenPaket, this.privEingehendesDatenPaket);
-                    IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                    this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                    this.onEASYBusDatenÜbertragungBeendet(null, e);
                     e.Dispose();
                 }
 
@@ -124,8 +123,7 @@ namespace EASYBusEigenschaften
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, this.privAusgehendesDatenPaket, this.privEingehendesDatenPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                     }
 
@@ -137,8 +135,7 @@ namespace EASYBusEigenschaften
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, this.privAusgehendesDatenPaket, this.privEingehendesDatenPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                     }
 
@@ -150,8 +147,7 @@ namespace EASYBusEigenschaften
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, this.privAusgehendesDatenPaket, this.privEingehendesDatenPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                     }
 
@@ -163,8 +159,7 @@ namespace EASYBusEigenschaften
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, this.privAusgehendesDatenPaket, this.privEingehendesDatenPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                     }
 
@@ -176,8 +171,7 @@ namespace EASYBusEigenschaften
                     if (this.onEASYBusDatenÜbertragungBeendet != null)
                     {
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, this.privAusgehendesDatenPaket, this.privEingehendesDatenPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                     }
 
@@ -193,8 +187,7 @@ namespace EASYBusEigenschaften
                         clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                         clAusgehendesPaket.Dispose();
                         clEingehendesPaket.Dispose();
@@ -212,8 +205,7 @@ namespace EASYBusEigenschaften
                         clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                         clAusgehendesPaket.Dispose();
                         clEingehendesPaket.Dispose();
@@ -231,8 +223,7 @@ namespace EASYBusEigenschaften
                         clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                         clAusgehendesPaket.Dispose();
                         clEingehendesPaket.Dispose();
@@ -250,8 +241,7 @@ namespace EASYBusEigenschaften
                         clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                         clAusgehendesPaket.Dispose();
                         clEingehendesPaket.Dispose();
@@ -269,8 +259,7 @@ namespace EASYBusEigenschaften
                         clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                         clAusgehendesPaket.Dispose();
                         clEingehendesPaket.Dispose();
@@ -288,8 +277,7 @@ namespace EASYBusEigenschaften
                         clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                         clAusgehendesPaket.Dispose();
                         clEingehendesPaket.Dispose();
@@ -307,8 +295,7 @@ namespace EASYBusEigenschaften
                         clAusgehendesPaket.BytesHinzufuegen(privAusgehendesDatenPaket.DatenBytes(), (sbyte)privAusgehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         clEingehendesPaket.EASYBusDatenPaket(privEingehendesDatenPaket.DatenBytes(), (sbyte)privEingehendesDatenPaket.AnzahlDerVorhandeneDatenBytes());
                         EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, clAusgehendesPaket, clEingehendesPaket);
-                        IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                        this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                        this.onEASYBusDatenÜbertragungBeendet(null, e);
                         e.Dispose();
                         clAusgehendesPaket.Dispose();
                         clEingehendesPaket.Dispose();
@@ -424,8 +411,7 @@ namespace EASYBusEigenschaften
 
             if (this.onEASYBusDatenÜbertragungBeendet != null)
             {
-                IAsyncResult r = this.onEASYBusDatenÜbertragungBeendet.BeginInvoke(null, new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, this.privAusgehendesDatenPaket, this.privEingehendesDatenPaket), null, null);
-                this.onEASYBusDatenÜbertragungBeendet.EndInvoke(r);
+                this.onEASYBusDatenÜbertragungBeendet(null, new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, this.privAusgehendesDatenPaket, this.privEingehendesDatenPaket));
             }
         }
 

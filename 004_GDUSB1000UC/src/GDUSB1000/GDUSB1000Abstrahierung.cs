@@ -108,8 +108,7 @@ namespace GDUSB1000
             if (this.privGDUSB1000DatenÜbertragungBeendet != null)
             {
                 EASYBusEventArgs e = new EASYBusEventArgs(this.privKommunikation.ComPortNummer(), inui8Adresse, this.privAusgehendesDatenPaket, this.privEingehendesDatenPaket);
-                IAsyncResult r = this.privGDUSB1000DatenÜbertragungBeendet.BeginInvoke(null, e, null, null);
-                this.privGDUSB1000DatenÜbertragungBeendet.EndInvoke(r);
+                this.privGDUSB1000DatenÜbertragungBeendet(null, e);
                 e.Dispose();
             }
         }

@@ -112,6 +112,22 @@ namespace USBScanSoft.Tests
         }
 
         [Fact]
+        public void BezeichnerMitAnfuehrungszeichenUndNullBytesBleibtImJSONEinGueltigerString()
+        {
+            GDUSB1000Eigenschaften eigenschaften = new GDUSB1000Eigenschaften("COM1");
+            // Bezeichner: Anführungszeichen und Backslash, die übrigen Paare gelesen, aber leer (Null-Bytes)
+            eigenschaften.Bezeichner01Setzen(eEASYBusFehlerMeldungen.OK, '"' | '\\' << 8);
+            foreach (Action<eEASYBusFehlerMeldungen, int> setzen in new Action<eEASYBusFehlerMeldungen, int>[] {
+                eigenschaften.Bezeichner23Setzen, eigenschaften.Bezeichner45Setzen, eigenschaften.Bezeichner67Setzen, eigenschaften.Bezeichner89Setzen,
+                eigenschaften.BezeichnerABSetzen, eigenschaften.BezeichnerCDSetzen, eigenschaften.BezeichnerEFSetzen })
+            {
+                setzen(eEASYBusFehlerMeldungen.OK, 0);
+            }
+
+            Assert.Matches(@"""Bezeichner"": \{ ""Value"": ""(?:[^""\\\x00-\x1F]|\\u[0-9a-fA-F]{4}|\\[""\\/bfnrt])*"", ""ErrorCode"": 0\}", eigenschaften.JSON);
+        }
+
+        [Fact]
         public void WertSetzenAendertWasDasGeraetDanachAntwortet()
         {
             using (new GeraetStandIn(52, 52000001))

@@ -703,7 +703,7 @@ namespace EASYBusEigenschaften
                 strJSON += "\"Bezeichner\": { \"Value\": ";
                 eStatusLieferung = this.BezeichnerLesen(out strBezeichner);
                 if (eStatusLieferung == eEASYBusFehlerMeldungen.keineMeldung)
-                    strJSON += String.Format("\"{0}\", \"ErrorCode\": 0", strBezeichner);
+                    strJSON += String.Format("\"{0}\", \"ErrorCode\": 0", System.Text.RegularExpressions.Regex.Replace(strBezeichner, @"[""\\\x00-\x1F]", m => String.Format("\\u{0:x4}", (Int32)m.Value[0])));
                 else
                     strJSON += String.Format("null, \"ErrorCode\": {0}", (Int32)eStatusLieferung);
                 strJSON += "},\r\n";

@@ -199,6 +199,7 @@ namespace EASYBusEigenschaften
         public void Bezeichner23Setzen(eEASYBusFehlerMeldungen inFehlerMeldung, Int32 ini32IntegerWert)
         {
             this.Bezeichner23.WertSetzen(inFehlerMeldung, ini32IntegerWert);
+			this.LetzterSchreibZugriff = DateTime.UtcNow;
         }
         
 		public eEASYBusFehlerMeldungen Bezeichner23Lesen(out string outstrBezeichner23)

@@ -56,6 +56,7 @@ namespace SiLabs
                 return (out_int_ComPortNummer);
             }
             object objPortName = keyDeviceParameter.GetValue("PortName", null, RegistryValueOptions.DoNotExpandEnvironmentNames);
+            keyDeviceParameter.Close();
 
             if (objPortName != null)
             {
@@ -122,6 +123,10 @@ namespace SiLabs
                                 // Überprüfung ob CP210x sichtbar ist, d.h. evtl nicht vorhanden oder von " unvisible" überschrieben ist
                                 RegistryKey keyDeviceParameter = Registry.LocalMachine.OpenSubKey(String.Format("SYSTEM\\CurrentControlSet\\Enum\\{0}\\Device Parameters", strGerätePfad), false);
                                 object objPortName = keyDeviceParameter != null ? keyDeviceParameter.GetValue("PortName", null, RegistryValueOptions.DoNotExpandEnvironmentNames) : null;
+                                if (keyDeviceParameter != null)
+                                {
+                                    keyDeviceParameter.Close();
+                                }
 
                                 if (objPortName != null)
                                 {
@@ -141,6 +146,7 @@ namespace SiLabs
                     // keine USB Wandler vorhanden, sofern CP210x installiert ist
                     out_enum_Fehler = e_FehlerMeldungen.KeineUSBWandlerVorhanden;
                 }
+                objKey.Close();
 
             }
             else

@@ -235,7 +235,7 @@ namespace GDUSB1000UC
             {
                 if (0 < cbEinheit.Items.Count) 
                 {
-                    eBusEinheit = (ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten)cbEinheit.SelectedValue;
+                    eBusEinheit = (ManagedEASYBus.EASYBusEinheiten.eEASYBusEinheiten)(cbEinheit.SelectedValue ?? eBusEinheit);
 
                     cbEinheit.Items.Clear();
                 }

@@ -37,6 +37,7 @@ namespace GDUSB1000UC
                 if (this.tbHöhenKorrektur.Name == txbTmp.Name)
                 {
                     bErfolgreich = Int32.TryParse(txbTmp.Text, out i32Hilfsvariable);
+                    txbTmp.BorderBrush = bErfolgreich ? new SolidColorBrush(Color.FromArgb(255,127,157,185)) : Brushes.Red;
                 }
                 #endregion
                 #region ==== Offset in EinheitText(Text)Box == Absender ==

@@ -59,8 +59,8 @@ namespace USBMehrfachAusleseSoftware
             var dtStart = System.DateTime.Now;
             while (invOp.Status != System.Windows.Threading.DispatcherOperationStatus.Completed)
             {
-                System.Threading.Thread.Sleep(10);
-                if (dtStart.AddSeconds(1) > System.DateTime.Now)
+                invOp.Wait(TimeSpan.FromMilliseconds(10));   // im UI-Thread arbeitet nur Wait die Operation ab, Sleep nicht
+                if (dtStart.AddSeconds(1) < System.DateTime.Now)
                 {
                     break;
                 }

@@ -148,7 +148,7 @@ namespace USBMehrfachAusleseSoftware
                         case TracheostomaStates.eStates.SystemConfiguration:
                         //###################################################################################
 
-                            while (thShowActivity.ThreadState != System.Threading.ThreadState.Running)
+                            while (thShowActivity.ThreadState == System.Threading.ThreadState.Unstarted)   // nur bis zum Start: danach wartet der Thread auf diesen UI-Thread oder schläft
                             {
                                 System.Threading.Thread.Sleep(0);
                             }
@@ -361,7 +361,7 @@ namespace USBMehrfachAusleseSoftware
 
                             privbtnAufzeichnungBeenden_Click(this, null);
 
-                            while (thShowActivity.ThreadState != System.Threading.ThreadState.Running)
+                            while (thShowActivity.ThreadState == System.Threading.ThreadState.Unstarted)   // nur bis zum Start: danach wartet der Thread auf diesen UI-Thread oder schläft
                             {
                                 System.Threading.Thread.Sleep(0);
                             }
@@ -406,7 +406,7 @@ namespace USBMehrfachAusleseSoftware
                             thShowActivity = new System.Threading.Thread(thShowActivityFunction);
                             thShowActivity.Start();
 
-                            while (thShowActivity.ThreadState != System.Threading.ThreadState.Running)
+                            while (thShowActivity.ThreadState == System.Threading.ThreadState.Unstarted)   // nur bis zum Start: danach wartet der Thread auf diesen UI-Thread oder schläft
                             {
                                 System.Threading.Thread.Sleep(0);
                             }
@@ -436,7 +436,7 @@ namespace USBMehrfachAusleseSoftware
                             thShowActivity = new System.Threading.Thread(thShowActivityFunction);
                             thShowActivity.Start();
 
-                            while (thShowActivity.ThreadState != System.Threading.ThreadState.Running)
+                            while (thShowActivity.ThreadState == System.Threading.ThreadState.Unstarted)   // nur bis zum Start: danach wartet der Thread auf diesen UI-Thread oder schläft
                             {
                                 System.Threading.Thread.Sleep(0);
                             }

@@ -451,7 +451,7 @@ namespace USBMehrfachAusleseSoftware
 									}
 									else if (uc1000.SensorIstAbgesteckt)
 									{
-										if (!blSensorAbgesteckt)
+										if (!blSensorAbgesteckt && eEASYBusBefehl.ACHTUNG_NUR_TEST_Messe_in_V_A == clKopieAusgehend.EASYBusBefehl())
 										{ // Wenns vorher abgesteckt war aber POLL wieder sinnvolle daten bringt
 											uc1000.SensorIstAbgesteckt = false;
 											// Nochmal die Konfig einlesen alles wieder OK.

@@ -566,7 +566,7 @@ namespace USBMehrfachAusleseSoftware
                 //defensiv gegen hängende Verbindung/Ressourcentechnisches Manager vergegenwärtigen,
                 if (psi32UpdateTimer < 3)
                 {
-                    psi32UpdateTimer++;
+                    Interlocked.Increment(ref psi32UpdateTimer);   // Timer-Threads und UI-Thread zählen gleichzeitig
                     //Nimmt einen Messwert des Wertes, den diese Instanz darstellt, an
                     Double dblVal = pfcCPULastÜberwachung.NextValue();
 
@@ -592,13 +592,13 @@ namespace USBMehrfachAusleseSoftware
                             }
                             finally
                             {
-                                psi32UpdateTimer--;
+                                Interlocked.Decrement(ref psi32UpdateTimer);
                             }
                         }));
                     }
                     else
                     {
-                        psi32UpdateTimer--;
+                        Interlocked.Decrement(ref psi32UpdateTimer);
                     }
                 }
             }

@@ -437,7 +437,7 @@ namespace USBMehrfachAusleseSoftware
                                 }
                                 else if (tsAufzeichnungsDauerMinimum.TotalSeconds > 5)
                                 {
-                                    privi32ZeitFensterInSekunden = (int)(tsAufzeichnungsDauerMinimum.TotalSeconds * 360);
+                                    privi32ZeitFensterInSekunden = (int)(tsAufzeichnungsDauerMinimum.TotalSeconds * 60);
                                 }
                                 else if (tsAufzeichnungsDauerMinimum.TotalMilliseconds > 5)
                                 {

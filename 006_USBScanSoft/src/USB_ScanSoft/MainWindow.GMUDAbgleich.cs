@@ -391,7 +391,7 @@ namespace USBMehrfachAusleseSoftware
                             }
                             else
                             {
-                                if (Math.Abs(dZähler) < 1)
+                                if (Math.Abs(dZähler) <= 1 || double.IsNaN(dZähler))   // auch genau ±1 oder ohne Differenz (NaN): fertig, sonst änderte sich nichts mehr
                                 {
                                     break;
                                 }
@@ -470,7 +470,7 @@ namespace USBMehrfachAusleseSoftware
                             }
                             else
                             {
-                                if (Math.Abs(dZähler) < 1)
+                                if (Math.Abs(dZähler) <= 1 || double.IsNaN(dZähler))   // auch genau ±1 oder ohne Differenz (NaN): fertig, sonst änderte sich nichts mehr
                                 {
                                     break;
                                 }

@@ -401,7 +401,7 @@ namespace USBMehrfachAusleseSoftware
 
                     //Fehlerstand
                     double dFehler = 100 * Math.Abs(dHighwert) / 10000;
-                    tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA @ DAC:{2} Abweichung {3:0.00} %", DateTime.UtcNow, dHighwert, iOldValue4mA, dFehler * 100));
+                    tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA @ DAC:{2} Abweichung {3:0.00} %", DateTime.UtcNow, dHighwert, iOldValue4mA, dFehler));
 
                     tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "\r\n-------------------{0:yyyy-MM-dd HH:mm:ss}\t20 mA Abgleich---------------\r\n", DateTime.UtcNow, dHighwert, iOldValue));
 
@@ -480,7 +480,7 @@ namespace USBMehrfachAusleseSoftware
 
                     //Fehlerstand
                     dFehler = 100 * Math.Abs(dHighwert - 10000) / 10000;
-                    tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA @ DAC:{2} Abweichung {3:0.00} %", DateTime.UtcNow, dHighwert, iOldValue4mA, dFehler * 100));
+                    tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA @ DAC:{2} Abweichung {3:0.00} %", DateTime.UtcNow, dHighwert, iOldValue4mA, dFehler));
 
                     dOldValue = 273;
                     iOldValue = iOldValue4mA;
@@ -655,7 +655,7 @@ namespace USBMehrfachAusleseSoftware
 
                             //Fehlerstand
                             dFehler = 100 * Math.Abs(dHighwert) / 10000;
-                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler * 100));
+                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler));
 
                             dOldValue = 262;
                             iOldValue = (int)((iWertMessBereichHigh + iWertMessBereichLow) * (0.5));
@@ -671,7 +671,7 @@ namespace USBMehrfachAusleseSoftware
 
                             //Fehlerstand
                             dFehler = 100 * Math.Abs(dHighwert - 5000) / 10000;
-                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler * 100));
+                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler));
 
 
                             dOldValue = 262;
@@ -687,7 +687,7 @@ namespace USBMehrfachAusleseSoftware
 
                             //Fehlerstand
                             dFehler = 100 * Math.Abs(dHighwert - 10000) / 10000;
-                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler * 100));
+                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler));
                             tw.Flush();
 
                             

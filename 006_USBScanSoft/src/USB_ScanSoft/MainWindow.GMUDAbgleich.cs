@@ -53,7 +53,7 @@ namespace USBMehrfachAusleseSoftware
             eFehlerCode = clRecPaket.FehlerCode();
             dTemperature = clRecPaket.FloatWert();
             sTemperature = clRecPaket.Text();
-            if (clUniPort.ComPortIstGeoeffnet())
+            if (clUniPort.ComPortIstGeoeffnet() && eFehlerCode == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_KEIN_FEHLER)   // ohne gültige Temperatur kein Abgleich
             {
                 eFehlerCode = clUniPort.InterneProgrammierungFreigeben(0, 4294967293);
 
@@ -611,7 +611,7 @@ namespace USBMehrfachAusleseSoftware
                                 clTempPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                                 clRecPaket = clTempPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
                                 eFehlerCode = clRecPaket.FehlerCode();
-                                dSensorTemp = clRecPaket.FloatWert();
+                                dSensorTemp = (eFehlerCode == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_KEIN_FEHLER) ? clRecPaket.FloatWert() : dSensorTemp;   // Fehler beendet das Warten nicht
                                 sTemperature = clRecPaket.Text();
 
                                 clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSensorabfrageServicemodus, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);

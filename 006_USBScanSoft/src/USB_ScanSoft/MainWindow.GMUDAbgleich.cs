@@ -53,7 +53,7 @@ namespace USBMehrfachAusleseSoftware
             eFehlerCode = clRecPaket.FehlerCode();
             dTemperature = clRecPaket.FloatWert();
             sTemperature = clRecPaket.Text();
-            if (clUniPort.ComPortIstGeoeffnet())
+            if (clUniPort.ComPortIstGeoeffnet() && eFehlerCode == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_KEIN_FEHLER)   // ohne gültige Temperatur kein Abgleich
             {
                 eFehlerCode = clUniPort.InterneProgrammierungFreigeben(0, 4294967293);
 
@@ -391,7 +391,7 @@ namespace USBMehrfachAusleseSoftware
                             }
                             else
                             {
-                                if (Math.Abs(dZähler) < 1)
+                                if (Math.Abs(dZähler) <= 1 || double.IsNaN(dZähler))   // auch genau ±1 oder ohne Differenz (NaN): fertig, sonst änderte sich nichts mehr
                                 {
                                     break;
                                 }
@@ -401,7 +401,7 @@ namespace USBMehrfachAusleseSoftware
 
                     //Fehlerstand
                     double dFehler = 100 * Math.Abs(dHighwert) / 10000;
-                    tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA @ DAC:{2} Abweichung {3:0.00} %", DateTime.UtcNow, dHighwert, iOldValue4mA, dFehler * 100));
+                    tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA @ DAC:{2} Abweichung {3:0.00} %", DateTime.UtcNow, dHighwert, iOldValue4mA, dFehler));
 
                     tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "\r\n-------------------{0:yyyy-MM-dd HH:mm:ss}\t20 mA Abgleich---------------\r\n", DateTime.UtcNow, dHighwert, iOldValue));
 
@@ -470,7 +470,7 @@ namespace USBMehrfachAusleseSoftware
                             }
                             else
                             {
-                                if (Math.Abs(dZähler) < 1)
+                                if (Math.Abs(dZähler) <= 1 || double.IsNaN(dZähler))   // auch genau ±1 oder ohne Differenz (NaN): fertig, sonst änderte sich nichts mehr
                                 {
                                     break;
                                 }
@@ -480,7 +480,7 @@ namespace USBMehrfachAusleseSoftware
 
                     //Fehlerstand
                     dFehler = 100 * Math.Abs(dHighwert - 10000) / 10000;
-                    tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA @ DAC:{2} Abweichung {3:0.00} %", DateTime.UtcNow, dHighwert, iOldValue4mA, dFehler * 100));
+                    tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA @ DAC:{2} Abweichung {3:0.00} %", DateTime.UtcNow, dHighwert, iOldValue4mA, dFehler));
 
                     dOldValue = 273;
                     iOldValue = iOldValue4mA;
@@ -611,7 +611,7 @@ namespace USBMehrfachAusleseSoftware
                                 clTempPort.SendeDatenPaketUeberSchnittstelle(ref clSendPaket);
                                 clRecPaket = clTempPort.HoleDatenPaketVonSchnittstelle(ref clSendPaket);
                                 eFehlerCode = clRecPaket.FehlerCode();
-                                dSensorTemp = clRecPaket.FloatWert();
+                                dSensorTemp = (eFehlerCode == ManagedEASYBus.EASYBusFehlerMeldungen.eEASYBusFehlerMeldungen.FEHLER_KEIN_FEHLER) ? clRecPaket.FloatWert() : dSensorTemp;   // Fehler beendet das Warten nicht
                                 sTemperature = clRecPaket.Text();
 
                                 clSendPaket.EASYBusDatenPaket(sensornummer, ManagedEASYBus.EASYBusBefehle.eEASYBusBefehl.EASYBusHEXSensorabfrageServicemodus, ManagedEASYBus.EASYBusPegelWandler.ePegelWandler.PegelUART20mA);
@@ -655,7 +655,7 @@ namespace USBMehrfachAusleseSoftware
 
                             //Fehlerstand
                             dFehler = 100 * Math.Abs(dHighwert) / 10000;
-                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler * 100));
+                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler));
 
                             dOldValue = 262;
                             iOldValue = (int)((iWertMessBereichHigh + iWertMessBereichLow) * (0.5));
@@ -671,7 +671,7 @@ namespace USBMehrfachAusleseSoftware
 
                             //Fehlerstand
                             dFehler = 100 * Math.Abs(dHighwert - 5000) / 10000;
-                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler * 100));
+                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler));
 
 
                             dOldValue = 262;
@@ -687,7 +687,7 @@ namespace USBMehrfachAusleseSoftware
 
                             //Fehlerstand
                             dFehler = 100 * Math.Abs(dHighwert - 10000) / 10000;
-                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler * 100));
+                            tw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1:0.###} mA Abweichung {2:0.00} %", DateTime.UtcNow, dHighwert, dFehler));
                             tw.Flush();
 
                             

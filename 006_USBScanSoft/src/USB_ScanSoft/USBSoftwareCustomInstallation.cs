@@ -128,17 +128,17 @@ namespace USBMehrfachAusleseSoftware {
                 }
             }
             catch (Exception ex) {
-                StackFrame sf = new StackTrace(ex, true).GetFrame(0);
+                StackFrame sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                 string strMessage = string.Format(string.Format("Unhandled Exception in {0}", ex.Source));
                 string strExceptionMessage = "Exception\r\n";
                 do {
                     try {
                         string strFunktionsName = string.Format("\"{0}\" in {1}", sf.GetMethod().Name, sf.GetMethod().Module.ScopeName);
-                        string strNamespace = sf.GetType().FullName;
+                        string strNamespace = sf.GetMethod().DeclaringType.Namespace;
                         string strstrGenericArguments = sf.GetMethod().GetGenericArguments().ToString();
-                        string str = ex.StackTrace.ToString();
+                        string str = ex.StackTrace ?? "";
                         int intIndexOf = str.IndexOf("line");
-                        string strLineNumber = new StackTrace(true).GetFrame(0).GetFileLineNumber().ToString();
+                        string strLineNumber = sf.GetFileLineNumber().ToString();
 
                         #region Exception Handling (if catch)
                         strExceptionMessage += string.Format("{0:yyyy-MM-dd HH:mm:ss}\r\n", DateTime.Now);
@@ -156,7 +156,7 @@ namespace USBMehrfachAusleseSoftware {
                             break;
                         }
                         else {
-                            sf = new StackTrace(ex, true).GetFrame(0);
+                            sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                             strExceptionMessage += "---------------------------------------------------------\r\n";
                             strExceptionMessage += "Inner Exception\r\n";
                         }
@@ -247,17 +247,17 @@ namespace USBMehrfachAusleseSoftware {
 
             }
             catch (Exception ex) {
-                StackFrame sf = new StackTrace(ex, true).GetFrame(0);
+                StackFrame sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                 string strMessage = string.Format(string.Format("Unhandled Exception in {0}", ex.Source));
                 string strExceptionMessage = "Exception\r\n";
                 do {
                     try {
                         string strFunktionsName = string.Format("\"{0}\" in {1}", sf.GetMethod().Name, sf.GetMethod().Module.ScopeName);
-                        string strNamespace = sf.GetType().FullName;
+                        string strNamespace = sf.GetMethod().DeclaringType.Namespace;
                         string strstrGenericArguments = sf.GetMethod().GetGenericArguments().ToString();
-                        string str = ex.StackTrace.ToString();
+                        string str = ex.StackTrace ?? "";
                         int intIndexOf = str.IndexOf("line");
-                        string strLineNumber = new StackTrace(true).GetFrame(0).GetFileLineNumber().ToString();
+                        string strLineNumber = sf.GetFileLineNumber().ToString();
 
                         #region Exception Handling (if catch)
                         strExceptionMessage += string.Format("{0:yyyy-MM-dd HH:mm:ss}\r\n", DateTime.Now);
@@ -275,7 +275,7 @@ namespace USBMehrfachAusleseSoftware {
                             break;
                         }
                         else {
-                            sf = new StackTrace(ex, true).GetFrame(0);
+                            sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                             strExceptionMessage += "---------------------------------------------------------\r\n";
                             strExceptionMessage += "Inner Exception\r\n";
                         }
@@ -372,17 +372,17 @@ namespace USBMehrfachAusleseSoftware {
                 thstLizenzeKey.Join();
             }
             catch (Exception ex) {
-                StackFrame sf = new StackTrace(ex, true).GetFrame(0);
+                StackFrame sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                 string strMessage = string.Format(string.Format("Unhandled Exception in {0}", ex.Source));
                 string strExceptionMessage = "Exception\r\n";
                 do {
                     try {
                         string strFunktionsName = string.Format("\"{0}\" in {1}", sf.GetMethod().Name, sf.GetMethod().Module.ScopeName);
-                        string strNamespace = sf.GetType().FullName;
+                        string strNamespace = sf.GetMethod().DeclaringType.Namespace;
                         string strstrGenericArguments = sf.GetMethod().GetGenericArguments().ToString();
-                        string str = ex.StackTrace.ToString();
+                        string str = ex.StackTrace ?? "";
                         int intIndexOf = str.IndexOf("line");
-                        string strLineNumber = new StackTrace(true).GetFrame(0).GetFileLineNumber().ToString();
+                        string strLineNumber = sf.GetFileLineNumber().ToString();
 
                         #region Exception Handling (if catch)
                         strExceptionMessage += string.Format("{0:yyyy-MM-dd HH:mm:ss}\r\n", DateTime.Now);
@@ -400,7 +400,7 @@ namespace USBMehrfachAusleseSoftware {
                             break;
                         }
                         else {
-                            sf = new StackTrace(ex, true).GetFrame(0);
+                            sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                             strExceptionMessage += "---------------------------------------------------------\r\n";
                             strExceptionMessage += "Inner Exception\r\n";
                         }

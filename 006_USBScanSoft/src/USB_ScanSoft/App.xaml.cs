@@ -127,9 +127,9 @@ namespace USBMehrfachAusleseSoftware
                     string NamespaceName;
                     string FileLine;
                     string param;
-                    sFrame = instStackTrace.GetFrame(0);
+                    sFrame = new StackTrace(ex, true).GetFrame(0) ?? instStackTrace.GetFrame(0);
                     FunctionName = string.Format("\"{0}\" in {1}", sFrame.GetMethod().Name, sFrame.GetMethod().Module.ScopeName);
-                    NamespaceName = sFrame.GetType().FullName;
+                    NamespaceName = sFrame.GetMethod().DeclaringType.Namespace;
                     try
                     {
                         // CompilerServices Error werfen beim Zugriff auf Parameter
@@ -137,9 +137,9 @@ namespace USBMehrfachAusleseSoftware
                     }
                     catch { };
 
-                    string strexcInformationen = ex.StackTrace.ToString();
+                    string strexcInformationen = ex.StackTrace ?? "";
                     strexcInformationen.IndexOf("line");
-                    FileLine = instStackTrace.GetFrame(0).GetFileLineNumber().ToString();
+                    FileLine = sFrame.GetFileLineNumber().ToString();
 
                     ExceptionString += String.Format("{0:yyyy-MM-dd HH:mm:ss}", System.DateTime.Now) + "\r\n";
                     ExceptionString += String.Format("Message: {0}", ex.Message) + "\r\n";

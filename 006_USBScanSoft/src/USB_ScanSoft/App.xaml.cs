@@ -170,10 +170,12 @@ namespace USBMehrfachAusleseSoftware
                     Caption = string.Format("Unhandled Exception in {0}", ex.Source);
                     System.Windows.MessageBox.Show(ExceptionString, Caption);
                 }
-                System.IO.StreamWriter sw = new System.IO.StreamWriter(FileName, true);
-                sw.Write(ExceptionString);
-                sw.Close();
-                sw.Dispose();
+                using (System.IO.StreamWriter sw = new System.IO.StreamWriter(FileName, true))
+                {
+                    sw.Write(ExceptionString);
+                    sw.Close();
+                    sw.Dispose();
+                }
             }
             catch (Exception ex)
             {

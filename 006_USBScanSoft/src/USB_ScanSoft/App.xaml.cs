@@ -63,7 +63,8 @@ namespace USBMehrfachAusleseSoftware
         {
             try
             {
-                FileInfo fiAssembly = new FileInfo(args.LoadedAssembly.Location);
+                // dynamische und aus dem Speicher geladene Assemblies haben keine Datei
+                FileInfo fiAssembly = (args.LoadedAssembly.IsDynamic || args.LoadedAssembly.Location == "") ? null : new FileInfo(args.LoadedAssembly.Location);
                 string strStatusText = string.Format("Lade {0} Version {1}.{2}.{3}.{4} ...",
                     args.LoadedAssembly.GetName().Name,
                     args.LoadedAssembly.GetName().Version.Major,

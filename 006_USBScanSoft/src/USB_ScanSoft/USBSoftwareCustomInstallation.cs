@@ -39,6 +39,8 @@ namespace USBMehrfachAusleseSoftware {
 
         private bool privbUpdateVersuch;
 
+        private InstallException privexcLizenzKeyThreadFehler;
+
         public USBSoftwareCustomInstallation() {
             bool bIs64BitOS = System.Environment.Is64BitOperatingSystem;
             bool bIs64BitProcess = System.Environment.Is64BitProcess;
@@ -288,7 +290,8 @@ namespace USBMehrfachAusleseSoftware {
                     System.Windows.Forms.MessageBox.Show(strExceptionMessage, strMessage);
                 }
 
-                throw new InstallException(strExceptionMessage);
+                // nicht im Thread werfen (beendet den ganzen Installer): Commit wirft ihn nach dem Join
+                this.privexcLizenzKeyThreadFehler = new InstallException(strExceptionMessage);
             }
         }
 
@@ -416,6 +419,9 @@ namespace USBMehrfachAusleseSoftware {
                 throw new InstallException(strExceptionMessage);
             }
 
+            if (this.privexcLizenzKeyThreadFehler != null) {
+                throw this.privexcLizenzKeyThreadFehler;
+            }
             if (this.privbLizenzSchlüsselAbgelaufen == true) {
                 throw new InstallException(Resources.LizenzSchlüsselIstAbgelaufen);
             }

@@ -81,6 +81,13 @@ namespace USBMehrfachAusleseSoftware {
             privstrManufacturer = attributeTitle.Company;
             #endregion
 
+            //Festhalten, ob schon eine Version installiert ist: ein Rollback löscht dann deren Logfile und Logo nicht (Rollback läuft ohne Commit)
+            RegistryKey rkVorhandeneVersion = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\" + privstrManufacturer + @"\" + privstrProduktName, false);
+            stateSaver["UpdateVersuch"] = (rkVorhandeneVersion != null);
+            if (rkVorhandeneVersion != null) {
+                rkVorhandeneVersion.Close();
+            }
+
             #region Event Log erzeugen
             //create the event source in the Eventlog
             try {
@@ -451,6 +458,7 @@ namespace USBMehrfachAusleseSoftware {
             privstrManufacturer = attributeTitle.Company;
             #endregion
 
+            this.privbUpdateVersuch = savedState.Contains("UpdateVersuch") && (bool)savedState["UpdateVersuch"];
             //Löschen der Originalen Logfile, wenn keine Version vorhanden ist
             if (this.privbUpdateVersuch == false) {
                 string file = string.Format(@"{0}Logfile.log", this.privstrTargetDir);

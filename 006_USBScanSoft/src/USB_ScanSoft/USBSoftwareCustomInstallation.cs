@@ -344,8 +344,10 @@ namespace USBMehrfachAusleseSoftware {
                 #region Firmenlogo aus einer Resource Datei
                 byte[] bytes = null;
                 Stream stmLogo = Assembly.GetExecutingAssembly().GetManifestResourceStream("USBMehrfachAusleseSoftware.Resources.Internals.LogoDORTAREN.png");
-                if (privstrManufacturer.Contains("SELRENO"))
+                if (privstrManufacturer.Contains("SELRENO")) {
+                    stmLogo?.Dispose();
                     stmLogo = Assembly.GetExecutingAssembly().GetManifestResourceStream("USBMehrfachAusleseSoftware.Resources.Internals.LogoSELRENO.png");
+                }
 
                 if (stmLogo != null) {
                     bytes = new byte[stmLogo.Length];

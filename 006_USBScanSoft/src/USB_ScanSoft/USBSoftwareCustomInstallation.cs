@@ -360,10 +360,11 @@ namespace USBMehrfachAusleseSoftware {
                 if (bytes != null && bytes.Length > 0) {
                     string file = string.Format(@"{0}Logo.png", this.privstrTargetDir);
                     if (!File.Exists(file)) {
-                        FileStream stream = File.Create(file);
-                        stream.Write(bytes, 0, bytes.Length);
-                        stream.Close();
-                        stream.Dispose();
+                        using (FileStream stream = File.Create(file)) {
+                            stream.Write(bytes, 0, bytes.Length);
+                            stream.Close();
+                            stream.Dispose();
+                        }
                     }
                 }
                 #endregion

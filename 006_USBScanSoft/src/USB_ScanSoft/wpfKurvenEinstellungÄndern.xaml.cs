@@ -136,7 +136,8 @@ namespace USBMehrfachAusleseSoftware
         {
             try
             {
-                this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
+                // Send auf dem eigenen Thread läuft sofort, also solange das Ereignis noch geroutet wird (e.Handled wirkt)
+                this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send,
                     (Action)(() =>
                     {
                         try

@@ -66,7 +66,8 @@ namespace USBMehrfachAusleseSoftware
         {
             try
             {
-                this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (System.Action)delegate()
+                // Send auf dem eigenen Thread läuft sofort, also solange das Ereignis noch geroutet wird (e.Handled wirkt)
+                this.Dispatcher.Invoke(DispatcherPriority.Send, (System.Action)delegate()
                 {
                     try
                     {

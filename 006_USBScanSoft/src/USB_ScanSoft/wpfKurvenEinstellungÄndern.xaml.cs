@@ -78,7 +78,8 @@ namespace USBMehrfachAusleseSoftware
                     ManagedEASYBus.EASYBusEinheiten.SprachAusgabe.Texte(privKurvenWerte.EASYBusEinheit),
                     Properties.Resources.KurvenMaxWert
                     );
-                lsMessDauer.Content = String.Format("{1}: {0:hh\\:mm\\:ss\\.fff}", privKurvenWerte.StoppZeit - privKurvenWerte.StartZeit, Properties.Resources.KurvenZeit);
+                // Stunden als Gesamtzahl, sonst fiele der Tagesanteil einer Aufzeichnung über 24 Stunden weg
+                lsMessDauer.Content = String.Format("{1}: {2:00}:{0:mm\\:ss\\.fff}", privKurvenWerte.StoppZeit - privKurvenWerte.StartZeit, Properties.Resources.KurvenZeit, (int)(privKurvenWerte.StoppZeit - privKurvenWerte.StartZeit).TotalHours);
             }
             else
             {

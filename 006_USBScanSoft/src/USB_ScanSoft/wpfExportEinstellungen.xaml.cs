@@ -51,7 +51,8 @@ namespace USBMehrfachAusleseSoftware {
                     // ungültiges Zeitformat: der leere Text besteht die Prüfung unten nicht und die Meldung kommt
                 }
                 DateTime dtNewDateTimeTest;
-                if (DateTime.TryParse(strDateTimeAusgabeFormat, out dtNewDateTimeTest )) {
+                // auch kompakte eigene Formate (z. B. nur Ziffern) gelten, wenn ihre Ausgabe mit demselben Format wieder lesbar ist
+                if (DateTime.TryParse(strDateTimeAusgabeFormat, out dtNewDateTimeTest ) || DateTime.TryParseExact(strDateTimeAusgabeFormat, this.tbZeitStringFormatierung.Text, null, System.Globalization.DateTimeStyles.None, out dtNewDateTimeTest)) {
                     #region gültige Zeichen im Zeitstringformat
                     this.DialogResult = true;
                     #endregion                    

@@ -237,9 +237,10 @@ namespace USBMehrfachAusleseSoftware
                     );
                 DialogResult = true;
             }
-            catch
+            catch (Exception ex)
             {
-                DialogResult = false;
+                // ungültige Eingabe (z. B. Zeit mit Nachkommastellen) melden, der Dialog bleibt zum Korrigieren offen
+                MessageBox.Show(ex.Message, USBMehrfachAusleseSoftware.Properties.Resources.UngültigeEingabe);
             }
         }
     }

@@ -63,7 +63,8 @@ namespace USBMehrfachAusleseSoftware
         {
             try
             {
-                FileInfo fiAssembly = new FileInfo(args.LoadedAssembly.Location);
+                // dynamische und aus dem Speicher geladene Assemblies haben keine Datei
+                FileInfo fiAssembly = (args.LoadedAssembly.IsDynamic || args.LoadedAssembly.Location == "") ? null : new FileInfo(args.LoadedAssembly.Location);
                 string strStatusText = string.Format("Lade {0} Version {1}.{2}.{3}.{4} ...",
                     args.LoadedAssembly.GetName().Name,
                     args.LoadedAssembly.GetName().Version.Major,
@@ -127,9 +128,9 @@ namespace USBMehrfachAusleseSoftware
                     string NamespaceName;
                     string FileLine;
                     string param;
-                    sFrame = instStackTrace.GetFrame(0);
+                    sFrame = new StackTrace(ex, true).GetFrame(0) ?? instStackTrace.GetFrame(0);
                     FunctionName = string.Format("\"{0}\" in {1}", sFrame.GetMethod().Name, sFrame.GetMethod().Module.ScopeName);
-                    NamespaceName = sFrame.GetType().FullName;
+                    NamespaceName = sFrame.GetMethod().DeclaringType.Namespace;
                     try
                     {
                         // CompilerServices Error werfen beim Zugriff auf Parameter
@@ -137,9 +138,9 @@ namespace USBMehrfachAusleseSoftware
                     }
                     catch { };
 
-                    string strexcInformationen = ex.StackTrace.ToString();
+                    string strexcInformationen = ex.StackTrace ?? "";
                     strexcInformationen.IndexOf("line");
-                    FileLine = instStackTrace.GetFrame(0).GetFileLineNumber().ToString();
+                    FileLine = sFrame.GetFileLineNumber().ToString();
 
                     ExceptionString += String.Format("{0:yyyy-MM-dd HH:mm:ss}", System.DateTime.Now) + "\r\n";
                     ExceptionString += String.Format("Message: {0}", ex.Message) + "\r\n";
@@ -170,10 +171,12 @@ namespace USBMehrfachAusleseSoftware
                     Caption = string.Format("Unhandled Exception in {0}", ex.Source);
                     System.Windows.MessageBox.Show(ExceptionString, Caption);
                 }
-                System.IO.StreamWriter sw = new System.IO.StreamWriter(FileName, true);
-                sw.Write(ExceptionString);
-                sw.Close();
-                sw.Dispose();
+                using (System.IO.StreamWriter sw = new System.IO.StreamWriter(FileName, true))
+                {
+                    sw.Write(ExceptionString);
+                    sw.Close();
+                    sw.Dispose();
+                }
             }
             catch (Exception ex)
             {

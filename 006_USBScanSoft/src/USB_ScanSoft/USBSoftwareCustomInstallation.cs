@@ -39,6 +39,8 @@ namespace USBMehrfachAusleseSoftware {
 
         private bool privbUpdateVersuch;
 
+        private InstallException privexcLizenzKeyThreadFehler;
+
         public USBSoftwareCustomInstallation() {
             bool bIs64BitOS = System.Environment.Is64BitOperatingSystem;
             bool bIs64BitProcess = System.Environment.Is64BitProcess;
@@ -78,6 +80,13 @@ namespace USBMehrfachAusleseSoftware {
             strvalueCompany = attributeTitle.Company.Replace("& ", " ");
             privstrManufacturer = attributeTitle.Company;
             #endregion
+
+            //Festhalten, ob schon eine Version installiert ist: ein Rollback löscht dann deren Logfile und Logo nicht (Rollback läuft ohne Commit)
+            RegistryKey rkVorhandeneVersion = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\" + privstrManufacturer + @"\" + privstrProduktName, false);
+            stateSaver["UpdateVersuch"] = (rkVorhandeneVersion != null);
+            if (rkVorhandeneVersion != null) {
+                rkVorhandeneVersion.Close();
+            }
 
             #region Event Log erzeugen
             //create the event source in the Eventlog
@@ -128,17 +137,17 @@ namespace USBMehrfachAusleseSoftware {
                 }
             }
             catch (Exception ex) {
-                StackFrame sf = new StackTrace(ex, true).GetFrame(0);
+                StackFrame sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                 string strMessage = string.Format(string.Format("Unhandled Exception in {0}", ex.Source));
                 string strExceptionMessage = "Exception\r\n";
                 do {
                     try {
                         string strFunktionsName = string.Format("\"{0}\" in {1}", sf.GetMethod().Name, sf.GetMethod().Module.ScopeName);
-                        string strNamespace = sf.GetType().FullName;
+                        string strNamespace = sf.GetMethod().DeclaringType.Namespace;
                         string strstrGenericArguments = sf.GetMethod().GetGenericArguments().ToString();
-                        string str = ex.StackTrace.ToString();
+                        string str = ex.StackTrace ?? "";
                         int intIndexOf = str.IndexOf("line");
-                        string strLineNumber = new StackTrace(true).GetFrame(0).GetFileLineNumber().ToString();
+                        string strLineNumber = sf.GetFileLineNumber().ToString();
 
                         #region Exception Handling (if catch)
                         strExceptionMessage += string.Format("{0:yyyy-MM-dd HH:mm:ss}\r\n", DateTime.Now);
@@ -156,7 +165,7 @@ namespace USBMehrfachAusleseSoftware {
                             break;
                         }
                         else {
-                            sf = new StackTrace(ex, true).GetFrame(0);
+                            sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                             strExceptionMessage += "---------------------------------------------------------\r\n";
                             strExceptionMessage += "Inner Exception\r\n";
                         }
@@ -247,17 +256,17 @@ namespace USBMehrfachAusleseSoftware {
 
             }
             catch (Exception ex) {
-                StackFrame sf = new StackTrace(ex, true).GetFrame(0);
+                StackFrame sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                 string strMessage = string.Format(string.Format("Unhandled Exception in {0}", ex.Source));
                 string strExceptionMessage = "Exception\r\n";
                 do {
                     try {
                         string strFunktionsName = string.Format("\"{0}\" in {1}", sf.GetMethod().Name, sf.GetMethod().Module.ScopeName);
-                        string strNamespace = sf.GetType().FullName;
+                        string strNamespace = sf.GetMethod().DeclaringType.Namespace;
                         string strstrGenericArguments = sf.GetMethod().GetGenericArguments().ToString();
-                        string str = ex.StackTrace.ToString();
+                        string str = ex.StackTrace ?? "";
                         int intIndexOf = str.IndexOf("line");
-                        string strLineNumber = new StackTrace(true).GetFrame(0).GetFileLineNumber().ToString();
+                        string strLineNumber = sf.GetFileLineNumber().ToString();
 
                         #region Exception Handling (if catch)
                         strExceptionMessage += string.Format("{0:yyyy-MM-dd HH:mm:ss}\r\n", DateTime.Now);
@@ -275,7 +284,7 @@ namespace USBMehrfachAusleseSoftware {
                             break;
                         }
                         else {
-                            sf = new StackTrace(ex, true).GetFrame(0);
+                            sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                             strExceptionMessage += "---------------------------------------------------------\r\n";
                             strExceptionMessage += "Inner Exception\r\n";
                         }
@@ -288,7 +297,8 @@ namespace USBMehrfachAusleseSoftware {
                     System.Windows.Forms.MessageBox.Show(strExceptionMessage, strMessage);
                 }
 
-                throw new InstallException(strExceptionMessage);
+                // nicht im Thread werfen (beendet den ganzen Installer): Commit wirft ihn nach dem Join
+                this.privexcLizenzKeyThreadFehler = new InstallException(strExceptionMessage);
             }
         }
 
@@ -334,8 +344,10 @@ namespace USBMehrfachAusleseSoftware {
                 #region Firmenlogo aus einer Resource Datei
                 byte[] bytes = null;
                 Stream stmLogo = Assembly.GetExecutingAssembly().GetManifestResourceStream("USBMehrfachAusleseSoftware.Resources.Internals.LogoDORTAREN.png");
-                if (privstrManufacturer.Contains("SELRENO"))
+                if (privstrManufacturer.Contains("SELRENO")) {
+                    stmLogo?.Dispose();
                     stmLogo = Assembly.GetExecutingAssembly().GetManifestResourceStream("USBMehrfachAusleseSoftware.Resources.Internals.LogoSELRENO.png");
+                }
 
                 if (stmLogo != null) {
                     bytes = new byte[stmLogo.Length];
@@ -348,10 +360,11 @@ namespace USBMehrfachAusleseSoftware {
                 if (bytes != null && bytes.Length > 0) {
                     string file = string.Format(@"{0}Logo.png", this.privstrTargetDir);
                     if (!File.Exists(file)) {
-                        FileStream stream = File.Create(file);
-                        stream.Write(bytes, 0, bytes.Length);
-                        stream.Close();
-                        stream.Dispose();
+                        using (FileStream stream = File.Create(file)) {
+                            stream.Write(bytes, 0, bytes.Length);
+                            stream.Close();
+                            stream.Dispose();
+                        }
                     }
                 }
                 #endregion
@@ -372,17 +385,17 @@ namespace USBMehrfachAusleseSoftware {
                 thstLizenzeKey.Join();
             }
             catch (Exception ex) {
-                StackFrame sf = new StackTrace(ex, true).GetFrame(0);
+                StackFrame sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                 string strMessage = string.Format(string.Format("Unhandled Exception in {0}", ex.Source));
                 string strExceptionMessage = "Exception\r\n";
                 do {
                     try {
                         string strFunktionsName = string.Format("\"{0}\" in {1}", sf.GetMethod().Name, sf.GetMethod().Module.ScopeName);
-                        string strNamespace = sf.GetType().FullName;
+                        string strNamespace = sf.GetMethod().DeclaringType.Namespace;
                         string strstrGenericArguments = sf.GetMethod().GetGenericArguments().ToString();
-                        string str = ex.StackTrace.ToString();
+                        string str = ex.StackTrace ?? "";
                         int intIndexOf = str.IndexOf("line");
-                        string strLineNumber = new StackTrace(true).GetFrame(0).GetFileLineNumber().ToString();
+                        string strLineNumber = sf.GetFileLineNumber().ToString();
 
                         #region Exception Handling (if catch)
                         strExceptionMessage += string.Format("{0:yyyy-MM-dd HH:mm:ss}\r\n", DateTime.Now);
@@ -400,7 +413,7 @@ namespace USBMehrfachAusleseSoftware {
                             break;
                         }
                         else {
-                            sf = new StackTrace(ex, true).GetFrame(0);
+                            sf = new StackTrace(ex, true).GetFrame(0) ?? new StackFrame(true);
                             strExceptionMessage += "---------------------------------------------------------\r\n";
                             strExceptionMessage += "Inner Exception\r\n";
                         }
@@ -416,6 +429,9 @@ namespace USBMehrfachAusleseSoftware {
                 throw new InstallException(strExceptionMessage);
             }
 
+            if (this.privexcLizenzKeyThreadFehler != null) {
+                throw this.privexcLizenzKeyThreadFehler;
+            }
             if (this.privbLizenzSchlüsselAbgelaufen == true) {
                 throw new InstallException(Resources.LizenzSchlüsselIstAbgelaufen);
             }
@@ -445,6 +461,7 @@ namespace USBMehrfachAusleseSoftware {
             privstrManufacturer = attributeTitle.Company;
             #endregion
 
+            this.privbUpdateVersuch = savedState.Contains("UpdateVersuch") && (bool)savedState["UpdateVersuch"];
             //Löschen der Originalen Logfile, wenn keine Version vorhanden ist
             if (this.privbUpdateVersuch == false) {
                 string file = string.Format(@"{0}Logfile.log", this.privstrTargetDir);

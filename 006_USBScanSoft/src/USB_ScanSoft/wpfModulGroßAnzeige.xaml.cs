@@ -27,7 +27,8 @@ namespace USBMehrfachAusleseSoftware
         {
             try
             {
-                this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
+                // Send auf dem eigenen Thread läuft sofort, also solange das Ereignis noch geroutet wird (e.Handled wirkt)
+                this.Dispatcher.Invoke(DispatcherPriority.Send, new Action(() =>
                 {
                     try
                     {

@@ -132,7 +132,8 @@ namespace USBMehrfachAusleseSoftware
         {
             try
             {
-                this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                // Send auf dem eigenen Thread läuft sofort, also solange das Ereignis noch geroutet wird (e.Handled wirkt)
+                this.Dispatcher.Invoke(DispatcherPriority.Send, (Action)(() =>
                 {
                     try
                     {

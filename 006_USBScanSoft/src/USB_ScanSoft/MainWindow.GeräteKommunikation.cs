@@ -201,10 +201,12 @@ namespace USBMehrfachAusleseSoftware
 									fs.Close();
 									fs.Dispose();
 								}
-								StreamWriter swLogFile = new StreamWriter(sDateiName, true);
-								swLogFile.Write(sAusgabe);
-								swLogFile.Close();
-								swLogFile.Dispose();
+								using (StreamWriter swLogFile = new StreamWriter(sDateiName, true))
+								{
+									swLogFile.Write(sAusgabe);
+									swLogFile.Close();
+									swLogFile.Dispose();
+								}
 
 								if (Visibility.Visible == richTextBox1.Visibility)
 								{// Einen Rich Text Box Absatz erstellen

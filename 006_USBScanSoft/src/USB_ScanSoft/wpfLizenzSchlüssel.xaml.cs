@@ -177,13 +177,13 @@ namespace USBMehrfachAusleseSoftware
                     try
                     {
                         StackTrace trace = new StackTrace(true);
-                        StackFrame thisFrame = trace.GetFrame(0);
+                        StackFrame thisFrame = new StackTrace(exUSBTreiberInstallation, true).GetFrame(0) ?? trace.GetFrame(0);
                         string curMethodName = String.Format("\"{0}\" in {1}", thisFrame.GetMethod().Name, thisFrame.GetMethod().Module.ScopeName);
-                        string nameSpaceName = thisFrame.GetType().FullName;
+                        string nameSpaceName = thisFrame.GetMethod().DeclaringType.Namespace;
                         thisFrame.GetMethod().GetGenericArguments().ToString();
-                        string strLineFinder = exUSBTreiberInstallation.StackTrace.ToString();
+                        string strLineFinder = exUSBTreiberInstallation.StackTrace ?? "";
                         int intIndex = strLineFinder.IndexOf("line");
-                        string s = new StackTrace(true).GetFrame(0).GetFileLineNumber().ToString();
+                        string s = thisFrame.GetFileLineNumber().ToString();
 
                         msg += String.Format("{0:yyyy-MM-dd HH:mm:ss}\r\n", DateTime.Now);
                         msg += String.Format("Message: {0}\r\n", exUSBTreiberInstallation.Message);

@@ -31,7 +31,11 @@ namespace USBMehrfachAusleseSoftware
 
                     object objGefunden;
                     int index;
-                    bool liegtAufGraphObjekt = this.zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), this.zcChart.CreateGraphics(), out objGefunden, out index);
+                    bool liegtAufGraphObjekt;
+                    using (System.Drawing.Graphics grDiagramm = this.zcChart.CreateGraphics())
+                    {
+                        liegtAufGraphObjekt = this.zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), grDiagramm, out objGefunden, out index);
+                    }
 
                     // open de kurvenkonfiguration des aktuell betroffenen wertepaars
                     if (e.Button == System.Windows.Forms.MouseButtons.Right)

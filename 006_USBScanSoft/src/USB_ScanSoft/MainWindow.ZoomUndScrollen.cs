@@ -416,7 +416,10 @@ namespace USBMehrfachAusleseSoftware
 			{
 				object nearestObj;
 				int index;
-				zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), zcChart.CreateGraphics(), out nearestObj, out index);
+				using (System.Drawing.Graphics grDiagramm = zcChart.CreateGraphics())
+				{
+					zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), grDiagramm, out nearestObj, out index);
+				}
 			}
 		}
 

@@ -28,6 +28,10 @@ namespace USBMehrfachAusleseSoftware
 
         private bool thShowActivityRun = true;
 
+        // gibt das GDI-Bitmap aus Bitmap.GetHbitmap wieder frei
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public MainWindow()
         {
             privPageDatenEingabe = new pDatenEingabe();
@@ -277,6 +281,7 @@ namespace USBMehrfachAusleseSoftware
                                         System.Drawing.Bitmap b = rmanager.GetObject("SprachIcon") as System.Drawing.Bitmap;
                                         IntPtr bmpHandle = b.GetHbitmap();
                                         System.Windows.Media.Imaging.BitmapSource bitmapsource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmpHandle, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                                        DeleteObject(bmpHandle);
 
                                         System.Windows.Controls.Image img = new System.Windows.Controls.Image();
                                         img.Source = bitmapsource;

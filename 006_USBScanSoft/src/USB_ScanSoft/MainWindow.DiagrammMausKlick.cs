@@ -539,7 +539,11 @@ namespace USBMehrfachAusleseSoftware
                                 command.Parameters.AddWithValue("@zeit", String.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff}", dt));
                                 command.ExecuteNonQuery();
                             }
-                            catch { }
+                            catch (Exception te)
+                            {
+                                StackTrace traceTe = new StackTrace(te, true);
+                                ExceptionInfo(traceTe, te, true);
+                            }
                             dbcon.Close();
                         }
                         dbcon.Dispose();

@@ -78,8 +78,10 @@ namespace USBMehrfachAusleseSoftware
                                             cmd.Parameters.AddWithValue("@kurvenbezeichnung", dlgKurveneinstellungÄndern.KurvenBezeichnung);
                                             cmd.ExecuteNonQuery();
                                         }
-                                        catch
+                                        catch (Exception te)
                                         {
+                                            StackTrace traceTe = new StackTrace(te, true);
+                                            ExceptionInfo(traceTe, te, true);
                                             res = false;
                                         }
 

@@ -182,7 +182,7 @@ namespace USBMehrfachAusleseSoftware
                                     if (bNeedUpdate)
                                     {
                                         // Labelbeschriftung in DB updaten
-                                        System.Data.SQLite.SQLiteConnection dbcon = new System.Data.SQLite.SQLiteConnection(
+                                        using System.Data.SQLite.SQLiteConnection dbcon = new System.Data.SQLite.SQLiteConnection(
                                             String.Format("Data Source={0};Version=3;New=True;Compress=False;UTF8Encoding=True;Cache Size=15000",
                                             li.Name));
 
@@ -190,7 +190,7 @@ namespace USBMehrfachAusleseSoftware
                                         if (System.Data.ConnectionState.Open == dbcon.State)
                                         {
                                             string sql = "UPDATE messwerte SET kommentar = @kommentar WHERE zeit = @zeit;";
-                                            SQLiteCommand command = new SQLiteCommand(sql, dbcon);
+                                            using SQLiteCommand command = new SQLiteCommand(sql, dbcon);
                                             command.Parameters.AddWithValue("@kommentar", wtlv.LabelText);
                                             command.Parameters.AddWithValue("@zeit", String.Format("{0:yyyy-MM-dd HH:mm:ss.fff}", dt.ToUniversalTime()));
                                             command.ExecuteNonQuery();

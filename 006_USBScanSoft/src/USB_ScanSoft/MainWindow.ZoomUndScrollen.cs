@@ -264,7 +264,7 @@ namespace USBMehrfachAusleseSoftware
 									strSqLite = "SELECT\r\n\tMIN(\"zeit\"),\r\n\tMAX(\"zeit\")\r\n\tFROM messwerte;";
 									sqCommand = new SQLiteCommand(strSqLite, conn);
 									sqReader = sqCommand.ExecuteReader();
-									while (sqReader.Read())
+									while (sqReader.Read() && sqReader.IsDBNull(0) == false)
 									{
 										if (dtMin > sqReader.GetDateTime(0))
 											dtMin = sqReader.GetDateTime(0);
@@ -365,8 +365,10 @@ namespace USBMehrfachAusleseSoftware
 						zcChart.AxisChange();
 						zcChart.Invalidate();
 					}
-					catch
+					catch (Exception exc)
 					{
+						StackTrace st = new StackTrace(exc, true);
+						ExceptionInfo(st, exc, true);
 					}
 				}, DispatcherPriority.Normal).Completed += doZoom_Completed;
 			}

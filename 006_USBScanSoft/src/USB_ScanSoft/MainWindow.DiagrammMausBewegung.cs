@@ -508,6 +508,22 @@ namespace USBMehrfachAusleseSoftware
 									}
 								}
 							}
+
+							//Ohne sichtbare Kurve in der Nähe verstecken wir die Beschriftung und das Fadenkreuz der zuletzt gefundenen Kurve.
+							if (lblnRückgabe == false)
+							{
+								if (!privbTracheostomaGUI)
+								{
+									lStatus.Visibility = Visibility.Hidden;
+								}
+
+								if (privloXCross.IsVisible || privloYCross.IsVisible)
+								{
+									privloXCross.IsVisible = false;
+									privloYCross.IsVisible = false;
+									zcChart.Invalidate();
+								}
+							}
 						}
 
 						#endregion

@@ -106,11 +106,21 @@ namespace USBMehrfachAusleseSoftware
                     privbVerwendeSoftwareStartZeit = false;
                 }
 
-                System.Diagnostics.EventLog.WriteEntry(
-                privstrProduktName,
-                String.Format("{0}: {1:yyyy-MM-dd HH:mm:ss}",
-                                USBMehrfachAusleseSoftware.Properties.Resources.Uhrzeit,
-                DateTime.Now), EventLogEntryType.Information);
+                try
+                {
+                    System.Diagnostics.EventLog.WriteEntry(
+                    privstrProduktName,
+                    String.Format("{0}: {1:yyyy-MM-dd HH:mm:ss}",
+                                    USBMehrfachAusleseSoftware.Properties.Resources.Uhrzeit,
+                    DateTime.Now), EventLogEntryType.Information);
+                }
+                catch (Exception ex)
+                {
+                    // fehlt die Ereignisquelle (der Installer legt sie an), will WriteEntry sie anlegen, was nur ein Administrator darf;
+                    // der Eintrag ist entbehrlich, das Speicherverzeichnis unten nicht: daher nur ins Logfile und weiter
+                    StackTrace stEx = new StackTrace(ex, true);
+                    this.ExceptionInfo(stEx, ex, false);
+                }
 
 
                 if ("" == USBMehrfachAusleseSoftware.Properties.Settings.Default.settingLetztesSpeicherVerzeichnis
@@ -123,8 +133,10 @@ namespace USBMehrfachAusleseSoftware
                     USBMehrfachAusleseSoftware.Properties.Settings.Default.Reload();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                StackTrace stEx = new StackTrace(ex, true);
+                this.ExceptionInfo(stEx, ex, true);
             }
 
             wpfStatusSpashScreen.Loading(String.Format("Starte {0} Version {1}...", System.Reflection.Assembly.GetExecutingAssembly().GetName().Name, System.Reflection.Assembly.GetExecutingAssembly().GetName().Version));

@@ -242,7 +242,7 @@ namespace USBMehrfachAusleseSoftware
                                                                     "MAX(\"id\")\r\n" +
                                                                     "FROM messwerte\r\n" +
                                                                     "WHERE \"zeit\" BETWEEN @von AND @bis;";
-                                            SQLiteCommand command = new SQLiteCommand(strSqlKommando, dbcon);
+                                            using SQLiteCommand command = new SQLiteCommand(strSqlKommando, dbcon);
                                             command.Parameters.AddWithValue("@von", String.Format("{0:yyyy-MM-dd HH:mm:ss.fff}", dtP));
                                             command.Parameters.AddWithValue("@bis", String.Format("{0:yyyy-MM-dd HH:mm:ss.fff}", dtN));
 
@@ -264,7 +264,8 @@ namespace USBMehrfachAusleseSoftware
                                                                  "std.\"messwert\"\r\n" +
                                                                  "FROM messwerte std\r\n" +
                                                                  "WHERE \"zeit\" = @zeit;";
-                                                command = new SQLiteCommand(strSqlKommando, dbcon);
+                                                command.CommandText = strSqlKommando;
+                                                command.Parameters.Clear();
                                                 command.Parameters.AddWithValue("@zeit", String.Format("{0:yyyy-MM-dd HH:mm:ss.fff}", dtC));
 
                                                 reader = command.ExecuteReader();
@@ -382,7 +383,8 @@ namespace USBMehrfachAusleseSoftware
                                                                  "std.\"messwert\"\r\n" +
                                                                  "FROM messwerte std\r\n" +
                                                                  "WHERE \"zeit\" = @zeit;";
-                                                command = new SQLiteCommand(strSqlKommando, dbcon);
+                                                command.CommandText = strSqlKommando;
+                                                command.Parameters.Clear();
                                                 command.Parameters.AddWithValue("@zeit", String.Format("{0:yyyy-MM-dd HH:mm:ss.fff}", dtC));
 
                                                 reader = command.ExecuteReader();
@@ -535,7 +537,7 @@ namespace USBMehrfachAusleseSoftware
                                     "\"kommentarpositionx\" = @positionx,\r\n" +
                                     "\"kommentarpositiony\" = @positiony\r\n" +
                                     "WHERE \"zeit\" = @zeit";
-                                SQLiteCommand command = new SQLiteCommand(sqrCmd, dbcon);
+                                using SQLiteCommand command = new SQLiteCommand(sqrCmd, dbcon);
                                 command.Parameters.AddWithValue("@positionx", this.privtoTextObjDragAndDrop.Location.X);
                                 command.Parameters.AddWithValue("@positiony", this.privtoTextObjDragAndDrop.Location.Y);
                                 command.Parameters.AddWithValue("@zeit", String.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff}", dt));

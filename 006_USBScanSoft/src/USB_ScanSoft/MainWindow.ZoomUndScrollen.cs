@@ -67,16 +67,15 @@ namespace USBMehrfachAusleseSoftware
 								if (File.Exists(crvItem.Name) == true)
 								{
 									string strSqLite;
-									SQLiteCommand sqCommand;
 									SQLiteDataReader sqReader;
 
 									crvItem.Clear();
-									SQLiteConnection conn = new SQLiteConnection(string.Format("Data Source={0};Version=3;New=True;Compress=False;UTF8Encoding=True;Cache Size=5000", crvItem.Name));
+									using SQLiteConnection conn = new SQLiteConnection(string.Format("Data Source={0};Version=3;New=True;Compress=False;UTF8Encoding=True;Cache Size=5000", crvItem.Name));
 									conn.Open();
 									if (System.Data.ConnectionState.Open == conn.State)
 									{
 										strSqLite = "SELECT\r\n\tMIN(\"id\"),\r\n\tMAX(\"id\")\r\n\tFROM messwerte\r\n\tWHERE \"zeit\" BETWEEN @zeitVon AND @zeitBis;";
-										sqCommand = new SQLiteCommand(strSqLite, conn);
+										using SQLiteCommand sqCommand = new SQLiteCommand(strSqLite, conn);
 										sqCommand.Parameters.AddWithValue("@zeitVon", DateTime.FromOADate(newState.xAxis.Min).ToString("yyyy-MM-dd HH:mm:ss.fff"));
 										sqCommand.Parameters.AddWithValue("@zeitBis", DateTime.FromOADate(newState.xAxis.Max).ToString("yyyy-MM-dd HH:mm:ss.fff"));
 										sqReader = sqCommand.ExecuteReader();

@@ -31,7 +31,11 @@ namespace USBMehrfachAusleseSoftware
 
                     object objGefunden;
                     int index;
-                    bool liegtAufGraphObjekt = this.zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), this.zcChart.CreateGraphics(), out objGefunden, out index);
+                    bool liegtAufGraphObjekt;
+                    using (System.Drawing.Graphics grDiagramm = this.zcChart.CreateGraphics())
+                    {
+                        liegtAufGraphObjekt = this.zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), grDiagramm, out objGefunden, out index);
+                    }
 
                     // open de kurvenkonfiguration des aktuell betroffenen wertepaars
                     if (e.Button == System.Windows.Forms.MouseButtons.Right)
@@ -74,8 +78,10 @@ namespace USBMehrfachAusleseSoftware
                                             cmd.Parameters.AddWithValue("@kurvenbezeichnung", dlgKurveneinstellungÄndern.KurvenBezeichnung);
                                             cmd.ExecuteNonQuery();
                                         }
-                                        catch
+                                        catch (Exception te)
                                         {
+                                            StackTrace traceTe = new StackTrace(te, true);
+                                            ExceptionInfo(traceTe, te, true);
                                             res = false;
                                         }
 
@@ -176,7 +182,7 @@ namespace USBMehrfachAusleseSoftware
                                     if (bNeedUpdate)
                                     {
                                         // Labelbeschriftung in DB updaten
-                                        System.Data.SQLite.SQLiteConnection dbcon = new System.Data.SQLite.SQLiteConnection(
+                                        using System.Data.SQLite.SQLiteConnection dbcon = new System.Data.SQLite.SQLiteConnection(
                                             String.Format("Data Source={0};Version=3;New=True;Compress=False;UTF8Encoding=True;Cache Size=15000",
                                             li.Name));
 
@@ -184,7 +190,7 @@ namespace USBMehrfachAusleseSoftware
                                         if (System.Data.ConnectionState.Open == dbcon.State)
                                         {
                                             string sql = "UPDATE messwerte SET kommentar = @kommentar WHERE zeit = @zeit;";
-                                            SQLiteCommand command = new SQLiteCommand(sql, dbcon);
+                                            using SQLiteCommand command = new SQLiteCommand(sql, dbcon);
                                             command.Parameters.AddWithValue("@kommentar", wtlv.LabelText);
                                             command.Parameters.AddWithValue("@zeit", String.Format("{0:yyyy-MM-dd HH:mm:ss.fff}", dt.ToUniversalTime()));
                                             command.ExecuteNonQuery();
@@ -236,7 +242,7 @@ namespace USBMehrfachAusleseSoftware
                                                                     "MAX(\"id\")\r\n" +
                                                                     "FROM messwerte\r\n" +
                                                                     "WHERE \"zeit\" BETWEEN @von AND @bis;";
-                                            SQLiteCommand command = new SQLiteCommand(strSqlKommando, dbcon);
+                                            using SQLiteCommand command = new SQLiteCommand(strSqlKommando, dbcon);
                                             command.Parameters.AddWithValue("@von", String.Format("{0:yyyy-MM-dd HH:mm:ss.fff}", dtP));
                                             command.Parameters.AddWithValue("@bis", String.Format("{0:yyyy-MM-dd HH:mm:ss.fff}", dtN));
 
@@ -258,7 +264,8 @@ namespace USBMehrfachAusleseSoftware
                                                                  "std.\"messwert\"\r\n" +
                                                                  "FROM messwerte std\r\n" +
                                                                  "WHERE \"zeit\" = @zeit;";
-                                                command = new SQLiteCommand(strSqlKommando, dbcon);
+                                                command.CommandText = strSqlKommando;
+                                                command.Parameters.Clear();
                                                 command.Parameters.AddWithValue("@zeit", String.Format("{0:yyyy-MM-dd HH:mm:ss.fff}", dtC));
 
                                                 reader = command.ExecuteReader();
@@ -376,7 +383,8 @@ namespace USBMehrfachAusleseSoftware
                                                                  "std.\"messwert\"\r\n" +
                                                                  "FROM messwerte std\r\n" +
                                                                  "WHERE \"zeit\" = @zeit;";
-                                                command = new SQLiteCommand(strSqlKommando, dbcon);
+                                                command.CommandText = strSqlKommando;
+                                                command.Parameters.Clear();
                                                 command.Parameters.AddWithValue("@zeit", String.Format("{0:yyyy-MM-dd HH:mm:ss.fff}", dtC));
 
                                                 reader = command.ExecuteReader();
@@ -529,13 +537,17 @@ namespace USBMehrfachAusleseSoftware
                                     "\"kommentarpositionx\" = @positionx,\r\n" +
                                     "\"kommentarpositiony\" = @positiony\r\n" +
                                     "WHERE \"zeit\" = @zeit";
-                                SQLiteCommand command = new SQLiteCommand(sqrCmd, dbcon);
+                                using SQLiteCommand command = new SQLiteCommand(sqrCmd, dbcon);
                                 command.Parameters.AddWithValue("@positionx", this.privtoTextObjDragAndDrop.Location.X);
                                 command.Parameters.AddWithValue("@positiony", this.privtoTextObjDragAndDrop.Location.Y);
                                 command.Parameters.AddWithValue("@zeit", String.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff}", dt));
                                 command.ExecuteNonQuery();
                             }
-                            catch { }
+                            catch (Exception te)
+                            {
+                                StackTrace traceTe = new StackTrace(te, true);
+                                ExceptionInfo(traceTe, te, true);
+                            }
                             dbcon.Close();
                         }
                         dbcon.Dispose();

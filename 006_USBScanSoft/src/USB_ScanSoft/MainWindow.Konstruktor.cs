@@ -28,6 +28,10 @@ namespace USBMehrfachAusleseSoftware
 
         private bool thShowActivityRun = true;
 
+        // gibt das GDI-Bitmap aus Bitmap.GetHbitmap wieder frei
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public MainWindow()
         {
             privPageDatenEingabe = new pDatenEingabe();
@@ -102,11 +106,21 @@ namespace USBMehrfachAusleseSoftware
                     privbVerwendeSoftwareStartZeit = false;
                 }
 
-                System.Diagnostics.EventLog.WriteEntry(
-                privstrProduktName,
-                String.Format("{0}: {1:yyyy-MM-dd HH:mm:ss}",
-                                USBMehrfachAusleseSoftware.Properties.Resources.Uhrzeit,
-                DateTime.Now), EventLogEntryType.Information);
+                try
+                {
+                    System.Diagnostics.EventLog.WriteEntry(
+                    privstrProduktName,
+                    String.Format("{0}: {1:yyyy-MM-dd HH:mm:ss}",
+                                    USBMehrfachAusleseSoftware.Properties.Resources.Uhrzeit,
+                    DateTime.Now), EventLogEntryType.Information);
+                }
+                catch (Exception ex)
+                {
+                    // fehlt die Ereignisquelle (der Installer legt sie an), will WriteEntry sie anlegen, was nur ein Administrator darf;
+                    // der Eintrag ist entbehrlich, das Speicherverzeichnis unten nicht: daher nur ins Logfile und weiter
+                    StackTrace stEx = new StackTrace(ex, true);
+                    this.ExceptionInfo(stEx, ex, false);
+                }
 
 
                 if ("" == USBMehrfachAusleseSoftware.Properties.Settings.Default.settingLetztesSpeicherVerzeichnis
@@ -119,8 +133,10 @@ namespace USBMehrfachAusleseSoftware
                     USBMehrfachAusleseSoftware.Properties.Settings.Default.Reload();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                StackTrace stEx = new StackTrace(ex, true);
+                this.ExceptionInfo(stEx, ex, true);
             }
 
             wpfStatusSpashScreen.Loading(String.Format("Starte {0} Version {1}...", System.Reflection.Assembly.GetExecutingAssembly().GetName().Name, System.Reflection.Assembly.GetExecutingAssembly().GetName().Version));
@@ -277,6 +293,7 @@ namespace USBMehrfachAusleseSoftware
                                         System.Drawing.Bitmap b = rmanager.GetObject("SprachIcon") as System.Drawing.Bitmap;
                                         IntPtr bmpHandle = b.GetHbitmap();
                                         System.Windows.Media.Imaging.BitmapSource bitmapsource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmpHandle, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                                        DeleteObject(bmpHandle);
 
                                         System.Windows.Controls.Image img = new System.Windows.Controls.Image();
                                         img.Source = bitmapsource;

@@ -67,16 +67,15 @@ namespace USBMehrfachAusleseSoftware
 								if (File.Exists(crvItem.Name) == true)
 								{
 									string strSqLite;
-									SQLiteCommand sqCommand;
 									SQLiteDataReader sqReader;
 
 									crvItem.Clear();
-									SQLiteConnection conn = new SQLiteConnection(string.Format("Data Source={0};Version=3;New=True;Compress=False;UTF8Encoding=True;Cache Size=5000", crvItem.Name));
+									using SQLiteConnection conn = new SQLiteConnection(string.Format("Data Source={0};Version=3;New=True;Compress=False;UTF8Encoding=True;Cache Size=5000", crvItem.Name));
 									conn.Open();
 									if (System.Data.ConnectionState.Open == conn.State)
 									{
 										strSqLite = "SELECT\r\n\tMIN(\"id\"),\r\n\tMAX(\"id\")\r\n\tFROM messwerte\r\n\tWHERE \"zeit\" BETWEEN @zeitVon AND @zeitBis;";
-										sqCommand = new SQLiteCommand(strSqLite, conn);
+										using SQLiteCommand sqCommand = new SQLiteCommand(strSqLite, conn);
 										sqCommand.Parameters.AddWithValue("@zeitVon", DateTime.FromOADate(newState.xAxis.Min).ToString("yyyy-MM-dd HH:mm:ss.fff"));
 										sqCommand.Parameters.AddWithValue("@zeitBis", DateTime.FromOADate(newState.xAxis.Max).ToString("yyyy-MM-dd HH:mm:ss.fff"));
 										sqReader = sqCommand.ExecuteReader();
@@ -253,18 +252,17 @@ namespace USBMehrfachAusleseSoftware
 							if (File.Exists(crvItem.Name) == true)
 							{
 								string strSqLite;
-								SQLiteCommand sqCommand;
 								SQLiteDataReader sqReader;
 
 								crvItem.Clear();
-								SQLiteConnection conn = new SQLiteConnection(string.Format("Data Source={0};Version=3;New=True;Compress=False;UTF8Encoding=True;Cache Size=5000", crvItem.Name));
+								using SQLiteConnection conn = new SQLiteConnection(string.Format("Data Source={0};Version=3;New=True;Compress=False;UTF8Encoding=True;Cache Size=5000", crvItem.Name));
 								conn.Open();
 								if (System.Data.ConnectionState.Open == conn.State)
 								{
 									strSqLite = "SELECT\r\n\tMIN(\"zeit\"),\r\n\tMAX(\"zeit\")\r\n\tFROM messwerte;";
-									sqCommand = new SQLiteCommand(strSqLite, conn);
+									using SQLiteCommand sqCommand = new SQLiteCommand(strSqLite, conn);
 									sqReader = sqCommand.ExecuteReader();
-									while (sqReader.Read())
+									while (sqReader.Read() && sqReader.IsDBNull(0) == false)
 									{
 										if (dtMin > sqReader.GetDateTime(0))
 											dtMin = sqReader.GetDateTime(0);
@@ -275,7 +273,7 @@ namespace USBMehrfachAusleseSoftware
 
 									// Find the minimum/maximum time of all curves within the current graph time span
 									strSqLite = "SELECT\r\n\tMIN(\"id\"),\r\n\tMAX(\"id\")\r\n\tFROM messwerte\r\n\tWHERE \"zeit\" BETWEEN @zeitVon AND @zeitBis;";
-									sqCommand = new SQLiteCommand(strSqLite, conn);
+									sqCommand.CommandText = strSqLite;
 									sqCommand.Parameters.AddWithValue("@zeitVon", DateTime.FromOADate(newState.xAxis.Min).ToString("yyyy-MM-dd HH:mm:ss.fff"));
 									sqCommand.Parameters.AddWithValue("@zeitBis", DateTime.FromOADate(newState.xAxis.Max).ToString("yyyy-MM-dd HH:mm:ss.fff"));
 									sqReader = sqCommand.ExecuteReader();
@@ -365,8 +363,10 @@ namespace USBMehrfachAusleseSoftware
 						zcChart.AxisChange();
 						zcChart.Invalidate();
 					}
-					catch
+					catch (Exception exc)
 					{
+						StackTrace st = new StackTrace(exc, true);
+						ExceptionInfo(st, exc, true);
 					}
 				}, DispatcherPriority.Normal).Completed += doZoom_Completed;
 			}
@@ -416,7 +416,10 @@ namespace USBMehrfachAusleseSoftware
 			{
 				object nearestObj;
 				int index;
-				zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), zcChart.CreateGraphics(), out nearestObj, out index);
+				using (System.Drawing.Graphics grDiagramm = zcChart.CreateGraphics())
+				{
+					zcChart.GraphPane.FindNearestObject(new System.Drawing.PointF(e.X, e.Y), grDiagramm, out nearestObj, out index);
+				}
 			}
 		}
 

@@ -307,8 +307,9 @@ namespace USBMehrfachAusleseSoftware
 																	   lclKurvenWerte.EASYBusEinheit), Properties.Resources.KurvenMaxWert);
 										//MessZeitDauer
 										lzZeitDauer =
-											string.Format(	"{1}: {0:hh\\:mm\\:ss\\.fff}",
-															  lclKurvenWerte.StoppZeit - lclKurvenWerte.StartZeit, Properties.Resources.KurvenZeit);
+											string.Format(	"{1}: {2:00}:{0:mm\\:ss\\.fff}",
+															  lclKurvenWerte.StoppZeit - lclKurvenWerte.StartZeit, Properties.Resources.KurvenZeit,
+															  (int)(lclKurvenWerte.StoppZeit - lclKurvenWerte.StartZeit).TotalHours);	// Stunden als Gesamtzahl, sonst fiele der Tagesanteil weg
 
 										#endregion
 									}

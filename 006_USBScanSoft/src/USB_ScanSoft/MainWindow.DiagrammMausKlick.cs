@@ -80,7 +80,7 @@ namespace USBMehrfachAusleseSoftware
                                         }
                                         catch (Exception te)
                                         {
-                                            StackTrace traceTe = new StackTrace(te, true);
+                                            StackTrace traceTe = new StackTrace(true);
                                             ExceptionInfo(traceTe, te, true);
                                             res = false;
                                         }
@@ -545,7 +545,7 @@ namespace USBMehrfachAusleseSoftware
                             }
                             catch (Exception te)
                             {
-                                StackTrace traceTe = new StackTrace(te, true);
+                                StackTrace traceTe = new StackTrace(true);
                                 ExceptionInfo(traceTe, te, true);
                             }
                             dbcon.Close();

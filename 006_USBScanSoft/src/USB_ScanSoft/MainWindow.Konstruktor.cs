@@ -118,7 +118,7 @@ namespace USBMehrfachAusleseSoftware
                 {
                     // fehlt die Ereignisquelle (der Installer legt sie an), will WriteEntry sie anlegen, was nur ein Administrator darf;
                     // der Eintrag ist entbehrlich, das Speicherverzeichnis unten nicht: daher nur ins Logfile und weiter
-                    StackTrace stEx = new StackTrace(ex, true);
+                    StackTrace stEx = new StackTrace(true);
                     this.ExceptionInfo(stEx, ex, false);
                 }
 
@@ -135,7 +135,7 @@ namespace USBMehrfachAusleseSoftware
             }
             catch (Exception ex)
             {
-                StackTrace stEx = new StackTrace(ex, true);
+                StackTrace stEx = new StackTrace(true);
                 this.ExceptionInfo(stEx, ex, true);
             }
 

@@ -365,7 +365,7 @@ namespace USBMehrfachAusleseSoftware
 					}
 					catch (Exception exc)
 					{
-						StackTrace st = new StackTrace(exc, true);
+						StackTrace st = new StackTrace(true);
 						ExceptionInfo(st, exc, true);
 					}
 				}, DispatcherPriority.Normal).Completed += doZoom_Completed;
